@@ -1,0 +1,13 @@
+// Stand-in for the ulua bridge: LuaInterface.MonoPInvokeCallbackAttribute (only the members the game calls).
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+
+namespace LuaInterface
+{
+	public sealed class MonoPInvokeCallbackAttribute : Attribute
+	{
+		public MonoPInvokeCallbackAttribute(Type t) { }
+	}
+}

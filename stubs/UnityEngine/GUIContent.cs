@@ -1,0 +1,12 @@
+// Stand-in for the Unity engine: UnityEngine.GUIContent (only the members the game calls).
+using System;
+using System.Collections;
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+	public class GUIContent
+	{
+		public GUIContent(string text) { }
+	}
+}

@@ -1,0 +1,17 @@
+// Stand-in for the Unity engine: UnityEngine.RuntimePlatform (only the members the game calls).
+using System;
+using System.Collections;
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+	public enum RuntimePlatform
+	{
+		OSXEditor = 0,
+		OSXPlayer = 1,
+		WindowsPlayer = 2,
+		WindowsEditor = 7,
+		IPhonePlayer = 8,
+		Android = 11,
+	}
+}

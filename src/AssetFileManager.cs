@@ -57,7 +57,7 @@ public class AssetFileManager
             return ObbDownloader.obbFileUri + "!/" + name;
         }
 
-        if (!file.Contains("://"))
+        if (builtinPath.Contains("!"))
         {
             return ("jar:file://" + builtinPath + name);
         }

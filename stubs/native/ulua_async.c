@@ -1,0 +1,141 @@
+/* Stand-in for the game's native library "ulua" (libulua.so), part: asynchronous PIPLZ decompression and file saving, each request on a worker thread found by its key. */
+#include "piplz.h"
+#include <pthread.h>
+#include <stdlib.h>
+
+typedef struct Request
+{
+	int key;
+	int finished;
+	int started;
+	int result;
+	uint8_t *in;     /* own copy of the caller's data */
+	size_t inlen;
+	uint8_t *out;    /* the caller's output buffer */
+	size_t outlen;
+	char *path;
+	pthread_t thread;
+	struct Request *next;
+} Request;
+
+static pthread_mutex_t lock = PTHREAD_MUTEX_INITIALIZER;
+static Request *requests;
+static int lastKey;
+
+static void *decompress_work(void *arg)
+{
+	Request *r = arg;
+	size_t done;
+	r->result = piplz_decode(r->in, r->inlen, r->out, r->outlen, NULL, &done);
+	__atomic_store_n(&r->finished, 1, __ATOMIC_RELEASE);
+	return NULL;
+}
+
+static void *save_work(void *arg)
+{
+	Request *r = arg;
+	FILE *f = fopen(r->path, "wb");
+	int ok = f && fwrite(r->in, 1, r->inlen, f) == r->inlen;
+	if (f && fclose(f) != 0)
+		ok = 0;
+	r->result = ok ? 0 : -1;
+	__atomic_store_n(&r->finished, 1, __ATOMIC_RELEASE);
+	return NULL;
+}
+
+/* The worker writes into out after the call has returned: the game's runtime never moves arrays,
+   and under CoreCLR those of 85000 bytes or more (the large object heap) stay put as well. */
+static int start(void *(*work)(void *), const uint8_t *in, size_t inlen, uint8_t *out, size_t outlen, const char *path)
+{
+	Request *r = calloc(1, sizeof *r);
+	if (!r || !(r->in = malloc(inlen + 1)) || (path && !(r->path = strdup(path))))
+	{
+		if (r)
+		{
+			free(r->in);
+			free(r);
+		}
+		return -1;
+	}
+	memcpy(r->in, in, inlen);
+	r->inlen = inlen;
+	r->out = out;
+	r->outlen = outlen;
+	pthread_mutex_lock(&lock);
+	r->key = ++lastKey;
+	r->next = requests;
+	requests = r;
+	pthread_mutex_unlock(&lock);
+	r->started = pthread_create(&r->thread, NULL, work, r) == 0;
+	if (!r->started)
+	{
+		r->result = -1;
+		r->finished = 1;
+	}
+	return r->key;
+}
+
+static Request *find(int key)
+{
+	Request *r;
+	pthread_mutex_lock(&lock);
+	for (r = requests; r && r->key != key; r = r->next)
+	{
+	}
+	pthread_mutex_unlock(&lock);
+	return r;
+}
+
+/* An unknown key counts as finished and failed, so a caller's wait ends. */
+static int check_finished(int key)
+{
+	Request *r = find(key);
+	return r ? __atomic_load_n(&r->finished, __ATOMIC_ACQUIRE) : 1;
+}
+
+static int get_result(int key)
+{
+	Request *r = find(key);
+	return r && __atomic_load_n(&r->finished, __ATOMIC_ACQUIRE) ? r->result : -1;
+}
+
+static void free_request(int key)
+{
+	Request **p, *r = NULL;
+	pthread_mutex_lock(&lock);
+	for (p = &requests; *p; p = &(*p)->next)
+	{
+		if ((*p)->key == key)
+		{
+			r = *p;
+			*p = r->next;
+			break;
+		}
+	}
+	pthread_mutex_unlock(&lock);
+	if (!r)
+		return;
+	if (r->started)
+		pthread_join(r->thread, NULL);
+	free(r->in);
+	free(r->path);
+	free(r);
+}
+
+int lzma_decompress_async(const uint8_t *indata, uint32_t inlen, uint8_t *outdata, uint32_t outlen)
+{
+	return start(decompress_work, indata, inlen, outdata, outlen, NULL);
+}
+
+int lzma_decompress_check_finished(int key) { return check_finished(key); }
+int lzma_decompress_get_result(int key) { return get_result(key); }
+void lzma_decompress_free_request(int key) { free_request(key); }
+
+int save_file_async(const char *path, const uint8_t *data, uint32_t len)
+{
+	return start(save_work, data, len, NULL, 0, path);
+}
+
+int save_file_check_finished(int key) { return check_finished(key); }
+int save_file_get_result(int key) { return get_result(key); }
+void save_file_free_request(int key) { free_request(key); }

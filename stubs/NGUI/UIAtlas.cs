@@ -1,11 +1,12 @@
 // Stand-in for NGUI: UIAtlas (only the members the game calls).
-using System;
-using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 
 public class UIAtlas : MonoBehaviour
 {
-	public List<UISpriteData> spriteList { get { throw new NotImplementedException(); } }
-	public Material spriteMaterial { get { throw new NotImplementedException(); } }
+	[HideInInspector] public Material material;
+	[HideInInspector] public List<UISpriteData> mSprites = new List<UISpriteData>();
+
+	public List<UISpriteData> spriteList { get { return mSprites; } set { mSprites = value; } }
+	public Material spriteMaterial { get { return material; } set { material = value; } }
 }

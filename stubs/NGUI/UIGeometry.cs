@@ -1,11 +1,8 @@
 // Stand-in for NGUI: UIGeometry (only the members the game calls).
-using System;
-using System.Collections;
-using System.Collections.Generic;
 using UnityEngine;
 
 public class UIGeometry
 {
-	public BetterList<Vector3> verts;
-	public BetterList<Color> cols;
+	public BetterList<Vector3> verts = new BetterList<Vector3>();
+	public BetterList<Color> cols = new BetterList<Color>();
 }

@@ -1,12 +1,31 @@
 // Stand-in for NGUI: UIInput (only the members the game calls).
-using System;
-using System.Collections;
-using System.Collections.Generic;
 using UnityEngine;
 
+/// <summary>Text typed into a field, shown on its label; at most one input is selected at a time.</summary>
 public class UIInput : MonoBehaviour
 {
+	public static UIInput selection;
+
 	public UILabel label;
-	public string value { get { throw new NotImplementedException(); } set { throw new NotImplementedException(); } }
-	public bool isSelected { get { throw new NotImplementedException(); } set { throw new NotImplementedException(); } }
+	[HideInInspector] public string mValue = "";
+
+	public string value
+	{
+		get { return mValue; }
+		set
+		{
+			mValue = value ?? "";
+			if (label != null) label.text = mValue;
+		}
+	}
+
+	public bool isSelected
+	{
+		get { return selection == this; }
+		set
+		{
+			if (value) selection = this;
+			else if (selection == this) selection = null;
+		}
+	}
 }

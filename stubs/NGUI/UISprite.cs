@@ -1,10 +1,11 @@
 // Stand-in for NGUI: UISprite (only the members the game calls).
-using System;
-using System.Collections;
-using System.Collections.Generic;
 using UnityEngine;
 
 public class UISprite : UIBasicSprite
 {
-	public UIAtlas atlas { get { throw new NotImplementedException(); } }
+	[HideInInspector] public UIAtlas mAtlas;
+	[HideInInspector] public string mSpriteName;
+
+	public UIAtlas atlas { get { return mAtlas; } set { mAtlas = value; mChanged = true; } }
+	public string spriteName { get { return mSpriteName; } set { mSpriteName = value; mChanged = true; } }
 }

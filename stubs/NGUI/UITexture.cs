@@ -1,8 +1,4 @@
-// Stand-in for NGUI: UITexture (only the members the game calls).
-using System;
-using System.Collections;
-using System.Collections.Generic;
-using UnityEngine;
+// Stand-in for NGUI: UITexture (only the members the game calls); its texture is UIWidget.mainTexture.
 
 public class UITexture : UIBasicSprite
 {

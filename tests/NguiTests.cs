@@ -1,0 +1,281 @@
+using System;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+// Jobs 23, 24, 25, 28 (CheatUI), 29 (AutoChangeStartAlpha) and 31 on the NGUI replacement.
+public class NguiTests
+{
+	public NguiTests()
+	{
+		PlayerLoop.Reset();
+		UIFactory.clear();
+	}
+
+	static GameObject Child(string name, GameObject parent)
+	{
+		GameObject go = new GameObject(name);
+		go.transform.parent = parent.transform;
+		return go;
+	}
+
+	[Fact]
+	public void UIFactoryReusesCopiesAndParksSubUIsInCache()
+	{
+		GameObject prefab = new GameObject("Item");
+		GameObject root = new GameObject("Root");
+		GameObject a = UIFactory.spawn(prefab, root.transform, null);
+		Assert.Equal(root.transform, a.transform.parent);
+		Assert.NotSame(a, UIFactory.spawn(prefab, root.transform, null));
+		a.SetActive(false);
+		Assert.Same(a, UIFactory.spawn(prefab, root.transform, null));
+		Assert.True(a.activeSelf);
+
+		GameObject main = Child("Main", root);
+		GameObject cache = Child("cache_xxx", main);
+		cache.SetActive(false);
+		GameObject sub = UIFactory.spawn(prefab, main.transform, main);
+		UIFactory.deSpawnUI(main);
+		Assert.False(main.activeSelf);
+		Assert.Equal(cache.transform, sub.transform.parent);
+		Assert.False(sub.activeSelf);
+		main.SetActive(true);
+		Assert.Same(sub, UIFactory.spawn(prefab, main.transform, main));
+		Assert.Equal(main.transform, sub.transform.parent);
+		Assert.True(sub.activeInHierarchy);
+
+		UIFactory.destroy(sub);
+		Assert.False(UIFactory.isCache(sub));
+		PlayerLoop.Step(0.02f);
+		Assert.True(sub == null);
+		Assert.True(UIFactory.isCache(a));
+		UIFactory.clear();
+		Assert.False(UIFactory.isCache(a));
+	}
+
+	[Fact]
+	public void GridAndChildrenHelpersParkPooledChildrenAndDestroyTheRest()
+	{
+		GameObject prefab = new GameObject("Cell");
+		GameObject panel = new GameObject("Panel");
+		GameObject cache = Child("cache_xxx", panel);
+		UIGrid grid = Child("Grid", panel).AddComponent<UIGrid>();
+		grid.hideInactive = true;
+		GameObject pooled = UIFactory.spawn(prefab, grid.transform, null);
+		GameObject plain = Child("Plain", grid.gameObject);
+		LuaHelper.UIGridClearCache(grid, panel);
+		Assert.False(grid.hideInactive);
+		Assert.Equal(0, grid.transform.childCount);
+		Assert.Equal(cache.transform, pooled.transform.parent);
+		Assert.False(pooled.activeSelf);
+		Assert.True(plain == null);
+		Assert.Same(pooled, UIFactory.spawn(prefab, grid.transform, null));
+
+		Child("Plain2", grid.gameObject);
+		LuaHelper.ClearAllChildrenCache(grid.gameObject, panel);
+		Assert.Equal(cache.transform, pooled.transform.parent);
+		Assert.Equal(1, grid.transform.childCount);
+		PlayerLoop.Step(0.02f);
+		Assert.Equal(0, grid.transform.childCount);
+
+		Child("A", grid.gameObject);
+		LuaHelper.ClearAllChildren(grid.gameObject);
+		Assert.Equal(1, grid.transform.childCount);
+		PlayerLoop.Step(0.02f);
+		Assert.Equal(0, grid.transform.childCount);
+		Child("B", grid.gameObject);
+		LuaHelper.ClearAllChildrenImmediate(grid.gameObject);
+		Assert.Equal(0, grid.transform.childCount);
+		Child("C", grid.gameObject);
+		LuaHelper.UIGridClear(grid);
+		Assert.Equal(0, grid.transform.childCount);
+	}
+
+	[Fact]
+	public void LuaHelperGraysAnchorsAndAlignsWidgets()
+	{
+		GameObject root = new GameObject("UIRoot");
+		root.AddComponent<UIRoot>();
+		GameObject panel = Child("Panel", root);
+		panel.transform.localPosition = new Vector3(10, 20, 0);
+		UISprite sprite = Child("Icon", panel).AddComponent<UISprite>();
+		sprite.transform.localPosition = new Vector3(1, 2, 0);
+		sprite.color = new Color(1, 0, 0, 0.5f);
+		UIButton button = sprite.gameObject.AddComponent<UIButton>();
+		button.hover = new Color(1, 1, 0, 0.25f);
+		LuaHelper.ChangeGray(panel, true);
+		Assert.Equal(new Color(0, 0, 0, 0.5f), sprite.color);
+		Assert.Equal(new Color(0, 0, 0, 0.25f), button.hover);
+		Assert.Equal(new Color(0, 0, 0, 0.5f), button.defaultColor);
+		Assert.Equal(new Vector3(11, 22, 0), LuaHelper.GetNGUIFullScreenPos(sprite.gameObject));
+
+		UIWidget frame = panel.AddComponent<UIWidget>();
+		frame.width = 200;
+		Vector4 offsets = new Vector4();
+		offsets.x = 10;
+		offsets.y = 5;
+		offsets.z = -10;
+		offsets.w = -5;
+		LuaHelper.SetAnchor(sprite.gameObject, panel, offsets);
+		Assert.Equal(180, sprite.width);
+		Assert.Equal(90, sprite.height);
+		Assert.Equal(new Vector3(10, 20, 0), sprite.transform.position);
+		panel.transform.localPosition = new Vector3(30, 20, 0);
+		PlayerLoop.Step(0.02f);
+		Assert.Equal(new Vector3(30, 20, 0), sprite.transform.position);
+
+		UILabel label = Child("Label", root).AddComponent<UILabel>();
+		label.pivot = UIWidget.Pivot.Left;
+		label.text = "ab";
+		LuaHelper.SetLabelAlignment(label, 5);
+		PlayerLoop.Step(0.02f);
+		Assert.Equal(84f, label.geometry.verts[0].x);
+		LuaHelper.SetLabelAlignment(label, 2);
+		PlayerLoop.Step(0.02f);
+		Assert.Equal(42f, label.geometry.verts[0].x);
+	}
+
+	static TweenSliderValue SliderTween(int style)
+	{
+		GameObject go = new GameObject("Bar");
+		go.AddComponent<UISlider>();
+		TweenSliderValue tween = go.AddComponent<TweenSliderValue>();
+		LuaHelper.SetTweenStyle(tween, style);
+		return tween;
+	}
+
+	[Fact]
+	public void SliderTweenFinishesOnceThenLoopsAsSet()
+	{
+		// Real time starts counting on the first frame, so at 0.25 s a frame a one-second tween
+		// reaches 1 on the fifth and ends on the sixth.
+		TweenSliderValue tween = SliderTween(1);
+		int finished = 0;
+		tween.SetOnFinished(delegate() { finished++; });
+		tween.SetLoopOnFinished(0.5f, 1f, 0.5f);
+		PlayerLoop.RunFrames(3, 0.25f);
+		Assert.Equal(0.5f, tween.value, 5);
+		PlayerLoop.RunFrames(2, 0.25f);
+		Assert.Equal(1f, tween.value, 5);
+		Assert.Equal(0, finished);
+		PlayerLoop.Step(0.25f);
+		Assert.Equal(1, finished);
+		Assert.Equal(UITweener.Style.Loop, tween.style);
+		Assert.Equal(0.5f, tween.value, 5);
+		PlayerLoop.RunFrames(3, 0.25f);
+		Assert.Equal(0.75f, tween.value, 5);
+		Assert.Equal(1, finished);
+		Assert.True(tween.enabled);
+	}
+
+	[Fact]
+	public void PingPongTweenTurnsBackAndNeverFinishes()
+	{
+		TweenSliderValue tween = SliderTween(3);
+		tween.from = 0.2f;
+		tween.to = 0.6f;
+		tween.duration = 0.5f;
+		tween.delay = 0.5f;
+		int finished = 0;
+		tween.SetOnFinished(delegate() { finished++; });
+		// Untouched during the delay, then 0.25 s moves it half way at 2 per second.
+		PlayerLoop.RunFrames(2, 0.25f);
+		Assert.Equal(1f, tween.value);
+		float[] expected = { 0.4f, 0.6f, 0.4f, 0.2f, 0.4f, 0.6f };
+		foreach (float v in expected)
+		{
+			PlayerLoop.Step(0.25f);
+			Assert.Equal(v, tween.value, 5);
+		}
+		Assert.True(tween.enabled);
+		Assert.Equal(0, finished);
+	}
+
+	[Fact]
+	public void AutoChangeStartAlphaSetsLabelColourAndSpriteAlpha()
+	{
+		UILabel label = new GameObject("Label").AddComponent<UILabel>();
+		label.text = "hi";
+		label.gameObject.AddComponent<AutoChangeStartAlpha>().a = 51;
+		UISprite sprite = new GameObject("Sprite").AddComponent<UISprite>();
+		sprite.gameObject.AddComponent<AutoChangeStartAlpha>().a = 102;
+		PlayerLoop.Step(0.02f);
+		Assert.Equal(51 / 255f, label.color.a);
+		Assert.Equal(51 / 255f, label.geometry.cols[0].a);
+		Assert.Equal(102 / 255f, sprite.color.a);
+	}
+
+	[Fact]
+	public void LanguageSelectionListsKnownLanguagesAndSetsTheChoice()
+	{
+		string dir = Path.Combine(Path.GetTempPath(), "ngui-" + Guid.NewGuid().ToString("N"));
+		Directory.CreateDirectory(Path.Combine(dir, "Resources"));
+		try
+		{
+			File.WriteAllText(Path.Combine(dir, "Resources", "Localization.txt"), "KEY,English,Deutsch\nOK,OK,Gut\n");
+			Application.dataPath = dir;
+			Application.persistentDataPath = dir;
+			UIPopupList list = new GameObject("Language").AddComponent<UIPopupList>();
+			list.items.Add("old");
+			list.gameObject.AddComponent<LanguageSelection>();
+			PlayerLoop.Step(0.02f);
+			Assert.Equal(new[] { "English", "Deutsch" }, list.items);
+			Assert.Equal("English", list.value);
+			list.value = "Deutsch";
+			Assert.Equal("Deutsch", Localization.language);
+			list.value = "Klingon";
+			Assert.Equal("Deutsch", Localization.language);
+		}
+		finally
+		{
+			PlayerLoop.Reset();
+			Directory.Delete(dir, true);
+		}
+	}
+
+	[Fact]
+	public void SymbolViewPlacesAtlasEmoticonOverClearedPlaceholders()
+	{
+		UIAtlas atlas = new GameObject("Atlas").AddComponent<UIAtlas>();
+		foreach (string name in new[] { "smile", "wink" })
+		{
+			UISpriteData data = new UISpriteData();
+			data.name = name;
+			atlas.spriteList.Add(data);
+		}
+		int count = GameEmojiUtil.EmoCount;
+		UIAtlas before = GameEmojiUtil.EmoAtlas;
+		GameEmojiUtil.EmoAtlas = atlas;
+		GameEmojiUtil.EmoCount = 2;
+		try
+		{
+			UILabel label = new GameObject("Chat").AddComponent<UILabel>();
+			label.gameObject.AddComponent<TUISymbolView>();
+			string code = GameEmojiUtil.getGameStr(EmojiUtil.EmoCount + 1);
+			label.text = "[u]a" + code + "b[/u]";
+			PlayerLoop.Step(0.02f);
+
+			// Font size 16 without a font: "__" stands in; a, _, _ and b each get a glyph and an
+			// underline quad, and the two placeholders' four quads are made clear.
+			Assert.Equal("[u]a__b[/u]", label.processedText);
+			Assert.Equal(32, label.geometry.cols.size);
+			for (int i = 0; i < 32; i++)
+				Assert.Equal(i >= 8 && i < 24 ? 0f : 1f, label.geometry.cols[i].a);
+			UISprite emo = label.GetComponentInChildren<UISprite>();
+			Assert.Equal("wink", emo.spriteName);
+			Assert.Same(atlas, emo.atlas);
+			Assert.Equal(1, emo.depth);
+			Assert.Equal(30, emo.width);
+			Assert.Equal(new Vector3(-15, -10, 0), emo.transform.localPosition);
+
+			label.text = "";
+			PlayerLoop.Step(0.02f);
+			Assert.True(emo == null);
+		}
+		finally
+		{
+			GameEmojiUtil.EmoAtlas = before;
+			GameEmojiUtil.EmoCount = count;
+		}
+	}
+}

@@ -7,5 +7,14 @@ using LuaInterface;
 
 public struct LuaField
 {
-	public LuaField(string str, LuaCSFunction g, LuaCSFunction s) { }
+	public string name;
+	public LuaCSFunction getter;
+	public LuaCSFunction setter;
+
+	public LuaField(string str, LuaCSFunction g, LuaCSFunction s)
+	{
+		name = str;
+		getter = g;
+		setter = s;
+	}
 }

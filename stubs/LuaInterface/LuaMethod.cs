@@ -7,5 +7,12 @@ using LuaInterface;
 
 public struct LuaMethod
 {
-	public LuaMethod(string str, LuaCSFunction f) { }
+	public string name;
+	public LuaCSFunction func;
+
+	public LuaMethod(string str, LuaCSFunction f)
+	{
+		name = str;
+		func = f;
+	}
 }

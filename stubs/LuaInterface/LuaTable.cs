@@ -2,14 +2,33 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using UnityEngine;
 
 namespace LuaInterface
 {
-	public class LuaTable : IDisposable
+	public class LuaTable : LuaBase
 	{
-		public ICollection Keys { get { throw new NotImplementedException(); } }
-		public ICollection Values { get { throw new NotImplementedException(); } }
-		public void Dispose() { throw new NotImplementedException(); }
+		public LuaTable(int reference, LuaState state) : base(reference, state) { }
+
+		public ICollection Keys { get { return Collect(true); } }
+		public ICollection Values { get { return Collect(false); } }
+
+		/// <summary>
+		/// Keys and Values walk the table in the same order, so their items pair up.
+		/// </summary>
+		List<object> Collect(bool keys)
+		{
+			IntPtr L = state.L;
+			int oldTop = LuaDLL.lua_gettop(L);
+			Push(L);
+			LuaDLL.lua_pushnil(L);
+			List<object> list = new List<object>();
+			while (LuaDLL.lua_next(L, oldTop + 1) != 0)
+			{
+				list.Add(state.translator.GetVar(L, keys ? -2 : -1));
+				LuaDLL.lua_pop(L, 1);
+			}
+			LuaDLL.lua_settop(L, oldTop);
+			return list;
+		}
 	}
 }

@@ -114,4 +114,22 @@ public class NativeTests : IDisposable
 		small[8] = (byte)shorter;
 		Assert.Null(LZMA.Decompress(small));
 	}
+
+	// Job 25, emoji part: system emoji become the engine's "@dddd" codes the chat lexer reads, and come back.
+	[Fact]
+	public void EmojiConvertsBetweenSystemAndEngine()
+	{
+		string smile = char.ConvertFromUtf32(0x1F604);
+		string game = EmojiUtil.SystemToGame("hi " + smile + "\u2764\uFE0F@9999!");
+		Assert.Equal("hi @0000@0034@9999!", game);
+		var tokens = TUILex.tokenScanner(game);
+		Assert.Equal(new[] { 0, 34, 9999 }, tokens.FindAll(t => t.type == SecType.Emotion).ConvertAll(t => t.emoIndex));
+		Assert.Equal("hi \uE415\uE022@9999!", EmojiUtil.EngineToSystem(game, false));
+		Assert.Equal("hi " + smile + "\u2764@9999!", EmojiUtil.EngineToSystem(game, true));
+		Assert.Equal("hi !", EmojiUtil.removeSystemEmojis("hi " + smile + "\uE022!"));
+		Assert.Equal(34, EmojiUtil.GetEmojiIndex(0xE022));
+		Assert.Equal(34, EmojiUtil.GetEmojiIndex(0x2764));
+		Assert.Equal(-1, EmojiUtil.GetEmojiIndex('a'));
+		Assert.True(EmojiUtil.EmoCount > 34);
+	}
 }

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using LuaInterface;
 using UnityEngine;
 using Xunit;
 
@@ -10,6 +11,26 @@ public class NguiTests
 	{
 		PlayerLoop.Reset();
 		UIFactory.clear();
+		if (LuaScriptMgr.Instance != null) LuaScriptMgr.Instance.Destroy();
+	}
+
+	/// <summary>A Lua state whose OnEvent and mark(tag) functions append to the global 'calls'.</summary>
+	static void StartLua()
+	{
+		LuaScriptMgr.create();
+		LuaScriptMgr.lua.DoString("calls = '' function mark(tag) return function() calls = calls .. tag end end " +
+			"function OnEvent(code, text) calls = calls .. code .. ' ' .. tostring(text) .. ';' end");
+	}
+
+	static LuaFunction Mark(string tag)
+	{
+		LuaScriptMgr.lua.DoString("f" + tag + " = mark('" + tag + "')");
+		return LuaScriptMgr.lua.GetFunction("f" + tag);
+	}
+
+	static string Calls()
+	{
+		return (string)LuaScriptMgr.lua.DoString("local c = calls calls = '' return c")[0];
 	}
 
 	static GameObject Child(string name, GameObject parent)
@@ -189,6 +210,92 @@ public class NguiTests
 		}
 		Assert.True(tween.enabled);
 		Assert.Equal(0, finished);
+	}
+
+	[Fact]
+	public void LuaHelperHooksReachLuaFunctions()
+	{
+		StartLua();
+		TweenSliderValue tween = SliderTween(1);
+		tween.duration = 0.5f;
+		LuaHelper.SetTweenOnfinish(tween, Mark("F"));
+		LuaHelper.SetProgressBarValueChanged(tween.GetComponent<UIProgressBar>(), Mark("B"));
+		// The bar goes 1, 0, 0.5, 1; the next frame ends the tween.
+		PlayerLoop.RunFrames(3, 0.25f);
+		Assert.Equal("BBB", Calls());
+		PlayerLoop.RunFrames(3, 0.25f);
+		Assert.Equal("F", Calls());
+		LuaHelper.ClearTweenOnfinish(tween);
+		tween.ResetToBeginning();
+		tween.enabled = true;
+		PlayerLoop.RunFrames(4, 0.25f);
+		Assert.Equal("BBB", Calls());
+
+		UIScrollView view = new GameObject("View").AddComponent<UIScrollView>();
+		LuaHelper.SetScrollViewPressed(view, Mark("P"));
+		LuaHelper.SetScrollViewStartMoving(view, Mark("D"));
+		LuaHelper.SetScrollViewReleased(view, Mark("R"));
+		LuaHelper.SetScrollViewStopMoving(view, Mark("S"));
+		UICamera.Notify(view.gameObject, "OnPress", true);
+		UICamera.Notify(view.gameObject, "OnDrag", new Vector2(8, 0));
+		UICamera.Notify(view.gameObject, "OnDrag", new Vector2(8, 0));
+		UICamera.Notify(view.gameObject, "OnPress", false);
+		Assert.Equal("PDR", Calls());
+		PlayerLoop.RunFrames(20, 0.02f);
+		Assert.Equal("S", Calls());
+		Assert.Equal(24f, view.transform.localPosition.x, 1);
+
+		GameObject button = new GameObject("Button");
+		LuaFunction click = Mark("C");
+		UIEventListener.VoidDelegate del = LuaHelper.VoidDelegate(click);
+		UIEventListener.Get(button).onClick = del;
+		UICamera.Notify(button, "OnClick", null);
+		Assert.Equal("C", Calls());
+		LuaHelper.RemoveLuaFuncion(del);
+		Assert.True(click.isDisposed());
+		UICamera.Notify(button, "OnClick", null);
+		Assert.Equal("", Calls());
+	}
+
+	static CheatUI OpenCheat()
+	{
+		GameObject go = Child("Cheat", new GameObject("CheatPanel"));
+		go.AddComponent<UIInput>().label = Child("Text", go).AddComponent<UILabel>();
+		CheatUI cheat = go.AddComponent<CheatUI>();
+		cheat.buttonOkGo = Child("Ok", go);
+		cheat.BtBagUpgrade = UIEventListener.Get(Child("Bag", go));
+		PlayerLoop.Step(0.02f);
+		return cheat;
+	}
+
+	[Fact]
+	public void CheatCommandGoesToLuaAndBecomesTheNextDefault()
+	{
+		typeof(CheatUI).GetField("lastCommand", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
+		StartLua();
+		CheatUI cheat = OpenCheat();
+		UIInput input = cheat.GetComponent<UIInput>();
+		Assert.Equal("exp 0", input.label.text);
+		Assert.Equal(1, input.label.maxLineCount);
+		UICamera.Notify(cheat.BtBagUpgrade.gameObject, "OnClick", null);
+		Assert.Equal("-99 bagUpgrade;", Calls());
+		input.value = "[ff0000]gold 5[-]";
+		input.isSelected = true;
+		UICamera.Notify(cheat.buttonOkGo, "OnClick", null);
+		Assert.True(cheat == null);
+		Assert.Null((object)UIInput.selection);
+		Assert.Equal("-99 gold 5;", Calls());
+
+		cheat = OpenCheat();
+		input = cheat.GetComponent<UIInput>();
+		Assert.Equal("gold 5", input.value);
+		input.value = "a";
+		UICamera.Notify(cheat.buttonOkGo, "OnClick", null);
+		string batch = Calls();
+		Assert.StartsWith("-99 item 110101 20;-99 item 110201 20;", batch);
+		Assert.EndsWith("-99 item 110901 20;-99 item 111701 20;-99 item 111601 20;", batch);
+		Assert.Equal(11, batch.Split(';').Length - 1);
+		Assert.Equal("gold 5", OpenCheat().GetComponent<UIInput>().value);
 	}
 
 	[Fact]

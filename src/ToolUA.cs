@@ -6,5 +6,11 @@ using LuaInterface;
 
 public static class ToolUA
 {
-	public static int StrToInt(string str) { throw new NotImplementedException(); }
+	/// <summary>
+	/// "\uXXXX" to its code point (the four hex digits after the two-character prefix).
+	/// </summary>
+	public static int StrToInt(string str)
+	{
+		return Convert.ToInt32(str.Substring(2, 4), 16);
+	}
 }

@@ -1,13 +1,43 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.IO;
 using UnityEngine;
 using LuaInterface;
 
 public static class Util
 {
-	public static long GetTime() { throw new NotImplementedException(); }
-	public static int Random(int min, int max) { throw new NotImplementedException(); }
-	public static string md5(byte[] data) { throw new NotImplementedException(); }
-	public static string md5file(string file) { throw new NotImplementedException(); }
+	private static System.Random random = new System.Random();
+
+	/// <summary>
+	/// Milliseconds since 1970-01-01 UTC.
+	/// </summary>
+	public static long GetTime()
+	{
+		return DateTimeOffset.UtcNow.ToUnixTimeMilliseconds();
+	}
+
+	/// <summary>
+	/// A random int in [min, max).
+	/// </summary>
+	public static int Random(int min, int max)
+	{
+		return random.Next(min, max);
+	}
+
+	/// <summary>
+	/// MD5 as 32 lower-case hex digits, the form of the versions list.
+	/// </summary>
+	public static string md5(byte[] data)
+	{
+		return Convert.ToHexStringLower(System.Security.Cryptography.MD5.HashData(data));
+	}
+
+	public static string md5file(string file)
+	{
+		using (FileStream fs = File.OpenRead(file))
+		{
+			return Convert.ToHexStringLower(System.Security.Cryptography.MD5.HashData(fs));
+		}
+	}
 }

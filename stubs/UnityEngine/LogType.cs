@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine: UnityEngine.LogType (only the members the game calls).
+// Stand-in for the Unity engine: UnityEngine.LogType.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -8,6 +8,9 @@ namespace UnityEngine
 	public enum LogType
 	{
 		Error = 0,
+		Assert = 1,
+		Warning = 2,
+		Log = 3,
 		Exception = 4,
 	}
 }

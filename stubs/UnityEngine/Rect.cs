@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine: UnityEngine.Rect (only the members the game calls).
+// Stand-in for the Unity engine: UnityEngine.Rect.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -7,7 +7,18 @@ namespace UnityEngine
 {
 	public struct Rect
 	{
-		public Rect(float x, float y, float width, float height) { }
-		public bool Contains(Vector2 point) { throw new NotImplementedException(); }
+		public float x;
+		public float y;
+		public float width;
+		public float height;
+
+		public Rect(float x, float y, float width, float height) { this.x = x; this.y = y; this.width = width; this.height = height; }
+
+		public float xMax { get { return x + width; } }
+		public float yMax { get { return y + height; } }
+
+		public bool Contains(Vector2 point) { return point.x >= x && point.x < xMax && point.y >= y && point.y < yMax; }
+
+		public override string ToString() { return string.Format("(x:{0:F2}, y:{1:F2}, width:{2:F2}, height:{3:F2})", x, y, width, height); }
 	}
 }

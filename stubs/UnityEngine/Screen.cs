@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine: UnityEngine.Screen (only the members the game calls).
+// Stand-in for the Unity engine: UnityEngine.Screen (a window of a size the host chooses, 1280x720 by default).
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -7,12 +7,30 @@ namespace UnityEngine
 {
 	public static class Screen
 	{
-		public static int width { get { throw new NotImplementedException(); } }
-		public static int height { get { throw new NotImplementedException(); } }
-		public static ScreenOrientation orientation { get { throw new NotImplementedException(); } set { throw new NotImplementedException(); } }
-		public static bool autorotateToLandscapeLeft { get { throw new NotImplementedException(); } set { throw new NotImplementedException(); } }
-		public static bool autorotateToLandscapeRight { get { throw new NotImplementedException(); } set { throw new NotImplementedException(); } }
-		public static bool autorotateToPortrait { get { throw new NotImplementedException(); } set { throw new NotImplementedException(); } }
-		public static bool autorotateToPortraitUpsideDown { get { throw new NotImplementedException(); } set { throw new NotImplementedException(); } }
+		public static int width { get; private set; }
+		public static int height { get; private set; }
+		public static ScreenOrientation orientation { get; set; }
+		public static bool autorotateToLandscapeLeft { get; set; }
+		public static bool autorotateToLandscapeRight { get; set; }
+		public static bool autorotateToPortrait { get; set; }
+		public static bool autorotateToPortraitUpsideDown { get; set; }
+
+		static Screen()
+		{
+			ResetStatics();
+		}
+
+		public static void SetResolution(int width, int height, bool fullscreen)
+		{
+			Screen.width = width;
+			Screen.height = height;
+		}
+
+		static void ResetStatics()
+		{
+			SetResolution(1280, 720, false);
+			orientation = ScreenOrientation.LandscapeLeft;
+			autorotateToLandscapeLeft = autorotateToLandscapeRight = autorotateToPortrait = autorotateToPortraitUpsideDown = true;
+		}
 	}
 }

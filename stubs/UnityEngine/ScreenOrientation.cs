@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine: UnityEngine.ScreenOrientation (only the members the game calls).
+// Stand-in for the Unity engine: UnityEngine.ScreenOrientation.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -7,6 +7,10 @@ namespace UnityEngine
 {
 	public enum ScreenOrientation
 	{
+		Portrait = 1,
+		PortraitUpsideDown = 2,
+		LandscapeLeft = 3,
+		LandscapeRight = 4,
 		AutoRotation = 5,
 	}
 }

@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine: UnityEngine.Vector2 (only the members the game calls).
+// Stand-in for the Unity engine: UnityEngine.Vector2.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -9,11 +9,20 @@ namespace UnityEngine
 	{
 		public float x;
 		public float y;
-		public Vector2(float x, float y) { }
-		public static float Distance(Vector2 a, Vector2 b) { throw new NotImplementedException(); }
-		public static Vector2 operator +(Vector2 a, Vector2 b) { throw new NotImplementedException(); }
-		public static Vector2 operator /(Vector2 a, float d) { throw new NotImplementedException(); }
-		public static implicit operator Vector2(Vector3 v) { throw new NotImplementedException(); }
-		public static implicit operator Vector3(Vector2 v) { throw new NotImplementedException(); }
+
+		public Vector2(float x, float y) { this.x = x; this.y = y; }
+
+		public static Vector2 zero { get { return new Vector2(0, 0); } }
+		public float magnitude { get { return (float)Math.Sqrt(x * x + y * y); } }
+
+		public static float Distance(Vector2 a, Vector2 b) { return (a - b).magnitude; }
+		public static Vector2 operator +(Vector2 a, Vector2 b) { return new Vector2(a.x + b.x, a.y + b.y); }
+		public static Vector2 operator -(Vector2 a, Vector2 b) { return new Vector2(a.x - b.x, a.y - b.y); }
+		public static Vector2 operator *(Vector2 a, float d) { return new Vector2(a.x * d, a.y * d); }
+		public static Vector2 operator /(Vector2 a, float d) { return new Vector2(a.x / d, a.y / d); }
+		public static implicit operator Vector2(Vector3 v) { return new Vector2(v.x, v.y); }
+		public static implicit operator Vector3(Vector2 v) { return new Vector3(v.x, v.y, 0); }
+
+		public override string ToString() { return string.Format("({0:F1}, {1:F1})", x, y); }
 	}
 }

@@ -1,0 +1,33 @@
+// Stand-in for the Unity engine: the attributes scripts carry (HideInInspector, Range, RequireComponent, AddComponentMenu).
+using System;
+using System.Collections;
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+	public sealed class HideInInspector : Attribute
+	{
+	}
+
+	public sealed class RangeAttribute : Attribute
+	{
+		public readonly float min;
+		public readonly float max;
+
+		public RangeAttribute(float min, float max) { this.min = min; this.max = max; }
+	}
+
+	// AddComponent adds the required component first when it is missing.
+	[AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
+	public sealed class RequireComponent : Attribute
+	{
+		public Type m_Type0;
+
+		public RequireComponent(Type requiredComponent) { m_Type0 = requiredComponent; }
+	}
+
+	public sealed class AddComponentMenu : Attribute
+	{
+		public AddComponentMenu(string menuName) { }
+	}
+}

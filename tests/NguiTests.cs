@@ -1,0 +1,314 @@
+using System;
+using System.IO;
+using LuaInterface;
+using UnityEngine;
+using Xunit;
+
+// Jobs 23, 24, 25, 28 (CheatUI), 29 (AutoChangeStartAlpha) and 31 on the NGUI replacement.
+public class NguiTests
+{
+	public NguiTests()
+	{
+		PlayerLoop.Reset();
+		UIFactory.clear();
+		if (LuaScriptMgr.Instance != null) LuaScriptMgr.Instance.Destroy();
+	}
+
+	/// <summary>A Lua state whose OnEvent and mark(tag) functions append to the global 'calls'.</summary>
+	static void StartLua()
+	{
+		LuaScriptMgr.create();
+		LuaScriptMgr.lua.DoString("calls = '' function mark(tag) return function() calls = calls .. tag end end " +
+			"function OnEvent(code, text) calls = calls .. code .. ' ' .. tostring(text) .. ';' end");
+	}
+
+	static LuaFunction Mark(string tag)
+	{
+		LuaScriptMgr.lua.DoString("f" + tag + " = mark('" + tag + "')");
+		return LuaScriptMgr.lua.GetFunction("f" + tag);
+	}
+
+	static string Calls()
+	{
+		return (string)LuaScriptMgr.lua.DoString("local c = calls calls = '' return c")[0];
+	}
+
+	static GameObject Child(string name, GameObject parent)
+	{
+		GameObject go = new GameObject(name);
+		go.transform.parent = parent.transform;
+		return go;
+	}
+
+	[Fact]
+	public void UIFactoryReusesCopiesAndParksSubUIsInCache()
+	{
+		GameObject prefab = new GameObject("Item");
+		GameObject root = new GameObject("Root");
+		GameObject a = UIFactory.spawn(prefab, root.transform, null);
+		Assert.Equal(root.transform, a.transform.parent);
+		Assert.NotSame(a, UIFactory.spawn(prefab, root.transform, null));
+		a.SetActive(false);
+		Assert.Same(a, UIFactory.spawn(prefab, root.transform, null));
+		Assert.True(a.activeSelf);
+
+		GameObject main = Child("Main", root);
+		GameObject cache = Child("cache_xxx", main);
+		cache.SetActive(false);
+		GameObject sub = UIFactory.spawn(prefab, main.transform, main);
+		UIFactory.deSpawnUI(main);
+		Assert.False(main.activeSelf);
+		Assert.Equal(cache.transform, sub.transform.parent);
+		Assert.False(sub.activeSelf);
+		main.SetActive(true);
+		Assert.Same(sub, UIFactory.spawn(prefab, main.transform, main));
+		Assert.Equal(main.transform, sub.transform.parent);
+		Assert.True(sub.activeInHierarchy);
+
+		UIFactory.destroy(sub);
+		Assert.False(UIFactory.isCache(sub));
+		PlayerLoop.Step(0.02f);
+		Assert.True(sub == null);
+		Assert.True(UIFactory.isCache(a));
+		UIFactory.clear();
+		Assert.False(UIFactory.isCache(a));
+	}
+
+	[Fact]
+	public void GridAndChildrenHelpersParkPooledChildrenAndDestroyTheRest()
+	{
+		GameObject prefab = new GameObject("Cell");
+		GameObject panel = new GameObject("Panel");
+		GameObject cache = Child("cache_xxx", panel);
+		UIGrid grid = Child("Grid", panel).AddComponent<UIGrid>();
+		grid.hideInactive = true;
+		GameObject pooled = UIFactory.spawn(prefab, grid.transform, null);
+		GameObject plain = Child("Plain", grid.gameObject);
+		LuaHelper.UIGridClearCache(grid, panel);
+		Assert.False(grid.hideInactive);
+		Assert.Equal(0, grid.transform.childCount);
+		Assert.Equal(cache.transform, pooled.transform.parent);
+		Assert.False(pooled.activeSelf);
+		Assert.True(plain == null);
+		Assert.Same(pooled, UIFactory.spawn(prefab, grid.transform, null));
+
+		Child("Plain2", grid.gameObject);
+		LuaHelper.ClearAllChildrenCache(grid.gameObject, panel);
+		Assert.Equal(cache.transform, pooled.transform.parent);
+		Assert.Equal(1, grid.transform.childCount);
+		PlayerLoop.Step(0.02f);
+		Assert.Equal(0, grid.transform.childCount);
+
+		Child("A", grid.gameObject);
+		LuaHelper.ClearAllChildren(grid.gameObject);
+		Assert.Equal(1, grid.transform.childCount);
+		PlayerLoop.Step(0.02f);
+		Assert.Equal(0, grid.transform.childCount);
+		Child("B", grid.gameObject);
+		LuaHelper.ClearAllChildrenImmediate(grid.gameObject);
+		Assert.Equal(0, grid.transform.childCount);
+		Child("C", grid.gameObject);
+		LuaHelper.UIGridClear(grid);
+		Assert.Equal(0, grid.transform.childCount);
+	}
+
+	[Fact]
+	public void LuaHelperGraysAnchorsAndAlignsWidgets()
+	{
+		GameObject root = new GameObject("UIRoot");
+		root.AddComponent<UIRoot>();
+		GameObject panel = Child("Panel", root);
+		panel.transform.localPosition = new Vector3(10, 20, 0);
+		UISprite sprite = Child("Icon", panel).AddComponent<UISprite>();
+		sprite.transform.localPosition = new Vector3(1, 2, 0);
+		sprite.color = new Color(1, 0, 0, 0.5f);
+		UIButton button = sprite.gameObject.AddComponent<UIButton>();
+		button.hover = new Color(1, 1, 0, 0.25f);
+		LuaHelper.ChangeGray(panel, true);
+		Assert.Equal(new Color(0, 0, 0, 0.5f), sprite.color);
+		Assert.Equal(new Color(0, 0, 0, 0.25f), button.hover);
+		Assert.Equal(new Color(0, 0, 0, 0.5f), button.defaultColor);
+		Assert.Equal(new Vector3(11, 22, 0), LuaHelper.GetNGUIFullScreenPos(sprite.gameObject));
+
+		UIWidget frame = panel.AddComponent<UIWidget>();
+		frame.width = 200;
+		Vector4 offsets = new Vector4();
+		offsets.x = 10;
+		offsets.y = 5;
+		offsets.z = -10;
+		offsets.w = -5;
+		LuaHelper.SetAnchor(sprite.gameObject, panel, offsets);
+		Assert.Equal(180, sprite.width);
+		Assert.Equal(90, sprite.height);
+		Assert.Equal(new Vector3(10, 20, 0), sprite.transform.position);
+		panel.transform.localPosition = new Vector3(30, 20, 0);
+		PlayerLoop.Step(0.02f);
+		Assert.Equal(new Vector3(30, 20, 0), sprite.transform.position);
+
+		UILabel label = Child("Label", root).AddComponent<UILabel>();
+		label.pivot = UIWidget.Pivot.Left;
+		label.text = "ab";
+		LuaHelper.SetLabelAlignment(label, 5);
+		PlayerLoop.Step(0.02f);
+		Assert.Equal(84f, label.geometry.verts[0].x);
+		LuaHelper.SetLabelAlignment(label, 2);
+		PlayerLoop.Step(0.02f);
+		Assert.Equal(42f, label.geometry.verts[0].x);
+	}
+
+	static TweenSliderValue SliderTween(int style)
+	{
+		GameObject go = new GameObject("Bar");
+		go.AddComponent<UISlider>();
+		TweenSliderValue tween = go.AddComponent<TweenSliderValue>();
+		LuaHelper.SetTweenStyle(tween, style);
+		return tween;
+	}
+
+	[Fact]
+	public void SliderTweenFinishesOnceThenLoopsAsSet()
+	{
+		// Real time starts counting on the first frame, so at 0.25 s a frame a one-second tween
+		// reaches 1 on the fifth and ends on the sixth.
+		TweenSliderValue tween = SliderTween(1);
+		int finished = 0;
+		tween.SetOnFinished(delegate() { finished++; });
+		tween.SetLoopOnFinished(0.5f, 1f, 0.5f);
+		PlayerLoop.RunFrames(3, 0.25f);
+		Assert.Equal(0.5f, tween.value, 5);
+		PlayerLoop.RunFrames(2, 0.25f);
+		Assert.Equal(1f, tween.value, 5);
+		Assert.Equal(0, finished);
+		PlayerLoop.Step(0.25f);
+		Assert.Equal(1, finished);
+		Assert.Equal(UITweener.Style.Loop, tween.style);
+		Assert.Equal(0.5f, tween.value, 5);
+		PlayerLoop.RunFrames(3, 0.25f);
+		Assert.Equal(0.75f, tween.value, 5);
+		Assert.Equal(1, finished);
+		Assert.True(tween.enabled);
+	}
+
+	[Fact]
+	public void PingPongTweenTurnsBackAndNeverFinishes()
+	{
+		TweenSliderValue tween = SliderTween(3);
+		tween.from = 0.2f;
+		tween.to = 0.6f;
+		tween.duration = 0.5f;
+		tween.delay = 0.5f;
+		int finished = 0;
+		tween.SetOnFinished(delegate() { finished++; });
+		// Untouched during the delay, then 0.25 s moves it half way at 2 per second.
+		PlayerLoop.RunFrames(2, 0.25f);
+		Assert.Equal(1f, tween.value);
+		float[] expected = { 0.4f, 0.6f, 0.4f, 0.2f, 0.4f, 0.6f };
+		foreach (float v in expected)
+		{
+			PlayerLoop.Step(0.25f);
+			Assert.Equal(v, tween.value, 5);
+		}
+		Assert.True(tween.enabled);
+		Assert.Equal(0, finished);
+	}
+
+	[Fact]
+	public void LuaHelperHooksReachLuaFunctions()
+	{
+		StartLua();
+		TweenSliderValue tween = SliderTween(1);
+		tween.duration = 0.5f;
+		LuaHelper.SetTweenOnfinish(tween, Mark("F"));
+		LuaHelper.SetProgressBarValueChanged(tween.GetComponent<UIProgressBar>(), Mark("B"));
+		// The bar goes 1, 0, 0.5, 1; the next frame ends the tween.
+		PlayerLoop.RunFrames(3, 0.25f);
+		Assert.Equal("BBB", Calls());
+		PlayerLoop.RunFrames(3, 0.25f);
+		Assert.Equal("F", Calls());
+		LuaHelper.ClearTweenOnfinish(tween);
+		tween.ResetToBeginning();
+		tween.enabled = true;
+		PlayerLoop.RunFrames(4, 0.25f);
+		Assert.Equal("BBB", Calls());
+
+		UIScrollView view = new GameObject("View").AddComponent<UIScrollView>();
+		LuaHelper.SetScrollViewPressed(view, Mark("P"));
+		LuaHelper.SetScrollViewStartMoving(view, Mark("D"));
+		LuaHelper.SetScrollViewReleased(view, Mark("R"));
+		LuaHelper.SetScrollViewStopMoving(view, Mark("S"));
+		UICamera.Notify(view.gameObject, "OnPress", true);
+		UICamera.Notify(view.gameObject, "OnDrag", new Vector2(8, 0));
+		UICamera.Notify(view.gameObject, "OnDrag", new Vector2(8, 0));
+		UICamera.Notify(view.gameObject, "OnPress", false);
+		Assert.Equal("PDR", Calls());
+		PlayerLoop.RunFrames(20, 0.02f);
+		Assert.Equal("S", Calls());
+		Assert.Equal(24f, view.transform.localPosition.x, 1);
+
+		GameObject button = new GameObject("Button");
+		LuaFunction click = Mark("C");
+		UIEventListener.VoidDelegate del = LuaHelper.VoidDelegate(click);
+		UIEventListener.Get(button).onClick = del;
+		UICamera.Notify(button, "OnClick", null);
+		Assert.Equal("C", Calls());
+		LuaHelper.RemoveLuaFuncion(del);
+		Assert.True(click.isDisposed());
+		UICamera.Notify(button, "OnClick", null);
+		Assert.Equal("", Calls());
+	}
+
+	static CheatUI OpenCheat()
+	{
+		GameObject go = Child("Cheat", new GameObject("CheatPanel"));
+		go.AddComponent<UIInput>().label = Child("Text", go).AddComponent<UILabel>();
+		CheatUI cheat = go.AddComponent<CheatUI>();
+		cheat.buttonOkGo = Child("Ok", go);
+		cheat.BtBagUpgrade = UIEventListener.Get(Child("Bag", go));
+		PlayerLoop.Step(0.02f);
+		return cheat;
+	}
+
+	[Fact]
+	public void CheatCommandGoesToLuaAndBecomesTheNextDefault()
+	{
+		typeof(CheatUI).GetField("lastCommand", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
+		StartLua();
+		CheatUI cheat = OpenCheat();
+		UIInput input = cheat.GetComponent<UIInput>();
+		Assert.Equal("exp 0", input.label.text);
+		Assert.Equal(1, input.label.maxLineCount);
+		UICamera.Notify(cheat.BtBagUpgrade.gameObject, "OnClick", null);
+		Assert.Equal("-99 bagUpgrade;", Calls());
+		input.value = "[ff0000]gold 5[-]";
+		input.isSelected = true;
+		UICamera.Notify(cheat.buttonOkGo, "OnClick", null);
+		Assert.True(cheat == null);
+		Assert.Null((object)UIInput.selection);
+		Assert.Equal("-99 gold 5;", Calls());
+
+		cheat = OpenCheat();
+		input = cheat.GetComponent<UIInput>();
+		Assert.Equal("gold 5", input.value);
+		input.value = "a";
+		UICamera.Notify(cheat.buttonOkGo, "OnClick", null);
+		string batch = Calls();
+		Assert.StartsWith("-99 item 110101 20;-99 item 110201 20;", batch);
+		Assert.EndsWith("-99 item 110901 20;-99 item 111701 20;-99 item 111601 20;", batch);
+		Assert.Equal(11, batch.Split(';').Length - 1);
+		Assert.Equal("gold 5", OpenCheat().GetComponent<UIInput>().value);
+	}
+
+	[Fact]
+	public void AutoChangeStartAlphaSetsLabelColourAndSpriteAlpha()
+	{
+		UILabel label = new GameObject("Label").AddComponent<UILabel>();
+		label.text = "hi";
+		label.gameObject.AddComponent<AutoChangeStartAlpha>().a = 51;
+		UISprite sprite = new GameObject("Sprite").AddComponent<UISprite>();
+		sprite.gameObject.AddComponent<AutoChangeStartAlpha>().a = 102;
+		PlayerLoop.Step(0.02f);
+		Assert.Equal(51 / 255f, label.color.a);
+		Assert.Equal(51 / 255f, label.geometry.cols[0].a);
+		Assert.Equal(102 / 255f, sprite.color.a);
+	}
+}

@@ -48,6 +48,7 @@ public class BundleTests : IDisposable
 		assets["Pub/dp_ghost_.unz"] = Bundle("ghost", "ghost:\n");
 		assets["Pub/keep.unz"] = Bundle("keep", "keep:\n");
 		assets["Font/GameFont.unz"] = Bundle("GameFont", "GameFont:\n");
+		assets["Tex/ui_tex.unz"] = Zip(("ui_tex.png", Encoding.Latin1.GetBytes("\x89PNG\r\n\x1a\n\0\0\0\rIHDR\0\0\0\x03\0\0\0\x01")));
 		assets["Scenes/Town.unz"] = Zip(("Town.unity", Bytes("TownHall:\n")));
 		assets["Lua/luascripts.dat"] = Package(("main.lua", "print('v1')"), ("../evil.lua", "x"));
 	}
@@ -158,7 +159,7 @@ public class BundleTests : IDisposable
 	}
 
 	// Dependencies: hero needs common and caches its atlas textures; extra is listed here but in no versions.xml;
-	// material ui_mat takes _MainTex from ui_tex; one dynamic font bundle and one keep bundle.
+	// material ui_mat takes _MainTex from the bundle Tex/ui_tex; one dynamic font bundle and one keep bundle.
 	static byte[] ClientFiles()
 	{
 		MemoryStream ms = new MemoryStream();
@@ -181,7 +182,7 @@ public class BundleTests : IDisposable
 		w.WriteUTF("ui_mat");
 		w.Write((byte)1);
 		w.WriteUTF("_MainTex");
-		w.WriteUTF("ui_tex");
+		w.WriteUTF("Tex/ui_tex");
 		w.WriteInt(1);
 		w.WriteUTF("GameFont");
 		w.WriteUTF("Font/GameFont");
@@ -332,7 +333,9 @@ public class BundleTests : IDisposable
 		hero.GetComponentInChildren<UISprite>().atlas = atlas;
 		Assert.True(AssetBundleManager.ContainsCachedTexture("hero"));
 		AssetBundleManager.LoadCachedTexture(hero, "hero");
-		Assert.Equal("ui_tex", atlas.spriteMaterial.GetTexture("_MainTex").name);
+		Texture tex = atlas.spriteMaterial.GetTexture("_MainTex");
+		Assert.Equal("ui_tex", tex.name);
+		Assert.Equal(3, tex.width);
 	}
 
 	[Fact]

@@ -434,8 +434,6 @@ public static class GameConfig
                 uid = null;
             }
         }
-        // getMacAddress returns empty rather than null on failure, and an empty string is never
-        // nulled, so the file fallback below is reached only when a "000000" id was rejected.
         if (uid == null || uid.Length < 5)
         {
             uid = getMacAddress();
@@ -444,7 +442,8 @@ public static class GameConfig
                 uid = null;
             }
         }
-        if (uid == null)
+        // getMacAddress returns empty rather than null on failure: a short id falls through too.
+        if (uid == null || uid.Length < 5)
         {
             string path = Path.Combine(Application.persistentDataPath, "clientserial.data");
             if (!File.Exists(path))

@@ -1,0 +1,131 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+// Jobs 32 (globals and events), 35 (utilities), 34 (device calls) and the lexer part of 25 (chat markup).
+public class CoreTests : IDisposable
+{
+	readonly string dir = Path.Combine(Path.GetTempPath(), "core-tests-" + Guid.NewGuid().ToString("N"));
+	readonly List<string> logs = new List<string>();
+
+	public CoreTests()
+	{
+		PlayerLoop.Reset();
+		Application.persistentDataPath = dir;
+		Application.logMessageReceived += (text, stack, type) => logs.Add(type + ": " + text);
+		GameConfig.LogMode = true;
+		EventManager.clearEvent(7001);
+	}
+
+	public void Dispose()
+	{
+		PlayerLoop.Reset();
+		if (Directory.Exists(dir))
+			Directory.Delete(dir, true);
+	}
+
+	[Fact]
+	public void GlobalValueIsReplacedAndAMissingKeyGivesEmptyWithAWarning()
+	{
+		HCGlobal.setGlobalValue("core.key", "one");
+		HCGlobal.setGlobalValue("core.key", "two");
+		Assert.Equal("two", HCGlobal.getGlobalValue("core.key"));
+		Assert.Contains("Warning: key:core.key new value:two", logs);
+		Assert.Equal("", HCGlobal.getGlobalValue("core.missing"));
+		Assert.Contains("Warning: GlobalTable not contains key:core.missing", logs);
+	}
+
+	[Fact]
+	public void AsciiEncodingAndUnicodeEscapes()
+	{
+		Assert.Equal("%41%7A%20%31", GameConfig.encodeASCII("Az 1"));
+		Assert.Equal("A\u4e2dB\u00e9", GameConfig.decodeASCII("A\\u4e2dB\\u00E9"));
+		// An escape too short at the end is copied as it is.
+		Assert.Equal("x\u0041\\u12", GameConfig.decodeASCII("x\\u0041\\u12"));
+	}
+
+	[Fact]
+	public void ClientSerialFallsBackToAGeneratedIdThatIsStoredAndReused()
+	{
+		SystemInfo.deviceUniqueIdentifier = "n/a";
+		string first = GameConfig.getClientSerial();
+		Assert.Matches("^auto[0-9]{14,}$", first);
+		Assert.Equal(first, File.ReadAllText(Path.Combine(dir, "clientserial.data")));
+		Assert.Equal(first, GameConfig.getClientSerial());
+
+		SystemInfo.deviceUniqueIdentifier = "0123456789abcdef";
+		Assert.Equal("0123456789abcdef", GameConfig.getClientSerial());
+	}
+
+	[Fact]
+	public void LongFromTwoHalvesAndTimeZone()
+	{
+		Assert.Equal(0x00000001FFFFFFFFL, LuaHelper.genLong(1, -1));
+		Assert.Equal(-4294967296L + 5, LuaHelper.genLong(-1, 5));
+		Assert.Equal(TimeZoneInfo.Local.GetUtcOffset(DateTime.Now).Hours, LuaHelper.getTimeZoneOffset());
+	}
+
+	[Fact]
+	public void SeededGeneratorRepeatsItsSequence()
+	{
+		var a = new RandomLop(20160727);
+		var b = new RandomLop();
+		b.setSeed(20160727);
+		for (int i = 0; i < 50; i++)
+		{
+			int n = a.nextInt(6);
+			Assert.Equal(n, b.nextInt(6));
+			Assert.InRange(n, 0, 5);
+		}
+		Assert.Equal(a.nextInt(), b.nextInt());
+		Assert.Equal(a.getCount(3, 5), b.getCount(3, 5));
+		Assert.Equal(a.hit(1, 2), b.hit(1, 2));
+		Assert.Equal(53, a.getIndex());
+		// java.util.Random's sequence for seed 42.
+		a.setSeed(42);
+		Assert.Equal(0, a.nextInt(10));
+		Assert.Equal(3, a.nextInt(10));
+		Assert.Equal(-1170105035, new RandomLop(42).nextInt());
+	}
+
+	[Fact]
+	public void ArithmeticWithPrecedenceAndParentheses()
+	{
+		Assert.Equal(14, MathUtil.Calucate("2 + 3 * 4"));
+		Assert.Equal(20, MathUtil.Calucate("(2+3)*4"));
+		Assert.Equal(-2.5, MathUtil.Calucate("10 / -4"));
+		Assert.Equal(1, MathUtil.Calucate("8 - 4 - 3"));
+		Assert.Throws<FormatException>(() => MathUtil.Calucate("(1 + 2"));
+	}
+
+	[Fact]
+	public void DeviceCallsGiveTheDefaultsAndWarnOffADevice()
+	{
+		Assert.Equal("com.pip.lop", GameConfig.getPackageName());
+		Assert.Equal("", GameConfig.getPhoneNumber());
+		Assert.Equal("", GameConfig.getLocalLanguage());
+		LuaHelper.InvokeCmd("cmd", "p");
+		Assert.Equal(4, logs.FindAll(l => l.StartsWith("Warning:") && l.Contains("JNI")).Count);
+		Assert.Contains("Log: getPackageName = com.pip.lop", logs);
+	}
+
+	[Fact]
+	public void ChatMarkupIsCleanedAndLexed()
+	{
+		Assert.Equal("[b]x] [y", TUILex.clearStr("[[b]]x]] [[y"));
+		string text = "[u]hi[/u]  @0007[ff0000]a[-][b]b[/b][s]c[/s][i]d[/i][12345]@12x";
+		List<EmoToken> tokens = TUILex.tokenScanner(text);
+		var seen = new List<string>();
+		foreach (EmoToken t in tokens)
+		{
+			Assert.Equal(t.value, text.Substring(t.index, t.length));
+			seen.Add(t.type + ":" + t.value);
+		}
+		Assert.Equal(new[] { "UnderLineIn:[u]", "UnderLineOut:[/u]", "Space:  ", "Emotion:@0007", "ColorIn:[ff0000]", "ColorOut:[-]",
+			"BoldIn:[b]", "BoldOut:[/b]", "DelLineIn:[s]", "DelLineOut:[/s]", "ItalicIn:[i]", "ItalicOut:[/i]" }, seen);
+		Assert.Equal(7, tokens[3].emoIndex);
+		Assert.Empty(TUILex.tokenScanner("plain@12x[q]  "));
+	}
+}

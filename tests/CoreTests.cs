@@ -22,6 +22,7 @@ public class CoreTests : IDisposable
 	public void Dispose()
 	{
 		PlayerLoop.Reset();
+		GameMain.Instance = null;
 		if (Directory.Exists(dir))
 			Directory.Delete(dir, true);
 	}
@@ -35,6 +36,32 @@ public class CoreTests : IDisposable
 		Assert.Contains("Warning: key:core.key new value:two", logs);
 		Assert.Equal("", HCGlobal.getGlobalValue("core.missing"));
 		Assert.Contains("Warning: GlobalTable not contains key:core.missing", logs);
+	}
+
+	[Fact]
+	public void EventHandlersRunPerRegistrationAndSurviveAThrowingOne()
+	{
+		// A logged error is also reported as a user-action step through GameMain; an inactive one starts no request.
+		var host = new GameObject("GameMain");
+		host.SetActive(false);
+		GameMain.Instance = host.AddComponent<GameMain>();
+		var got = new List<string>();
+		Callback counting = args => got.Add(args == null ? "null" : (string)args[0]);
+		Callback throwing = args => { throw new InvalidOperationException("handler failed"); };
+		EventManager.addEvent(7001, counting);
+		EventManager.addEvent(7001, throwing);
+		EventManager.addEvent(7001, counting);
+		EventManager.sendEvent(7001, new object[] { "a" });
+		Assert.Equal(new[] { "a", "a" }, got);
+		Assert.Contains(logs, l => l.StartsWith("Error: EventCode=7001") && l.Contains("handler failed"));
+
+		EventManager.removeEvent(7001, counting);
+		EventManager.removeEvent(7001, throwing);
+		EventManager.sendEvent(7001);
+		Assert.Equal(new[] { "a", "a", "null" }, got);
+		EventManager.removeEvent(7001, counting);
+		EventManager.sendEvent(7001);
+		Assert.Equal(3, got.Count);
 	}
 
 	[Fact]

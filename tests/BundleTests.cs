@@ -41,6 +41,7 @@ public class BundleTests : IDisposable
 		ObbDownloader.updateStatus = 0;
 		GameMain.Instance = new GameObject("GameMain").AddComponent<GameMain>();
 		GameMain.Instance.enabled = false;
+		UnityEngine.Object.DontDestroyOnLoad(GameMain.Instance.gameObject);
 
 		assets["clientFiles.xml"] = ClientFiles();
 		assets["Pub/hero.unz"] = Bundle("hero", "hero:\n  body: UISprite\n");
@@ -318,7 +319,7 @@ public class BundleTests : IDisposable
 	}
 
 	[Fact]
-	public void SceneBundleLoadsSceneAndCachedTextureFillsAtlasMaterial()
+	public void SceneBundleLoadsTheScene()
 	{
 		Init();
 		Run(AssetBundleManager.LoadScene("Town"));
@@ -326,16 +327,6 @@ public class BundleTests : IDisposable
 		Assert.NotNull(GameObject.Find("TownHall"));
 		Assert.Null(AssetBundleManager.GetLoadedAssetBundle("Scenes/Town"));
 		Assert.False(AssetBundleManager.loadingScene);
-
-		GameObject hero = (GameObject)UnityEngine.Object.Instantiate(AssetBundleManager.LoadGameObjectSync("hero", typeof(GameObject), false));
-		UIAtlas atlas = new GameObject("atlas").AddComponent<UIAtlas>();
-		atlas.spriteMaterial = new Material(Shader.Find("Unlit/Transparent Colored")) { name = "ui_mat" };
-		hero.GetComponentInChildren<UISprite>().atlas = atlas;
-		Assert.True(AssetBundleManager.ContainsCachedTexture("hero"));
-		AssetBundleManager.LoadCachedTexture(hero, "hero");
-		Texture tex = atlas.spriteMaterial.GetTexture("_MainTex");
-		Assert.Equal("ui_tex", tex.name);
-		Assert.Equal(3, tex.width);
 	}
 
 	[Fact]

@@ -49,8 +49,10 @@ function LuaComponentOnPressed(script, id, pressed) call(id, "OnPress", pressed)
 function LuaComponentOnDisable(script, id) call(id, "OnDisable") end
 
 function LuaComponentOnDestroy(script, id)
-	call(id, "OnDestroy")
-	LuaObjects[id] = nil
+	if id then
+		call(id, "OnDestroy")
+		LuaObjects[id] = nil
+	end
 end
 
 local function broadcast(method, ...)

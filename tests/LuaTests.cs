@@ -1,0 +1,287 @@
+using System;
+using System.Collections;
+using System.IO;
+using System.Net;
+using System.Reflection;
+using System.Runtime.InteropServices;
+using System.Threading.Tasks;
+using LuaInterface;
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// The Lua bridge through the game's own code. The state lives once per process: each test runs the
+/// main script again over a temp Lua folder holding the shipped scripts and those of tests/Lua.
+/// </summary>
+public class LuaTests : IDisposable
+{
+	readonly string dir = Path.Combine(Path.GetTempPath(), "luatests-" + Guid.NewGuid().ToString("N"));
+
+	public LuaTests()
+	{
+		PlayerLoop.Reset();
+		string root = AppContext.BaseDirectory;
+		while (!File.Exists(Path.Combine(root, "Game.sln")))
+		{
+			root = Path.GetDirectoryName(root);
+		}
+		string lua = Path.Combine(dir, "StreamingAssets", "Lua");
+		foreach (string from in new[] { Path.Combine(root, "Data", "StreamingAssets", "Lua"), Path.Combine(root, "tests", "Lua") })
+		{
+			foreach (string file in Directory.GetFiles(from, "*.lua", SearchOption.AllDirectories))
+			{
+				string to = Path.Combine(lua, Path.GetRelativePath(from, file));
+				Directory.CreateDirectory(Path.GetDirectoryName(to));
+				File.Copy(file, to);
+			}
+		}
+		Application.dataPath = dir;
+		GameConfig.LocalMode = true;
+		typeof(GameConfig).GetField("_luapath", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+		GameMain.loadedOK = false;
+		LuaScriptMgr.create();
+		LuaScriptMgr.Instance.Start();
+	}
+
+	public void Dispose()
+	{
+		PlayerLoop.Reset();
+		GameMain.Instance = null;
+		GameMain.loadedOK = false;
+		Directory.Delete(dir, true);
+	}
+
+	static object[] Run(string module, params object[] args)
+	{
+		LuaFunction run = (LuaFunction)LuaScriptMgr.lua.DoString("return require('" + module + "')")[0];
+		return run.Call(args);
+	}
+
+	static string Eval(string chunk)
+	{
+		return (string)LuaScriptMgr.lua.DoString("return " + chunk)[0];
+	}
+
+	[Fact]
+	public void ScriptComponentsGetTheirHooksOnce()
+	{
+		GameObject param = new GameObject("param");
+		LuaComponent.PreLuaScript = "";
+		GameObject template = new GameObject("template");
+		LuaComponent t = template.AddComponent<LuaComponent>();
+		t.luaScript = "test/probe";
+		t.luaTag = "tagA";
+		t.isAlert = true;
+		t.luaGoParams = new UnityEngine.Object[] { param };
+		t.monoBehaviours = new MonoBehaviour[] { t };
+		t.awakeDone = false;
+		GameObject go = (GameObject)UnityEngine.Object.Instantiate(template);
+		t.luaScript = "";
+		LuaComponent lc = go.GetComponent<LuaComponent>();
+		PlayerLoop.Step(0.02f);
+		typeof(LuaComponent).GetMethod("OnPress", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(lc, new object[] { true });
+		go.SetActive(false);
+		UnityEngine.Object.DestroyImmediate(go);
+		lc.OnDestroy();
+		Assert.Equal("Awake tagA true 1 1;OnEnable;Start;OnPress true;OnDisable;OnDestroy", Eval("table.concat(ProbeLog, ';')"));
+		object[] passed = LuaScriptMgr.lua.DoString("return ProbeParams[1], ProbeBehaviours[1]");
+		Assert.Same(param, passed[0]);
+		Assert.Same(t, passed[1]);
+		Assert.Equal("test.probe", lc.luaFullTypeName);
+
+		// A UIBase keeps its opening tweens, disables the others and replays the opening ones a frame later.
+		GameObject panel = new GameObject("panel");
+		GameObject child = new GameObject("tweens");
+		child.transform.parent = panel.transform;
+		TweenTransform open = child.AddComponent<TweenTransform>();
+		open.uiEffect = UITweener.UIEffect.OpenUI;
+		open.delay = 0.2f;
+		TweenTransform other = child.AddComponent<TweenTransform>();
+		other.uiEffect = (UITweener.UIEffect)2;
+		LuaComponent.PreLuaScript = "test/probe";
+		UIBase ui = panel.AddComponent<UIBase>();
+		PlayerLoop.Step(0.02f);
+		Assert.Equal(new UITweener[] { open }, ui.openTweens);
+		Assert.False(other.enabled);
+		Assert.Equal(0.3f, open.delay, 3);
+
+		GameObject added = new GameObject("added");
+		LuaFunction cs = (LuaFunction)LuaScriptMgr.lua.DoString(@"return function(go, panel)
+			local id = cs.AddLuaComponent(go, 'test/probe')
+			return id, cs.GetLuaComponent(go, 'test.probe'), LuaObjects[id].gameObject == go, cs.GetOpenUITweens(panel)
+		end")[0];
+		object[] r = cs.Call(added, panel);
+		Assert.Equal(added.GetComponent<LuaComponent>().luaComponentObject, (double)r[0]);
+		Assert.Equal(r[0], r[1]);
+		Assert.Equal(true, r[2]);
+		Assert.Same(open, r[3]);
+	}
+
+	[Fact]
+	public void BindingsAreReachableFromScripts()
+	{
+		DebugUI a = new GameObject("a").AddComponent<DebugUI>();
+		DebugUI b = new GameObject("b").AddComponent<DebugUI>();
+		object[] app = Run("bind_app", a, b);
+		Assert.Equal("3.1", GameConfig.Version);
+		Assert.Equal("3.1", app[0]);
+		Assert.Equal("%C3%A9", app[1]);
+		Assert.Equal((double)new RandomLop(7).nextInt(100), app[2]);
+		Assert.Equal("invalid arguments to method: RandomLop.New", app[3]);
+		Assert.EndsWith("GameConfig class does not have a constructor function", (string)app[4]);
+		Assert.Equal(new object[] { typeof(GameMain), typeof(DebugUI), typeof(RandomLop), false }, app[5..9]);
+		Assert.True(GameMain.loadedOK);
+		Assert.Equal(42, DebugUI.networkDelay);
+		UnityEngine.Object.DestroyImmediate(a.gameObject);
+		UnityEngine.Object.DestroyImmediate(b.gameObject);
+		Assert.Equal(new object[] { true, false }, ((LuaFunction)app[9]).Call());
+
+		object[] assets = Run("bind_assets");
+		Assert.Equal(new object[] { 5.0, 7.0, true, false, 4096.0 }, assets[0..5]);
+		Assert.Equal("invalid arguments to method: AssetBundleManager.New", assets[5]);
+		Assert.IsType<AssetBundleUpdator>(assets[6]);
+		Assert.Equal(new object[] { (double)AssetBundleUpdator.getUpdateCount(), typeof(AssetBundleManager), typeof(AssetFileManager), typeof(LZMA) }, assets[7..]);
+
+		LuaComponent.PreLuaScript = "";
+		LuaComponent comp = new GameObject("comp").AddComponent<LuaComponent>();
+		LuaComponent otherComp = new GameObject("other").AddComponent<LuaComponent>();
+		TweenTransform tween = comp.gameObject.AddComponent<TweenTransform>();
+		UnityEngine.Object[] parameters = new UnityEngine.Object[] { comp.gameObject };
+		object[] ui = Run("bind_ui", comp, otherComp, tween, parameters, comp.gameObject);
+		Assert.Equal("from Lua", comp.luaTag);
+		Assert.Same(parameters, comp.luaGoParams);
+		Assert.True(tween.parentWhenFinished);
+		Assert.Equal(new object[] { "from Lua", true, false, true }, ui[0..4]);
+		Assert.EndsWith("TweenTransform class does not have a constructor function", (string)ui[4]);
+		Assert.EndsWith("invalid arguments to method: LuaHelper.Load", (string)ui[5]);
+		Assert.Equal(new object[] { (double)LuaHelper.genLong(1, 2), false, typeof(TweenSliderValue), typeof(LuaComponent), false }, ui[6..11]);
+		UnityEngine.Object.DestroyImmediate(comp.gameObject);
+		UnityEngine.Object.DestroyImmediate(otherComp.gameObject);
+		Assert.Equal(new object[] { true, false }, ((LuaFunction)ui[11]).Call());
+	}
+
+	[Fact]
+	public void CsFunctionsWorkFromScripts()
+	{
+		GameObject go = new GameObject("go");
+		byte[] bytes = { 1, 2, 3, 4 };
+		File.WriteAllBytes(GameConfig.cachePath + "/luatest.bin", bytes);
+		PackageFile pack = new PackageFile();
+		pack.AddFile("b.txt", new byte[] { 9, 8 });
+		string path = Path.Combine(dir, "saved.txt");
+		object[] r = Run("cs_calls", go, new[] { "s1", "s2" }, UITweener.UIEffect.OpenUI, pack, "/luatest.bin", path);
+		File.Delete(GameConfig.cachePath + "/luatest.bin");
+		byte[] read = new byte[4];
+		Marshal.Copy((IntPtr)r[0], read, 0, 4);
+		Assert.Equal(bytes, read);
+		Assert.Equal(4.0, r[1]);
+		Assert.IsType<GCHandle>(r[2]);
+		Assert.Equal(9, Marshal.ReadByte((IntPtr)r[3], 0));
+		Assert.Equal(new object[] { 2.0, null, null, true, false, "s1,s2", "a,b" }, r[4..13]);
+		Assert.Equal(new object[] { "x", go }, r[13]);
+		Assert.Equal(new[] { go.transform, null }, r[14]);
+		Assert.Equal(7.0, r[15]);
+		Assert.Equal("v", ((Hashtable)r[16])["k"]);
+		Assert.Equal("数据", File.ReadAllText(path));
+		Assert.Equal(new object[] { "数据", "v1", GameConfig.dataPath, GameConfig.cachePath, (double)(int)Application.platform, 1.0, -3000.0, 36.0, "string" }, r[17..]);
+	}
+
+	/// <summary>
+	/// Answers the first request to a local server that trigger (given the server's address) makes,
+	/// running frames until the game is done with the reply; returns the requested path and query.
+	/// </summary>
+	static string Serve(string reply, Action<string> trigger)
+	{
+		HttpListener listener = new HttpListener();
+		string prefix = "http://127.0.0.1:" + (20000 + Environment.ProcessId % 20000) + "/";
+		listener.Prefixes.Add(prefix);
+		listener.Start();
+		Task<string> served = listener.GetContextAsync().ContinueWith(t =>
+		{
+			byte[] body = System.Text.Encoding.UTF8.GetBytes(reply);
+			t.Result.Response.OutputStream.Write(body, 0, body.Length);
+			t.Result.Response.Close();
+			return t.Result.Request.RawUrl;
+		});
+		trigger(prefix);
+		for (int i = 0; i < 100 && !served.IsCompleted; i++)
+		{
+			PlayerLoop.Step(0.05f);
+			served.Wait(20);
+		}
+		PlayerLoop.RunFrames(5, 0.05f);
+		listener.Stop();
+		return served.Result;
+	}
+
+	[Fact]
+	public void EventsReachTheReceiverWithCodeAndPayload()
+	{
+		LuaScriptMgr.lua.DoString(@"Events = {}
+			for _, code in ipairs({ -101, -102, -120, 1, 2, -10000, 0 }) do
+				EventHandlers[code] = function(...)
+					local parts = { code }
+					for i = 1, select('#', ...) do parts[#parts + 1] = tostring((select(i, ...))) end
+					table.insert(Events, table.concat(parts, ' '))
+				end
+			end");
+		GameMain.Instance = new GameObject("main").AddComponent<GameMain>();
+		GameMain.Instance.OnInvokeResult("paid");
+		GameMain.Instance.FocusChange("false");
+		typeof(GameMain).GetMethod("OnLevelWasLoaded", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(GameMain.Instance, new object[] { 3 });
+		GameObject button = new GameObject("button");
+		LuaHelper.SetOnClick(button, 12);
+		UIEventListener.Get(button).onClick(button);
+		TweenTransform tween = button.AddComponent<TweenTransform>();
+		LuaHelper.SetTweenOnfinish(tween, 13, 2);
+		PlayerLoop.RunFrames(30, 0.05f);
+		LuaComponent.PreLuaScript = "test/probe";
+		LuaComponent lc = button.AddComponent<LuaComponent>();
+		UIFactory.deSpawnUI(button);
+		Serve("7", url => LuaHelper.httpRequest(url + "server", true, 0));
+		Assert.Equal("-101 paid;-102 false;-120;1 12 " + button + ";2 13 2;-10000 " + lc.luaComponentObject + ";0", Eval("table.concat(Events, ';')"));
+	}
+
+	[Fact]
+	public void ErrorsAfterLoadReachScriptAndServer()
+	{
+		GameMain.Instance = new GameObject("main").AddComponent<GameMain>();
+		GameMain.loadedOK = true;
+		string url = Serve("", prefix =>
+		{
+			HCGlobal.setGlobalValue("catrack", prefix + "catrack?game=1");
+			Debuger.LogError("boom");
+		});
+		Assert.Equal("Error:boom", Eval("ServerLogs[1]"));
+		Assert.Contains("action=-1000", url);
+		Assert.Contains("channel=boom", url);
+	}
+
+	[Fact]
+	public void ErrorInNestedScriptCallComesBackAsLuaError()
+	{
+		GameObject go = new GameObject("go");
+		LuaFunction f = (LuaFunction)LuaScriptMgr.lua.DoString("return function(go) return pcall(cs.AddLuaComponent, go, 'missing/module') end")[0];
+		object[] r = f.Call(go);
+		Assert.Equal(false, r[0]);
+		Assert.Contains("module 'missing.module' not found", (string)r[1]);
+		Assert.Equal(3.0, LuaScriptMgr.lua.DoString("return 1 + 2")[0]);
+		Assert.Null(LuaScriptMgr.lua.GetFunction("NoSuchFunction"));
+	}
+
+	[Fact]
+	public void DestroyDisposesTheHooks()
+	{
+		LuaComponent.PreLuaScript = "test/probe";
+		GameObject go = new GameObject("go");
+		go.AddComponent<LuaComponent>();
+		LuaFunction onDestroy = LuaScriptMgr.LuaComponentOnDestroy;
+		LuaScriptMgr.Instance.Destroy();
+		Assert.True(onDestroy.isDisposed());
+		Assert.Null(LuaScriptMgr.Instance);
+		UnityEngine.Object.DestroyImmediate(go);
+		LuaScriptMgr.create();
+		Assert.Null(LuaScriptMgr.LuaComponentOnDestroy);
+		Assert.NotNull(LuaScriptMgr.lua.GetFunction("cs.IsNull"));
+	}
+}

@@ -86,7 +86,7 @@ public class LuaTests : IDisposable
 		Assert.Equal("Awake tagA true 1 1;OnEnable;Start;OnPress true;OnDisable;OnDestroy", Eval("table.concat(ProbeLog, ';')"));
 		object[] passed = LuaScriptMgr.lua.DoString("return ProbeParams[1], ProbeBehaviours[1]");
 		Assert.Same(param, passed[0]);
-		Assert.Same(t, passed[1]);
+		Assert.Same(lc, passed[1]);
 		Assert.Equal("test.probe", lc.luaFullTypeName);
 
 		// A UIBase keeps its opening tweens, disables the others and replays the opening ones a frame later.
@@ -169,7 +169,7 @@ public class LuaTests : IDisposable
 		PackageFile pack = new PackageFile();
 		pack.AddFile("b.txt", new byte[] { 9, 8 });
 		string path = Path.Combine(dir, "saved.txt");
-		object[] r = Run("cs_calls", go, new[] { "s1", "s2" }, UITweener.UIEffect.OpenUI, pack, "/luatest.bin", path);
+		object[] r = Run("cs_calls", go, new[] { "s1", "s2" }, UITweener.UIEffect.OpenUI, pack, "/luatest.bin", path, go.transform);
 		File.Delete(GameConfig.cachePath + "/luatest.bin");
 		byte[] read = new byte[4];
 		Marshal.Copy((IntPtr)r[0], read, 0, 4);
@@ -177,13 +177,15 @@ public class LuaTests : IDisposable
 		Assert.Equal(4.0, r[1]);
 		Assert.IsType<GCHandle>(r[2]);
 		Assert.Equal(9, Marshal.ReadByte((IntPtr)r[3], 0));
-		Assert.Equal(new object[] { 2.0, null, null, true, false, "s1,s2", "a,b" }, r[4..13]);
-		Assert.Equal(new object[] { "x", go }, r[13]);
-		Assert.Equal(new[] { go.transform, null }, r[14]);
-		Assert.Equal(7.0, r[15]);
-		Assert.Equal("v", ((Hashtable)r[16])["k"]);
+		Assert.Equal(2.0, r[4]);
+		Assert.IsType<GCHandle>(r[5]);
+		Assert.Equal(new object[] { null, null, true, false, "s1,s2", "a,b" }, r[6..12]);
+		Assert.Equal(new object[] { "x", go }, r[12]);
+		Assert.Equal(new[] { go.transform, null }, r[13]);
+		Assert.Equal(7.0, r[14]);
+		Assert.Equal("v", ((Hashtable)r[15])["k"]);
 		Assert.Equal("数据", File.ReadAllText(path));
-		Assert.Equal(new object[] { "数据", "v1", GameConfig.dataPath, GameConfig.cachePath, (double)(int)Application.platform, 1.0, -3000.0, 36.0, "string" }, r[17..]);
+		Assert.Equal(new object[] { "数据", "v1", GameConfig.dataPath, GameConfig.cachePath, (double)(int)Application.platform, 1.0, -3000.0, 36.0, "string" }, r[16..]);
 	}
 
 	/// <summary>
@@ -258,13 +260,14 @@ public class LuaTests : IDisposable
 	}
 
 	[Fact]
-	public void ErrorInNestedScriptCallComesBackAsLuaError()
+	public void ErrorOfAScriptCalledFromABindingComesBackAsLuaError()
 	{
-		GameObject go = new GameObject("go");
-		LuaFunction f = (LuaFunction)LuaScriptMgr.lua.DoString("return function(go) return pcall(cs.AddLuaComponent, go, 'missing/module') end")[0];
-		object[] r = f.Call(go);
+		GameMain gm = new GameObject("main").AddComponent<GameMain>();
+		LuaFunction f = (LuaFunction)LuaScriptMgr.lua.DoString(@"EventHandlers[-101] = function(result) error('bad ' .. result) end
+			return function(gm) return pcall(gm.OnInvokeResult, gm, 'x') end")[0];
+		object[] r = f.Call(gm);
 		Assert.Equal(false, r[0]);
-		Assert.Contains("module 'missing.module' not found", (string)r[1]);
+		Assert.EndsWith("bad x", (string)r[1]);
 		Assert.Equal(3.0, LuaScriptMgr.lua.DoString("return 1 + 2")[0]);
 		Assert.Null(LuaScriptMgr.lua.GetFunction("NoSuchFunction"));
 	}

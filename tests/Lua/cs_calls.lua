@@ -1,10 +1,10 @@
 -- Game scripts' use of the cs table.
-return function(go, strings, effect, pack, fileName, path)
+return function(go, strings, effect, pack, fileName, path, transform)
 	local loaded = { cs.LoadFile(fileName) }
 	local found = { cs.PackageFileFindFile(pack, "b.txt") }
 	local packed = cs.PackTable("a", 1, "b")
 	local array = cs.TableToArray({ "x", go })
-	local transforms = cs.TransformTableToArray({ go, "y" })
+	local transforms = cs.TransformTableToArray({ transform, "y" })
 	cs.SaveStringToFile(path, "数据")
 	cs.SetGlobalString("luaTestKey", "v1")
 	local w, h, d = cs.GetGameObjectSize(go)

@@ -205,15 +205,22 @@ public class LuaTests : IDisposable
 			t.Result.Response.Close();
 			return t.Result.Request.RawUrl;
 		});
-		trigger(prefix);
-		for (int i = 0; i < 100 && !served.IsCompleted; i++)
+		try
 		{
-			PlayerLoop.Step(0.05f);
-			served.Wait(20);
+			trigger(prefix);
+			for (int i = 0; i < 100 && !served.IsCompleted; i++)
+			{
+				PlayerLoop.Step(0.05f);
+				served.Wait(20);
+			}
+			PlayerLoop.RunFrames(5, 0.05f);
+			Assert.True(served.IsCompleted, "no request reached the server");
+			return served.Result;
 		}
-		PlayerLoop.RunFrames(5, 0.05f);
-		listener.Stop();
-		return served.Result;
+		finally
+		{
+			listener.Close();
+		}
 	}
 
 	[Fact]

@@ -47,7 +47,7 @@ namespace UnityEngine
 
 	public class Behaviour : Component
 	{
-		static readonly Dictionary<string, MethodInfo> s_methods = new Dictionary<string, MethodInfo>();
+		static readonly Dictionary<(Type, string, int), MethodInfo> s_methods = new Dictionary<(Type, string, int), MethodInfo>();
 		internal bool m_enabled = true;
 		internal bool awoken, started, onEnableSent;
 
@@ -105,7 +105,7 @@ namespace UnityEngine
 		// a method taking as many parameters as given is preferred, else one taking none.
 		internal MethodInfo FindMethod(string name, int argCount)
 		{
-			string key = GetType().AssemblyQualifiedName + ":" + name + ":" + argCount;
+			var key = (GetType(), name, argCount);
 			MethodInfo found;
 			if (s_methods.TryGetValue(key, out found))
 				return found;
@@ -136,9 +136,9 @@ namespace UnityEngine
 				if (routine != null && mb != null)
 					mb.StartCoroutine(routine);
 			}
-			catch (TargetInvocationException e)
+			catch (Exception e)
 			{
-				Debug.LogException(e.InnerException, this);
+				Debug.LogException(e is TargetInvocationException ? e.InnerException : e, this);
 			}
 		}
 	}

@@ -154,6 +154,12 @@ public class NguiTests
 		LuaHelper.SetLabelAlignment(label, 2);
 		PlayerLoop.Step(0.02f);
 		Assert.Equal(42f, label.geometry.verts[0].x);
+
+		// Keys with flat tangents ease in: a quarter of the way gives 0.15625.
+		TweenSliderValue tween = SliderTween(1);
+		LuaHelper.SetAnimationCurve(tween, "0_0_0_0_1_1_0_0");
+		PlayerLoop.RunFrames(2, 0.25f);
+		Assert.Equal(0.15625f, tween.value, 5);
 	}
 
 	static TweenSliderValue SliderTween(int style)

@@ -60,6 +60,8 @@ public class BundleTests : IDisposable
 		{
 			server.Stop();
 		}
+		AssetBundleManager.clearAll();
+		AssetBundleManager.ClearPreloadedGameObjects();
 		PlayerLoop.Reset();
 		GameMain.Instance = null;
 		GameConfig.LocalMode = true;
@@ -443,6 +445,8 @@ public class BundleTests : IDisposable
 		Assert.False(ObbDownloader.ObbReady);
 
 		Serve((obb, new byte[1234]));
+		Run(ObbDownloader.CheckObb(server.Url.TrimEnd('/'), "P", "iPhone"));
+		Assert.Equal(-2, ObbDownloader.updateStatus);
 		Run(ObbDownloader.CheckObb(server.Url.TrimEnd('/'), "P", "Android"));
 		Assert.Equal(1, ObbDownloader.updateStatus);
 		Assert.Equal(1234, ObbDownloader.getFileSize());

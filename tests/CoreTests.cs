@@ -94,37 +94,36 @@ public class CoreTests : IDisposable
 		Assert.Equal(TimeZoneInfo.Local.GetUtcOffset(DateTime.Now).Hours, LuaHelper.getTimeZoneOffset());
 	}
 
+	// Scripts reach the generator through RandomLopWrap and the expression evaluator through cs.ComputeValue.
+	static object[] Lua(string chunk)
+	{
+		LuaScriptMgr.create();
+		return LuaScriptMgr.lua.DoString(chunk);
+	}
+
 	[Fact]
 	public void SeededGeneratorRepeatsItsSequence()
 	{
-		var a = new RandomLop(20160727);
-		var b = new RandomLop();
-		b.setSeed(20160727);
-		for (int i = 0; i < 50; i++)
-		{
-			int n = a.nextInt(6);
-			Assert.Equal(n, b.nextInt(6));
-			Assert.InRange(n, 0, 5);
-		}
-		Assert.Equal(a.nextInt(), b.nextInt());
-		Assert.Equal(a.getCount(3, 5), b.getCount(3, 5));
-		Assert.Equal(a.hit(1, 2), b.hit(1, 2));
-		Assert.Equal(53, a.getIndex());
-		// java.util.Random's sequence for seed 42.
-		a.setSeed(42);
-		Assert.Equal(0, a.nextInt(10));
-		Assert.Equal(3, a.nextInt(10));
-		Assert.Equal(-1170105035, new RandomLop(42).nextInt());
+		object[] r = Lua(@"local a, b = RandomLop.New(20160727), RandomLop.New()
+			b:setSeed(20160727)
+			local same = true
+			for i = 1, 50 do
+				local n = a:nextInt(6)
+				same = same and n == b:nextInt(6) and n >= 0 and n < 6
+			end
+			same = same and a:nextInt() == b:nextInt() and a:getCount(3, 5) == b:getCount(3, 5) and a:hit(1, 2) == b:hit(1, 2)
+			local index = a:getIndex()
+			a:setSeed(42)
+			return same, index, a:nextInt(10), a:nextInt(10), RandomLop.New(42):nextInt()");
+		Assert.Equal(new object[] { true, 53.0, 0.0, 3.0, -1170105035.0 }, r);
 	}
 
 	[Fact]
 	public void ArithmeticWithPrecedenceAndParentheses()
 	{
-		Assert.Equal(14, MathUtil.Calucate("2 + 3 * 4"));
-		Assert.Equal(20, MathUtil.Calucate("(2+3)*4"));
-		Assert.Equal(-2.5, MathUtil.Calucate("10 / -4"));
-		Assert.Equal(1, MathUtil.Calucate("8 - 4 - 3"));
-		Assert.Throws<FormatException>(() => MathUtil.Calucate("(1 + 2"));
+		object[] r = Lua("return cs.ComputeValue('2 + 3 * 4'), cs.ComputeValue('(2+3)*4'), cs.ComputeValue('10 / -4'), cs.ComputeValue('8 - 4 - 3'), pcall(cs.ComputeValue, '(1 + 2')");
+		Assert.Equal(new object[] { 14.0, 20.0, -2.5, 1.0, false }, r[..5]);
+		Assert.Contains("missing ')'", (string)r[5]);
 	}
 
 	[Fact]

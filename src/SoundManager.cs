@@ -4,15 +4,137 @@ using System.Collections.Generic;
 using UnityEngine;
 using LuaInterface;
 
+/// <summary>
+/// Background music on its own AudioSource beside GameMain; effects on AudioSources taken from
+/// GameMain.audioPool. Short sound names are resources under Sound/, the full-path form takes the
+/// resource path as it is. Clips load through ResourceManager.
+/// </summary>
 public class SoundManager : MonoBehaviour
 {
-	public static SoundManager Instance { get { throw new NotImplementedException(); } }
-	public float BgVolume { get { throw new NotImplementedException(); } set { throw new NotImplementedException(); } }
-	public float EffectVolume { get { throw new NotImplementedException(); } set { throw new NotImplementedException(); } }
-	public void PlayBG(string fileName) { throw new NotImplementedException(); }
-	public void PlayBG(string fileName, float startTime) { throw new NotImplementedException(); }
-	public void StopBG() { throw new NotImplementedException(); }
-	public AudioSource PlayEffectAtPoint(string name, Vector3 point) { throw new NotImplementedException(); }
-	public AudioSource Play(string name, Vector3 point, float volume, float pitch, bool loop) { throw new NotImplementedException(); }
-	public AudioSource PlayEffectAtPointFullPath(string name, Vector3 point, float durTime, bool loop) { throw new NotImplementedException(); }
+    const string soundFolder = "Sound/";
+
+    public static SoundManager Instance { get; private set; }
+
+    AudioSource bgSource;
+    float bgVolume = 1;
+    float effectVolume = 1;
+
+    void Awake()
+    {
+        // GameMain adds this component; everyone else reaches it through Instance.
+        Instance = this;
+        bgSource = gameObject.AddComponent<AudioSource>();
+        bgSource.loop = true;
+    }
+
+    void OnDestroy()
+    {
+        if (Instance == this)
+        {
+            Instance = null;
+        }
+    }
+
+    public float BgVolume
+    {
+        get { return bgVolume; }
+        set
+        {
+            bgVolume = value;
+            bgSource.volume = value;
+        }
+    }
+
+    /// <summary>
+    /// Scales the volume of the effects started from now on.
+    /// </summary>
+    public float EffectVolume
+    {
+        get { return effectVolume; }
+        set { effectVolume = value; }
+    }
+
+    public void PlayBG(string fileName)
+    {
+        PlayBG(fileName, 0);
+    }
+
+    /// <summary>
+    /// Replaces the current track and loops the new one from startTime seconds; a missing clip
+    /// leaves the current track playing.
+    /// </summary>
+    public void PlayBG(string fileName, float startTime)
+    {
+        AudioClip clip = LoadClip(soundFolder + fileName);
+        if (clip == null)
+        {
+            return;
+        }
+        bgSource.Stop();
+        bgSource.clip = clip;
+        bgSource.volume = bgVolume;
+        bgSource.time = startTime;
+        bgSource.Play();
+    }
+
+    public void StopBG()
+    {
+        bgSource.Stop();
+    }
+
+    public AudioSource PlayEffectAtPoint(string name, Vector3 point)
+    {
+        return Play(name, point, 1, 1, false);
+    }
+
+    public AudioSource Play(string name, Vector3 point, float volume, float pitch, bool loop)
+    {
+        return PlayClip(soundFolder + name, point, volume, pitch, loop, -1);
+    }
+
+    /// <summary>
+    /// Plays the sound for durTime seconds, then its source goes back to the pool.
+    /// </summary>
+    public AudioSource PlayEffectAtPointFullPath(string name, Vector3 point, float durTime, bool loop)
+    {
+        return PlayClip(name, point, 1, 1, loop, durTime);
+    }
+
+    /// <summary>
+    /// Without a duration a one-shot goes back to the pool when its clip ends, and a loop stays until
+    /// the script despawns it. Returns null when the clip is missing.
+    /// </summary>
+    AudioSource PlayClip(string path, Vector3 point, float volume, float pitch, bool loop, float duration)
+    {
+        AudioClip clip = LoadClip(path);
+        if (clip == null)
+        {
+            return null;
+        }
+        float aliveTime = duration;
+        if (aliveTime <= 0 && !loop && pitch > 0)
+        {
+            aliveTime = clip.length / pitch;
+        }
+        GameObject go = GameMain.audioPool.spawn("AudioSource", aliveTime);
+        go.transform.position = point;
+        AudioSource source = go.GetComponent<AudioSource>();
+        source.Stop();
+        source.clip = clip;
+        source.volume = volume * effectVolume;
+        source.pitch = pitch;
+        source.loop = loop;
+        source.Play();
+        return source;
+    }
+
+    AudioClip LoadClip(string path)
+    {
+        AudioClip clip = ResourceManager.Load(path, typeof(AudioClip), true) as AudioClip;
+        if (clip == null)
+        {
+            Debuger.LogError("SoundManager: no sound " + path);
+        }
+        return clip;
+    }
 }

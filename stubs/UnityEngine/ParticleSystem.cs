@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine: UnityEngine.ParticleSystem (only the members the game calls).
+// Stand-in for the Unity engine: UnityEngine.ParticleSystem; keeps play state and simulated time, no particles are made.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -7,8 +7,46 @@ namespace UnityEngine
 {
 	public sealed class ParticleSystem : Component
 	{
-		public bool isPlaying { get { throw new NotImplementedException(); } }
-		public void Simulate(float t, bool withChildren, bool restart) { throw new NotImplementedException(); }
-		public void Play() { throw new NotImplementedException(); }
+		// Playing from the start, as systems set to play on awake are.
+		bool m_Playing = true;
+		float m_Time;
+		float m_Last = Time.time;
+
+		// While playing, the system's time moves on with the scaled clock.
+		void Sync()
+		{
+			if (m_Playing && gameObject.activeInHierarchy)
+			{
+				m_Time += Time.time - m_Last;
+			}
+			m_Last = Time.time;
+		}
+
+		public bool isPlaying { get { Sync(); return m_Playing; } }
+		public float time { get { Sync(); return m_Time; } }
+
+		public void Play()
+		{
+			Sync();
+			m_Playing = true;
+		}
+
+		// Fast-forwards by t seconds and leaves the system paused, as the engine does.
+		public void Simulate(float t, bool withChildren, bool restart)
+		{
+			Sync();
+			m_Time = (restart ? 0 : m_Time) + t;
+			m_Playing = false;
+			if (withChildren)
+			{
+				foreach (ParticleSystem child in GetComponentsInChildren<ParticleSystem>(true))
+				{
+					if (child != this)
+					{
+						child.Simulate(t, false, restart);
+					}
+				}
+			}
+		}
 	}
 }

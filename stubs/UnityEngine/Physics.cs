@@ -1,13 +1,244 @@
-// Stand-in for the Unity engine: UnityEngine.Physics (only the members the game calls).
+// Stand-in for the Unity engine: UnityEngine.Physics, Ray, RaycastHit, LayerMask, colliders and Camera; rays hit box and sphere volumes in world space.
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.IO;
 
 namespace UnityEngine
 {
+	public struct Ray
+	{
+		public Ray(Vector3 origin, Vector3 direction)
+		{
+			this.origin = origin;
+			this.direction = direction.normalized;
+		}
+
+		public Vector3 origin { get; private set; }
+		public Vector3 direction { get; private set; }
+	}
+
+	public struct RaycastHit
+	{
+		public Vector3 point { get; internal set; }
+	}
+
+	public struct LayerMask
+	{
+		// The engine's built-in layers; the project's own come from <dataPath>/layers.txt, lines "number name".
+		static readonly string[] s_BuiltIn = { "Default", "TransparentFX", "Ignore Raycast", null, "Water", "UI" };
+		static string[] s_Names;
+		static string s_Path;
+		int m_Mask;
+
+		public int value { get { return m_Mask; } set { m_Mask = value; } }
+
+		public static implicit operator LayerMask(int intVal)
+		{
+			LayerMask mask = new LayerMask();
+			mask.m_Mask = intVal;
+			return mask;
+		}
+
+		public static int NameToLayer(string layerName)
+		{
+			string path = Path.Combine(Application.dataPath ?? "", "layers.txt");
+			if (s_Names == null || path != s_Path)
+			{
+				s_Path = path;
+				s_Names = new string[32];
+				s_BuiltIn.CopyTo(s_Names, 0);
+				if (File.Exists(path))
+				{
+					foreach (string line in File.ReadAllLines(path))
+					{
+						int space = line.IndexOf(' '), layer;
+						if (space > 0 && int.TryParse(line.Substring(0, space), out layer) && layer >= 0 && layer < 32)
+						{
+							s_Names[layer] = line.Substring(space + 1).Trim();
+						}
+					}
+				}
+			}
+			return layerName == null ? -1 : Array.IndexOf(s_Names, layerName);
+		}
+
+		static void ResetStatics()
+		{
+			s_Names = null;
+		}
+	}
+
+	public abstract class Collider : Component
+	{
+		// Distance along the ray to where it enters the volume; a ray starting inside hits nothing, as in the engine.
+		internal abstract bool Intersect(Ray ray, out float distance);
+
+		static readonly Vector3[] s_Axes = { new Vector3(1, 0, 0), new Vector3(0, 1, 0), new Vector3(0, 0, 1) };
+
+		// World length of a local vector of the given length along each local axis from a local point.
+		protected float[] WorldLengths(Vector3 local, Vector3 lengths)
+		{
+			Vector3 c = Physics.ToWorld(transform, local);
+			return new float[]
+			{
+				(Physics.ToWorld(transform, local + s_Axes[0] * lengths.x) - c).magnitude,
+				(Physics.ToWorld(transform, local + s_Axes[1] * lengths.y) - c).magnitude,
+				(Physics.ToWorld(transform, local + s_Axes[2] * lengths.z) - c).magnitude,
+			};
+		}
+
+		protected static Vector3 Axis(int i) { return s_Axes[i]; }
+	}
+
+	public sealed class BoxCollider : Collider
+	{
+		public Vector3 size = new Vector3(1, 1, 1);
+		public Vector3 center;
+
+		// Slab test along the box's three world axes.
+		internal override bool Intersect(Ray ray, out float distance)
+		{
+			Quaternion rotation = transform.rotation;
+			Vector3 toCenter = Physics.ToWorld(transform, center) - ray.origin;
+			float[] half = WorldLengths(center, size * 0.5f);
+			float near = float.NegativeInfinity, far = float.PositiveInfinity;
+			for (int i = 0; i < 3; i++)
+			{
+				Vector3 n = rotation * Axis(i);
+				float e = Physics.Dot(n, toCenter), f = Physics.Dot(n, ray.direction);
+				if (Math.Abs(f) < 1e-6f)
+				{
+					if (Math.Abs(e) > half[i])
+					{
+						near = float.PositiveInfinity;
+					}
+					continue;
+				}
+				float t1 = (e - half[i]) / f, t2 = (e + half[i]) / f;
+				near = Math.Max(near, Math.Min(t1, t2));
+				far = Math.Min(far, Math.Max(t1, t2));
+			}
+			distance = near;
+			return near <= far && near >= 0;
+		}
+	}
+
+	public sealed class SphereCollider : Collider
+	{
+		public Vector3 center;
+		public float radius = 0.5f;
+
+		internal override bool Intersect(Ray ray, out float distance)
+		{
+			float[] r = WorldLengths(center, new Vector3(radius, radius, radius));
+			float worldRadius = Math.Max(r[0], Math.Max(r[1], r[2]));
+			Vector3 fromCenter = ray.origin - Physics.ToWorld(transform, center);
+			float b = Physics.Dot(fromCenter, ray.direction);
+			float c = Physics.Dot(fromCenter, fromCenter) - worldRadius * worldRadius;
+			float disc = b * b - c;
+			distance = disc < 0 ? 0 : -b - (float)Math.Sqrt(disc);
+			return disc >= 0 && c >= 0 && distance >= 0;
+		}
+	}
+
+	public sealed class MeshCollider : Component
+	{
+		Mesh m_Mesh;
+
+		// Without a mesh of its own it takes the MeshFilter's, as the engine does when the collider is added.
+		public Mesh sharedMesh
+		{
+			get
+			{
+				MeshFilter filter = GetComponent<MeshFilter>();
+				return m_Mesh != null || filter == null ? m_Mesh : filter.sharedMesh;
+			}
+			set { m_Mesh = value; }
+		}
+	}
+
 	public static class Physics
 	{
-		public static bool Raycast(Ray ray, float maxDistance, int layerMask) { throw new NotImplementedException(); }
-		public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance, int layerMask) { throw new NotImplementedException(); }
+		public static bool Raycast(Ray ray, float maxDistance, int layerMask)
+		{
+			RaycastHit hit;
+			return Raycast(ray, out hit, maxDistance, layerMask);
+		}
+
+		// Nearest box or sphere collider of an active scene object on a layer in the mask.
+		public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance, int layerMask)
+		{
+			hitInfo = new RaycastHit();
+			float best = maxDistance, distance;
+			bool found = false;
+			foreach (GameObject root in GameObject.SceneRoots())
+			{
+				foreach (Collider collider in root.GetComponentsInChildren<Collider>(false))
+				{
+					if ((layerMask & (1 << collider.gameObject.layer)) != 0 && collider.Intersect(ray, out distance) && distance <= best)
+					{
+						best = distance;
+						found = true;
+					}
+				}
+			}
+			if (found)
+			{
+				hitInfo.point = ray.origin + ray.direction * best;
+			}
+			return found;
+		}
+
+		internal static float Dot(Vector3 a, Vector3 b)
+		{
+			return a.x * b.x + a.y * b.y + a.z * b.z;
+		}
+
+		// A point in t's local space placed in the world through every parent's scale, rotation and position.
+		internal static Vector3 ToWorld(Transform t, Vector3 p)
+		{
+			for (; t != null; t = t.parent)
+			{
+				Vector3 s = t.localScale;
+				p = t.localRotation * new Vector3(p.x * s.x, p.y * s.y, p.z * s.z) + t.localPosition;
+			}
+			return p;
+		}
+	}
+
+	public sealed class Camera : Behaviour
+	{
+		public float fieldOfView = 60;
+		public float nearClipPlane = 0.3f;
+
+		// The first enabled camera on an active scene object.
+		public static Camera main
+		{
+			get
+			{
+				foreach (GameObject root in GameObject.SceneRoots())
+				{
+					foreach (Camera camera in root.GetComponentsInChildren<Camera>(false))
+					{
+						if (camera.enabled)
+						{
+							return camera;
+						}
+					}
+				}
+				return null;
+			}
+		}
+
+		// Perspective ray through a screen pixel (origin bottom left), starting on the near plane; pos.z is ignored.
+		public Ray ScreenPointToRay(Vector3 pos)
+		{
+			float tan = (float)Math.Tan(fieldOfView * 0.5f * Mathf.Deg2Rad);
+			float aspect = (float)Screen.width / Screen.height;
+			Vector3 local = new Vector3((2 * pos.x / Screen.width - 1) * tan * aspect, (2 * pos.y / Screen.height - 1) * tan, 1);
+			Quaternion rotation = transform.rotation;
+			return new Ray(transform.position + rotation * (local * nearClipPlane), rotation * local);
+		}
 	}
 }

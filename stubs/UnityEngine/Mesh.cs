@@ -47,25 +47,25 @@ namespace UnityEngine
 	public sealed class MeshFilter : Component
 	{
 		Mesh m_Mesh;
-		bool m_Own;
+		// The copy made by mesh; a clone of this filter shares the mesh and makes its own copy.
+		[NonSerialized] Mesh m_Instance;
 
-		public Mesh sharedMesh { get { return m_Mesh; } set { m_Mesh = value; m_Own = false; } }
+		public Mesh sharedMesh { get { return m_Mesh; } set { m_Mesh = value; } }
 
 		// Like Renderer.material: the first read gives this filter its own copy of the shared mesh.
 		public Mesh mesh
 		{
 			get
 			{
-				if (!m_Own)
+				if (m_Instance == null || m_Mesh != m_Instance)
 				{
-					Mesh copy = new Mesh();
+					m_Instance = new Mesh();
 					if (m_Mesh != null)
 					{
-						copy.name = m_Mesh.name + " Instance";
-						copy.vertices = m_Mesh.vertices;
+						m_Instance.name = m_Mesh.name + " Instance";
+						m_Instance.vertices = m_Mesh.vertices;
 					}
-					m_Mesh = copy;
-					m_Own = true;
+					m_Mesh = m_Instance;
 				}
 				return m_Mesh;
 			}
@@ -75,16 +75,17 @@ namespace UnityEngine
 	public class Renderer : Component
 	{
 		Material[] m_Materials = new Material[0];
-		bool[] m_Own = new bool[0];
+		// Copies this renderer made; a clone of it shares them as its shared materials.
+		[NonSerialized] List<Material> m_Instances = new List<Material>();
 
 		// The first use through material/materials replaces the shared material by this renderer's own copy.
 		Material Own(int i)
 		{
-			if (!m_Own[i] && m_Materials[i] != null)
+			if (m_Materials[i] != null && !m_Instances.Contains(m_Materials[i]))
 			{
 				m_Materials[i] = new Material(m_Materials[i]);
 				m_Materials[i].name += " (Instance)";
-				m_Own[i] = true;
+				m_Instances.Add(m_Materials[i]);
 			}
 			return m_Materials[i];
 		}
@@ -113,18 +114,13 @@ namespace UnityEngine
 					sharedMaterials = new Material[] { value };
 				}
 				m_Materials[0] = value;
-				m_Own[0] = false;
 			}
 		}
 
 		public Material[] sharedMaterials
 		{
 			get { return (Material[])m_Materials.Clone(); }
-			set
-			{
-				m_Materials = (Material[])value.Clone();
-				m_Own = new bool[value.Length];
-			}
+			set { m_Materials = (Material[])value.Clone(); }
 		}
 
 		internal virtual Mesh boundsMesh
@@ -151,7 +147,7 @@ namespace UnityEngine
 				for (int i = 0; i < 8; i++)
 				{
 					Vector3 p = new Vector3((i & 1) == 0 ? lo.x : hi.x, (i & 2) == 0 ? lo.y : hi.y, (i & 4) == 0 ? lo.z : hi.z);
-					corners.Add(Physics.ToWorld(transform, p));
+					corners.Add(transform.TransformPoint(p));
 				}
 				return Bounds.Enclose(corners);
 			}

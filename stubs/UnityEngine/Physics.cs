@@ -73,22 +73,6 @@ namespace UnityEngine
 	{
 		// Distance along the ray to where it enters the volume; a ray starting inside hits nothing, as in the engine.
 		internal abstract bool Intersect(Ray ray, out float distance);
-
-		static readonly Vector3[] s_Axes = { new Vector3(1, 0, 0), new Vector3(0, 1, 0), new Vector3(0, 0, 1) };
-
-		// World length of a local vector of the given length along each local axis from a local point.
-		protected float[] WorldLengths(Vector3 local, Vector3 lengths)
-		{
-			Vector3 c = Physics.ToWorld(transform, local);
-			return new float[]
-			{
-				(Physics.ToWorld(transform, local + s_Axes[0] * lengths.x) - c).magnitude,
-				(Physics.ToWorld(transform, local + s_Axes[1] * lengths.y) - c).magnitude,
-				(Physics.ToWorld(transform, local + s_Axes[2] * lengths.z) - c).magnitude,
-			};
-		}
-
-		protected static Vector3 Axis(int i) { return s_Axes[i]; }
 	}
 
 	public sealed class BoxCollider : Collider
@@ -96,28 +80,25 @@ namespace UnityEngine
 		public Vector3 size = new Vector3(1, 1, 1);
 		public Vector3 center;
 
-		// Slab test along the box's three world axes.
+		// Slab test in the box's local space, where the ray keeps its world distances.
 		internal override bool Intersect(Ray ray, out float distance)
 		{
-			Quaternion rotation = transform.rotation;
-			Vector3 toCenter = Physics.ToWorld(transform, center) - ray.origin;
-			float[] half = WorldLengths(center, size * 0.5f);
+			Vector3 o = transform.InverseTransformPoint(ray.origin);
+			Vector3 d = transform.InverseTransformPoint(ray.origin + ray.direction) - o;
+			float[] from = { o.x, o.y, o.z }, dir = { d.x, d.y, d.z }, mid = { center.x, center.y, center.z };
+			float[] half = { Math.Abs(size.x) / 2, Math.Abs(size.y) / 2, Math.Abs(size.z) / 2 };
 			float near = float.NegativeInfinity, far = float.PositiveInfinity;
 			for (int i = 0; i < 3; i++)
 			{
-				Vector3 n = rotation * Axis(i);
-				float e = Physics.Dot(n, toCenter), f = Physics.Dot(n, ray.direction);
-				if (Math.Abs(f) < 1e-6f)
+				float lo = (mid[i] - half[i] - from[i]) / dir[i], hi = (mid[i] + half[i] - from[i]) / dir[i];
+				if (dir[i] == 0)
 				{
-					if (Math.Abs(e) > half[i])
-					{
-						near = float.PositiveInfinity;
-					}
-					continue;
+					// Parallel to this slab: inside it or a miss.
+					lo = Math.Abs(from[i] - mid[i]) <= half[i] ? float.NegativeInfinity : float.PositiveInfinity;
+					hi = float.PositiveInfinity;
 				}
-				float t1 = (e - half[i]) / f, t2 = (e + half[i]) / f;
-				near = Math.Max(near, Math.Min(t1, t2));
-				far = Math.Min(far, Math.Max(t1, t2));
+				near = Math.Max(near, Math.Min(lo, hi));
+				far = Math.Min(far, Math.Max(lo, hi));
 			}
 			distance = near;
 			return near <= far && near >= 0;
@@ -131,11 +112,11 @@ namespace UnityEngine
 
 		internal override bool Intersect(Ray ray, out float distance)
 		{
-			float[] r = WorldLengths(center, new Vector3(radius, radius, radius));
-			float worldRadius = Math.Max(r[0], Math.Max(r[1], r[2]));
-			Vector3 fromCenter = ray.origin - Physics.ToWorld(transform, center);
-			float b = Physics.Dot(fromCenter, ray.direction);
-			float c = Physics.Dot(fromCenter, fromCenter) - worldRadius * worldRadius;
+			Vector3 s = transform.lossyScale;
+			float r = radius * Math.Max(Math.Abs(s.x), Math.Max(Math.Abs(s.y), Math.Abs(s.z)));
+			Vector3 fromCenter = ray.origin - transform.TransformPoint(center);
+			float b = Vector3.Dot(fromCenter, ray.direction);
+			float c = Vector3.Dot(fromCenter, fromCenter) - r * r;
 			float disc = b * b - c;
 			distance = disc < 0 ? 0 : -b - (float)Math.Sqrt(disc);
 			return disc >= 0 && c >= 0 && distance >= 0;
@@ -188,22 +169,6 @@ namespace UnityEngine
 				hitInfo.point = ray.origin + ray.direction * best;
 			}
 			return found;
-		}
-
-		internal static float Dot(Vector3 a, Vector3 b)
-		{
-			return a.x * b.x + a.y * b.y + a.z * b.z;
-		}
-
-		// A point in t's local space placed in the world through every parent's scale, rotation and position.
-		internal static Vector3 ToWorld(Transform t, Vector3 p)
-		{
-			for (; t != null; t = t.parent)
-			{
-				Vector3 s = t.localScale;
-				p = t.localRotation * new Vector3(p.x * s.x, p.y * s.y, p.z * s.z) + t.localPosition;
-			}
-			return p;
 		}
 	}
 

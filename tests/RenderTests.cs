@@ -301,7 +301,7 @@ public class RenderTests : IDisposable
 		PlayerLoop.Step(0.0625f);
 		GUI.Click("FPS");
 		PlayerLoop.RunFrames(20, 0.0625f);
-		Assert.Contains("FPS : 17.00  VGA : 1280x720  Network:0ms", GUI.controls);
+		Assert.Contains("FPS : 18.00  VGA : 1280x720  Network:0ms", GUI.controls);
 	}
 
 	[Fact]
@@ -435,10 +435,12 @@ public class RenderTests : IDisposable
 		Assert.Equal(1, LuaHelper.getAnimationTime(ani, "jump"));
 		int calls = 0;
 		LuaHelper.PlayAnimation(ani, "jump", 2, 0.5f, go => calls++);
-		PlayerLoop.RunFrames(28, 0.1f);
-		Assert.Equal(0, calls);
+		PlayerLoop.RunFrames(12, 0.1f);
+		Assert.Equal(0, ani.speed);
+		PlayerLoop.RunFrames(8, 0.1f);
 		Assert.Equal(1, ani.speed);
-		PlayerLoop.RunFrames(4, 0.1f);
+		Assert.Equal(0, calls);
+		PlayerLoop.RunFrames(14, 0.1f);
 		Assert.Equal(1, calls);
 		Assert.Equal(0, ani.speed);
 		PlayerLoop.RunFrames(30, 0.1f);

@@ -305,6 +305,56 @@ public class RenderTests : IDisposable
 	}
 
 	[Fact]
+	public void UITestButtonsReplayOpenTweensAndPlayOneEffect()
+	{
+		LuaComponent.PreLuaScript = "";
+		GameObject panel = new GameObject("panel");
+		TweenTransform open = panel.AddComponent<TweenTransform>();
+		open.uiEffect = UITweener.UIEffect.OpenUI;
+		open.delay = 0.2f;
+		TweenTransform effect = new GameObject("effect").AddComponent<TweenTransform>();
+		effect.uiEffect = UITweener.UIEffect.Effect1;
+		effect.transform.parent = panel.transform;
+		UIBase ui = panel.AddComponent<UIBase>();
+		GameObject tester = new GameObject("tester");
+		tester.SetActive(false);
+		tester.AddComponent<UITest>().testUIs = new UIBase[] { ui };
+		tester.SetActive(true);
+		Assert.False(effect.enabled);
+
+		GUI.Click("模拟界面1");
+		PlayerLoop.Step(0.1f);
+		Assert.True(effect.enabled);
+		Assert.Equal(11, GUI.controls.Count);
+		GUI.Click("模拟打开界面");
+		PlayerLoop.Step(0.1f);
+		Assert.False(effect.enabled);
+		Assert.True(open.enabled);
+		Assert.Equal(0.3f, open.delay, 4);
+	}
+
+	[Fact]
+	public void ColorHelpersTintTheirOwnMaterialCopies()
+	{
+		Material shared = Mat("Std", Color.white);
+		shared.SetFloat("_objpos_y", 0);
+		GameObject house = Model("house", null, Vector3.zero, shared);
+		house.AddComponent<FastRealtimeShadow>();
+		GameObject plane = Model("plane", null, Vector3.zero, shared);
+		PlayerLoop.Step(0.1f);
+		LuaHelper.ChangeBiuldColor(house, Color.red);
+		LuaHelper.ChangePlaneColor(plane, Color.black);
+		PlayerLoop.Step(0.1f);
+		LuaHelper.ChangeBiuldColor(house, Color.red);
+		LuaHelper.ChangePlaneColor(plane, Color.black);
+		Assert.Equal(Color.red, house.GetComponent<Renderer>().material.color);
+		Assert.Equal(Color.black, plane.GetComponent<Renderer>().material.color);
+		Assert.Equal(Color.white, shared.color);
+		LuaHelper.ChangeBiuldColor(plane, Color.red);
+		Assert.Null(plane.GetComponent<ChangeColor>());
+	}
+
+	[Fact]
 	public void MaterialComponentsChangeTheirMaterialsOverFrames()
 	{
 		Material shared = Mat("Std", new Color(0.2f, 0.4f, 0.6f, 0.2f));

@@ -96,6 +96,16 @@ public class RenderTests : IDisposable
 		PlayerLoop.Step(0.1f);
 	}
 
+	// One finger from the screen centre 200 pixels to the right over five frames, then lifted.
+	static void DragRight(int id)
+	{
+		Touches(Finger(id, 640, 360, TouchPhase.Began));
+		for (int i = 1; i <= 5; i++)
+			Touches(Finger(id, 640 + 40 * i, 360, TouchPhase.Moved));
+		Touches(Finger(id, 840, 360, TouchPhase.Ended));
+		Touches();
+	}
+
 	static Touch Finger(int id, float x, float y, TouchPhase phase)
 	{
 		return new Touch { fingerId = id, position = new Vector2(x, y), phase = phase };
@@ -214,11 +224,7 @@ public class RenderTests : IDisposable
 		GameObject cam = ZoomCamera();
 		Near(new Vector3(75, 0, 65), Target(cam), 0.01f);
 
-		Touches(Finger(3, 640, 360, TouchPhase.Began));
-		for (int i = 1; i <= 5; i++)
-			Touches(Finger(3, 640 + 40 * i, 360, TouchPhase.Moved));
-		Touches(Finger(3, 840, 360, TouchPhase.Ended));
-		Touches();
+		DragRight(3);
 		PlayerLoop.RunFrames(300, 0.1f);
 		Vector3 moved = Target(cam) - new Vector3(75, 0, 65);
 		Assert.True(moved.magnitude > 1);
@@ -240,11 +246,7 @@ public class RenderTests : IDisposable
 		button.layer = LayerMask.NameToLayer("UI");
 		button.AddComponent<BoxCollider>().size = new Vector3(100, 100, 1);
 		button.transform.position = new Vector3(0, 0, 5);
-		Touches(Finger(0, 640, 360, TouchPhase.Began));
-		for (int i = 1; i <= 5; i++)
-			Touches(Finger(0, 640 + 40 * i, 360, TouchPhase.Moved));
-		Touches(Finger(0, 840, 360, TouchPhase.Ended));
-		Touches();
+		DragRight(0);
 		PlayerLoop.RunFrames(50, 0.1f);
 		Near(new Vector3(75, 0, 65), Target(cam), 0.01f);
 	}

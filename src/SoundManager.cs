@@ -6,13 +6,11 @@ using LuaInterface;
 
 /// <summary>
 /// Background music on its own AudioSource beside GameMain; effects on AudioSources taken from
-/// GameMain.audioPool. Short sound names are resources under Sound/, the full-path form takes the
-/// resource path as it is. Clips load through ResourceManager.
+/// GameMain.audioPool. Clips load through ResourceManager by resource name; the full-path form drops
+/// the folders of its path first, as the effect calls in LuaHelper do.
 /// </summary>
 public class SoundManager : MonoBehaviour
 {
-    const string soundFolder = "Sound/";
-
     public static SoundManager Instance { get; private set; }
 
     AudioSource bgSource;
@@ -65,7 +63,7 @@ public class SoundManager : MonoBehaviour
     /// </summary>
     public void PlayBG(string fileName, float startTime)
     {
-        AudioClip clip = LoadClip(soundFolder + fileName);
+        AudioClip clip = LoadClip(fileName);
         if (clip == null)
         {
             return;
@@ -89,7 +87,7 @@ public class SoundManager : MonoBehaviour
 
     public AudioSource Play(string name, Vector3 point, float volume, float pitch, bool loop)
     {
-        return PlayClip(soundFolder + name, point, volume, pitch, loop, -1);
+        return PlayClip(name, point, volume, pitch, loop, -1);
     }
 
     /// <summary>
@@ -97,16 +95,16 @@ public class SoundManager : MonoBehaviour
     /// </summary>
     public AudioSource PlayEffectAtPointFullPath(string name, Vector3 point, float durTime, bool loop)
     {
-        return PlayClip(name, point, 1, 1, loop, durTime);
+        return PlayClip(name.Substring(name.LastIndexOf('/') + 1), point, 1, 1, loop, durTime);
     }
 
     /// <summary>
     /// Without a duration a one-shot goes back to the pool when its clip ends, and a loop stays until
     /// the script despawns it. Returns null when the clip is missing.
     /// </summary>
-    AudioSource PlayClip(string path, Vector3 point, float volume, float pitch, bool loop, float duration)
+    AudioSource PlayClip(string name, Vector3 point, float volume, float pitch, bool loop, float duration)
     {
-        AudioClip clip = LoadClip(path);
+        AudioClip clip = LoadClip(name);
         if (clip == null)
         {
             return null;
@@ -128,12 +126,12 @@ public class SoundManager : MonoBehaviour
         return source;
     }
 
-    AudioClip LoadClip(string path)
+    AudioClip LoadClip(string name)
     {
-        AudioClip clip = ResourceManager.Load(path, typeof(AudioClip), true) as AudioClip;
+        AudioClip clip = ResourceManager.Load(name, typeof(AudioClip), true) as AudioClip;
         if (clip == null)
         {
-            Debuger.LogError("SoundManager: no sound " + path);
+            Debuger.LogError("SoundManager: no sound " + name);
         }
         return clip;
     }

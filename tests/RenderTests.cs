@@ -71,6 +71,17 @@ public class RenderTests : IDisposable
 		return go;
 	}
 
+	// Local mode over <dataPath>/Resources with this file list (pairs of lines: file name, path).
+	void LocalAssets(string filelist)
+	{
+		File.WriteAllText(Path.Combine(dir, "Resources", "filelist.txt"), filelist);
+		GameConfig.LocalMode = true;
+		new GameObject("loader").AddComponent<LuaHelper>().StartCoroutine(AssetBundleManager.Init());
+		for (int i = 0; i < 50 && !AssetBundleManager.ready; i++)
+			PlayerLoop.Step(0.02f);
+		Assert.True(AssetBundleManager.ready);
+	}
+
 	void WriteWav(string path, int bytes)
 	{
 		// 8 kHz mono 8-bit: 8000 bytes a second.
@@ -114,7 +125,8 @@ public class RenderTests : IDisposable
 	[Fact]
 	public void EffectPoolSpawnsReusesExpiresAndRemoves()
 	{
-		File.WriteAllText(Path.Combine(dir, "Resources", "spark.prefab"), "spark: SpawnAlive\n");
+		File.WriteAllText(Path.Combine(dir, "Resources", "spark.prefab"), "spark: ParticleSystem\n");
+		LocalAssets("spark.prefab\nspark.prefab\n");
 		GameObject main = new GameObject("GameMain");
 		GameMain.effectPool = PoolSpawn.createPool<GameObject>("effectPool", main.transform);
 		PoolSpawn pool = LuaHelper.getPoolSpawn("effectPool");
@@ -152,7 +164,8 @@ public class RenderTests : IDisposable
 	[Fact]
 	public void EffectDestroyedWithItsParentLeavesThePool()
 	{
-		File.WriteAllText(Path.Combine(dir, "Resources", "spark.prefab"), "spark: SpawnAlive\n");
+		File.WriteAllText(Path.Combine(dir, "Resources", "spark.prefab"), "spark: ParticleSystem\n");
+		LocalAssets("spark.prefab\nspark.prefab\n");
 		GameMain.effectPool = PoolSpawn.createPool<GameObject>("effectPool", new GameObject("GameMain").transform);
 		GameObject parent = new GameObject("parent");
 		GameObject a = LuaHelper.Effect_PlayInParent(parent.transform, "spark", Vector3.zero, Quaternion.identity, 0, -1);
@@ -169,6 +182,7 @@ public class RenderTests : IDisposable
 	{
 		WriteWav("Sound/bg.wav", 16000);
 		WriteWav("Sound/hit.wav", 4000);
+		LocalAssets("bg.wav\nSound/bg.wav\nhit.wav\nSound/hit.wav\n");
 		GameObject main = new GameObject("GameMain");
 		main.AddComponent<SoundManager>();
 		GameMain.audioPool = PoolSpawn.createPool<AudioSource>("audioPool", main.transform);

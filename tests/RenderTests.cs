@@ -20,6 +20,7 @@ public class RenderTests : IDisposable
 		Application.persistentDataPath = dir;
 		GameMain.audioPool = null;
 		GameMain.effectPool = null;
+		GameMain.Instance = null;
 		GameConfig.DebugMode = false;
 		DebugUI.cheat = false;
 	}
@@ -71,15 +72,20 @@ public class RenderTests : IDisposable
 		return go;
 	}
 
-	// Local mode over <dataPath>/Resources with this file list (pairs of lines: file name, path).
-	void LocalAssets(string filelist)
+	// A GameMain that only wakes (its Awake adds the SoundManager), and local mode over
+	// <dataPath>/Resources with this file list (pairs of lines: file name, path).
+	GameObject LocalAssets(string filelist)
 	{
+		GameMain main = new GameObject("GameMain").AddComponent<GameMain>();
+		main.enabled = false;
+		GameMain.Instance = main;
 		File.WriteAllText(Path.Combine(dir, "Resources", "filelist.txt"), filelist);
 		GameConfig.LocalMode = true;
-		new GameObject("loader").AddComponent<LuaHelper>().StartCoroutine(AssetBundleManager.Init());
+		main.StartCoroutine(AssetBundleManager.Init());
 		for (int i = 0; i < 50 && !AssetBundleManager.ready; i++)
 			PlayerLoop.Step(0.02f);
 		Assert.True(AssetBundleManager.ready);
+		return main.gameObject;
 	}
 
 	void WriteWav(string path, int bytes)
@@ -126,8 +132,7 @@ public class RenderTests : IDisposable
 	public void EffectPoolSpawnsReusesExpiresAndRemoves()
 	{
 		File.WriteAllText(Path.Combine(dir, "Resources", "spark.prefab"), "spark: ParticleSystem\n");
-		LocalAssets("spark.prefab\nspark.prefab\n");
-		GameObject main = new GameObject("GameMain");
+		GameObject main = LocalAssets("spark.prefab\nspark.prefab\n");
 		GameMain.effectPool = PoolSpawn.createPool<GameObject>("effectPool", main.transform);
 		PoolSpawn pool = LuaHelper.getPoolSpawn("effectPool");
 
@@ -165,8 +170,7 @@ public class RenderTests : IDisposable
 	public void EffectDestroyedWithItsParentLeavesThePool()
 	{
 		File.WriteAllText(Path.Combine(dir, "Resources", "spark.prefab"), "spark: ParticleSystem\n");
-		LocalAssets("spark.prefab\nspark.prefab\n");
-		GameMain.effectPool = PoolSpawn.createPool<GameObject>("effectPool", new GameObject("GameMain").transform);
+		GameMain.effectPool = PoolSpawn.createPool<GameObject>("effectPool", LocalAssets("spark.prefab\nspark.prefab\n").transform);
 		GameObject parent = new GameObject("parent");
 		GameObject a = LuaHelper.Effect_PlayInParent(parent.transform, "spark", Vector3.zero, Quaternion.identity, 0, -1);
 		UnityEngine.Object.Destroy(parent);
@@ -182,9 +186,7 @@ public class RenderTests : IDisposable
 	{
 		WriteWav("Sound/bg.wav", 16000);
 		WriteWav("Sound/hit.wav", 4000);
-		LocalAssets("bg.wav\nSound/bg.wav\nhit.wav\nSound/hit.wav\n");
-		GameObject main = new GameObject("GameMain");
-		main.AddComponent<SoundManager>();
+		GameObject main = LocalAssets("bg.wav\nSound/bg.wav\nhit.wav\nSound/hit.wav\n");
 		GameMain.audioPool = PoolSpawn.createPool<AudioSource>("audioPool", main.transform);
 		AudioSource bg = main.GetComponent<AudioSource>();
 

@@ -476,6 +476,9 @@ public class RenderTests : IDisposable
 		Assert.Equal(0, sway.speed);
 		PlayerLoop.RunFrames(6, 0.1f);
 		Assert.Equal(0.25f, sway.speed);
+		float before = sway.GetCurrentAnimatorStateInfo(0).normalizedTime;
+		PlayerLoop.RunFrames(4, 0.1f);
+		Assert.Equal(0.05f, sway.GetCurrentAnimatorStateInfo(0).normalizedTime - before, 4);
 
 		GameObject fx = new GameObject("fx");
 		ParticleSystem ps = new GameObject("ps").AddComponent<ParticleSystem>();

@@ -56,16 +56,23 @@ namespace UnityEngine
 		public RuntimeAnimatorController runtimeAnimatorController;
 		float m_Speed = 1;
 		AnimatorUpdateMode m_Mode;
-		AnimationClip m_Clip;
-		int m_Hash;
-		float m_Time;
-		float m_Last;
+		// The state being played; a copy made by Instantiate starts afresh.
+		[NonSerialized] AnimationClip m_Clip;
+		[NonSerialized] int m_Hash;
+		[NonSerialized] float m_Time;
+		[NonSerialized] float m_Last = Time.time;
 
 		float now { get { return m_Mode == AnimatorUpdateMode.UnscaledTime ? Time.realtimeSinceStartup : Time.time; } }
 
 		// The state's time advances by the clock since the last look, at the speed set meanwhile, while enabled and active.
 		void Sync()
 		{
+			// Until Play, the layer is in the controller's default state, its first clip.
+			if (m_Clip == null && runtimeAnimatorController != null && runtimeAnimatorController.animationClips.Length > 0)
+			{
+				m_Clip = runtimeAnimatorController.animationClips[0];
+				m_Hash = StringToHash(m_Clip.name);
+			}
 			float t = now;
 			if (enabled && gameObject.activeInHierarchy)
 			{

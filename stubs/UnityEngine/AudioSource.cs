@@ -11,9 +11,10 @@ namespace UnityEngine
 		public float volume = 1;
 		public float pitch = 1;
 		public bool loop;
-		bool m_Playing;
-		float m_Time;
-		float m_Last;
+		// Playback state; a copy made by Instantiate starts stopped.
+		[NonSerialized] bool m_Playing;
+		[NonSerialized] float m_Time;
+		[NonSerialized] float m_Last;
 
 		// Playback moves on by the real time since the last look while enabled and active; a clip that ends stops unless it loops.
 		void Sync()

@@ -7,10 +7,10 @@ namespace UnityEngine
 {
 	public sealed class ParticleSystem : Component
 	{
-		// Playing from the start, as systems set to play on awake are.
-		bool m_Playing = true;
-		float m_Time;
-		float m_Last = Time.time;
+		// Playing from the start, as systems set to play on awake are; a copy made by Instantiate starts afresh.
+		[NonSerialized] bool m_Playing = true;
+		[NonSerialized] float m_Time;
+		[NonSerialized] float m_Last = Time.time;
 
 		// While playing, the system's time moves on with the scaled clock.
 		void Sync()

@@ -332,6 +332,21 @@ public class BundleTests : IDisposable
 	}
 
 	[Fact]
+	public void CachedTextureFillsTheAtlasMaterial()
+	{
+		Init();
+		GameObject hero = (GameObject)UnityEngine.Object.Instantiate(AssetBundleManager.LoadGameObjectSync("hero", typeof(GameObject), false));
+		UIAtlas atlas = new GameObject("atlas").AddComponent<UIAtlas>();
+		atlas.spriteMaterial = new Material(Shader.Find("Unlit/Transparent Colored")) { name = "ui_mat" };
+		hero.GetComponentInChildren<UISprite>().atlas = atlas;
+		Assert.True(AssetBundleManager.ContainsCachedTexture("hero"));
+		AssetBundleManager.LoadCachedTexture(hero, "hero");
+		Texture tex = atlas.spriteMaterial.GetTexture("_MainTex");
+		Assert.Equal("ui_tex", tex.name);
+		Assert.Equal(3, tex.width);
+	}
+
+	[Fact]
 	public void LuaPackageExtractedOnlyWhenItsVersionChanges()
 	{
 		Init();

@@ -204,13 +204,15 @@ public class RenderTests : IDisposable
 
 		LuaHelper.Sound_SetEffectVolume(0.5f);
 		AudioSource hit = LuaHelper.Sound_PlayEffectAtPoint2("hit", new Vector3(1, 0, 0), 0.8f, 1, false);
-		AudioSource loop = LuaHelper.Sound_PlayEffectAtPoint3("Sound/hit", Vector3.zero, -1, true);
+		AudioSource loop = LuaHelper.Sound_PlayEffectAtPoint3("Sound/hit", Vector3.zero, 1.2f, true);
 		Assert.NotSame(hit, loop);
 		Assert.Equal(0.4f, hit.volume, 4);
 		Near(new Vector3(1, 0, 0), hit.transform.position);
 		PlayerLoop.RunFrames(7, 0.1f);
 		Assert.False(hit.gameObject.activeSelf);
 		Assert.True(loop.isPlaying && loop.gameObject.activeSelf);
+		PlayerLoop.RunFrames(6, 0.1f);
+		Assert.False(loop.gameObject.activeSelf);
 		Assert.Same(hit, LuaHelper.Sound_PlayEffectAtPoint("hit", Vector3.zero));
 
 		LuaHelper.Sound_StopBG();

@@ -13,7 +13,7 @@ namespace UnityEngine
 		public static event LogCallback logMessageReceived;
 
 		static string s_persistentDataPath;
-		static bool s_inLog;
+		[ThreadStatic] static bool s_inLog;
 
 		public static string dataPath { get; set; }
 		public static RuntimePlatform platform { get; set; }

@@ -37,7 +37,7 @@ namespace UnityEngine
 			Kill();
 		}
 
-		// OnDestroy for a behaviour that woke; the component is gone afterwards.
+		// The component leaves its object for good.
 		internal virtual void Kill()
 		{
 			m_gameObject.m_components.Remove(this);
@@ -92,6 +92,7 @@ namespace UnityEngine
 			}
 		}
 
+		// OnDestroy for a behaviour that woke; its coroutines stop.
 		internal override void Kill()
 		{
 			if (awoken && !destroyed)

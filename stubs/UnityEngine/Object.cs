@@ -76,6 +76,8 @@ namespace UnityEngine
 				if (pair.Key is Component && !(pair.Key is Transform))
 					CopyFields(pair.Key, pair.Value, map, 0);
 			}
+			root.transform.m_localPosition = source.transform.position;
+			root.transform.m_localRotation = source.transform.rotation;
 			root.m_name = source.m_name + "(Clone)";
 			root.isAsset = false;
 			if (root.activeInHierarchy)

@@ -147,17 +147,22 @@ public class LuaTests : IDisposable
 		LuaComponent otherComp = new GameObject("other").AddComponent<LuaComponent>();
 		TweenTransform tween = comp.gameObject.AddComponent<TweenTransform>();
 		UnityEngine.Object[] parameters = new UnityEngine.Object[] { comp.gameObject };
-		object[] ui = Run("bind_ui", comp, otherComp, tween, parameters, comp.gameObject);
+		GameObject root = new GameObject("UI Root");
+		root.AddComponent<UIRoot>();
+		GameObject widget = new GameObject("widget");
+		widget.transform.parent = root.transform;
+		widget.transform.localPosition = new Vector3(10, 20, 0);
+		object[] ui = Run("bind_ui", comp, otherComp, tween, parameters, comp.gameObject, widget);
 		Assert.Equal("from Lua", comp.luaTag);
 		Assert.Same(parameters, comp.luaGoParams);
 		Assert.True(tween.parentWhenFinished);
 		Assert.Equal(new object[] { "from Lua", true, false, true }, ui[0..4]);
 		Assert.EndsWith("TweenTransform class does not have a constructor function", (string)ui[4]);
 		Assert.EndsWith("invalid arguments to method: LuaHelper.Load", (string)ui[5]);
-		Assert.Equal(new object[] { (double)LuaHelper.genLong(1, 2), false, typeof(TweenSliderValue), typeof(LuaComponent), false }, ui[6..11]);
+		Assert.Equal(new object[] { (double)LuaHelper.genLong(1, 2), false, typeof(TweenSliderValue), typeof(LuaComponent), false, 10.0, 20.0 }, ui[6..13]);
 		UnityEngine.Object.DestroyImmediate(comp.gameObject);
 		UnityEngine.Object.DestroyImmediate(otherComp.gameObject);
-		Assert.Equal(new object[] { true, false }, ((LuaFunction)ui[11]).Call());
+		Assert.Equal(new object[] { true, false }, ((LuaFunction)ui[13]).Call());
 	}
 
 	[Fact]
@@ -186,6 +191,84 @@ public class LuaTests : IDisposable
 		Assert.Equal("v", ((Hashtable)r[15])["k"]);
 		Assert.Equal("数据", File.ReadAllText(path));
 		Assert.Equal(new object[] { "数据", "v1", GameConfig.dataPath, GameConfig.cachePath, (double)(int)Application.platform, 1.0, -3000.0, 36.0, "string" }, r[16..]);
+	}
+
+	/// <summary>
+	/// Answers the first request to a local server that trigger (given the server's address) makes,
+	/// running frames until the game is done with the reply; returns the requested path and query.
+	/// </summary>
+	static string Serve(string reply, Action<string> trigger)
+	{
+		HttpListener listener = new HttpListener();
+		string prefix = "http://127.0.0.1:" + (20000 + Environment.ProcessId % 20000) + "/";
+		listener.Prefixes.Add(prefix);
+		listener.Start();
+		Task<string> served = listener.GetContextAsync().ContinueWith(t =>
+		{
+			byte[] body = System.Text.Encoding.UTF8.GetBytes(reply);
+			t.Result.Response.OutputStream.Write(body, 0, body.Length);
+			t.Result.Response.Close();
+			return t.Result.Request.RawUrl;
+		});
+		try
+		{
+			trigger(prefix);
+			for (int i = 0; i < 100 && !served.IsCompleted; i++)
+			{
+				PlayerLoop.Step(0.05f);
+				served.Wait(20);
+			}
+			PlayerLoop.RunFrames(5, 0.05f);
+			Assert.True(served.IsCompleted, "no request reached the server");
+			return served.Result;
+		}
+		finally
+		{
+			listener.Close();
+		}
+	}
+
+	[Fact]
+	public void EventsReachTheReceiverWithCodeAndPayload()
+	{
+		LuaScriptMgr.lua.DoString(@"Events = {}
+			for _, code in ipairs({ -101, -102, -120, 1, 2, -10000, 0 }) do
+				EventHandlers[code] = function(...)
+					local parts = { code }
+					for i = 1, select('#', ...) do parts[#parts + 1] = tostring((select(i, ...))) end
+					table.insert(Events, table.concat(parts, ' '))
+				end
+			end");
+		GameMain.Instance = new GameObject("main").AddComponent<GameMain>();
+		GameMain.Instance.OnInvokeResult("paid");
+		GameMain.Instance.FocusChange("false");
+		typeof(GameMain).GetMethod("OnLevelWasLoaded", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(GameMain.Instance, new object[] { 3 });
+		GameObject button = new GameObject("button");
+		LuaHelper.SetOnClick(button, 12);
+		UIEventListener.Get(button).onClick(button);
+		TweenTransform tween = button.AddComponent<TweenTransform>();
+		LuaHelper.SetTweenOnfinish(tween, 13, 2);
+		PlayerLoop.RunFrames(30, 0.05f);
+		LuaComponent.PreLuaScript = "test/probe";
+		LuaComponent lc = button.AddComponent<LuaComponent>();
+		UIFactory.deSpawnUI(button);
+		Serve("7", url => LuaHelper.httpRequest(url + "server", true, 0));
+		Assert.Equal("-101 paid;-102 false;-120;1 12 " + button + ";2 13 2;-10000 " + lc.luaComponentObject + ";0", Eval("table.concat(Events, ';')"));
+	}
+
+	[Fact]
+	public void ErrorsAfterLoadReachScriptAndServer()
+	{
+		GameMain.Instance = new GameObject("main").AddComponent<GameMain>();
+		GameMain.loadedOK = true;
+		string url = Serve("", prefix =>
+		{
+			HCGlobal.setGlobalValue("catrack", prefix + "catrack?game=1");
+			Debuger.LogError("boom");
+		});
+		Assert.Equal("Error:boom", Eval("ServerLogs[1]"));
+		Assert.Contains("action=-1000", url);
+		Assert.Contains("channel=boom", url);
 	}
 
 	[Fact]

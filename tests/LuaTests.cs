@@ -231,8 +231,10 @@ public class LuaTests : IDisposable
 	[Fact]
 	public void EventsReachTheReceiverWithCodeAndPayload()
 	{
+		int click = (int)FarmLuaEventType.LET_ButtonOnClick, tweenEnd = (int)FarmLuaEventType.LET_DialogTweenCompleted;
+		int http = (int)FarmLuaEventType.HttpRequest;
 		LuaScriptMgr.lua.DoString(@"Events = {}
-			for _, code in ipairs({ -101, -102, -120, 1, 2, -10000, 0 }) do
+			for _, code in ipairs({ -101, -102, -120, " + click + ", " + tweenEnd + ", -10000, " + http + @" }) do
 				EventHandlers[code] = function(...)
 					local parts = { code }
 					for i = 1, select('#', ...) do parts[#parts + 1] = tostring((select(i, ...))) end
@@ -253,7 +255,8 @@ public class LuaTests : IDisposable
 		LuaComponent lc = button.AddComponent<LuaComponent>();
 		UIFactory.deSpawnUI(button);
 		Serve("7", url => LuaHelper.httpRequest(url + "server", true, 0));
-		Assert.Equal("-101 paid;-102 false;-120;1 12 " + button + ";2 13 2;-10000 " + lc.luaComponentObject + ";0", Eval("table.concat(Events, ';')"));
+		Assert.Equal("-101 paid;-102 false;-120;" + click + " 12 " + button + ";" + tweenEnd + " 13 2;-10000 " + lc.luaComponentObject + ";" + http,
+			Eval("table.concat(Events, ';')"));
 	}
 
 	[Fact]

@@ -218,7 +218,11 @@ public class LuaTests : IDisposable
 				PlayerLoop.Step(0.05f);
 				served.Wait(20);
 			}
-			PlayerLoop.RunFrames(5, 0.05f);
+			for (int i = 0; i < 20; i++)
+			{
+				PlayerLoop.Step(0.05f);
+				System.Threading.Thread.Sleep(10);
+			}
 			Assert.True(served.IsCompleted, "no request reached the server");
 			return served.Result;
 		}

@@ -197,7 +197,7 @@ public class LuaTests : IDisposable
 	/// Answers the first request to a local server that trigger (given the server's address) makes,
 	/// running frames until the game is done with the reply; returns the requested path and query.
 	/// </summary>
-	static string Serve(string reply, Action<string> trigger)
+	static string Serve(string reply, Action<string> trigger, Func<bool> done)
 	{
 		HttpListener listener = new HttpListener();
 		string prefix = "http://127.0.0.1:" + (20000 + Environment.ProcessId % 20000) + "/";
@@ -213,12 +213,7 @@ public class LuaTests : IDisposable
 		try
 		{
 			trigger(prefix);
-			for (int i = 0; i < 100 && !served.IsCompleted; i++)
-			{
-				PlayerLoop.Step(0.05f);
-				served.Wait(20);
-			}
-			for (int i = 0; i < 20; i++)
+			for (int i = 0; i < 300 && !(served.IsCompleted && done()); i++)
 			{
 				PlayerLoop.Step(0.05f);
 				System.Threading.Thread.Sleep(10);
@@ -258,7 +253,7 @@ public class LuaTests : IDisposable
 		LuaComponent.PreLuaScript = "test/probe";
 		LuaComponent lc = button.AddComponent<LuaComponent>();
 		UIFactory.deSpawnUI(button);
-		Serve("7", url => LuaHelper.httpRequest(url + "server", true, 0));
+		Serve("7", url => LuaHelper.httpRequest(url + "server", true, 0), () => Eval("Events[#Events]") == http.ToString());
 		Assert.Equal("-101 paid;-102 false;-120;" + click + " 12 " + button + ";" + tweenEnd + " 13 2;-10000 " + lc.luaComponentObject + ";" + http,
 			Eval("table.concat(Events, ';')"));
 	}
@@ -272,7 +267,7 @@ public class LuaTests : IDisposable
 		{
 			HCGlobal.setGlobalValue("catrack", prefix + "catrack?game=1");
 			Debuger.LogError("boom");
-		});
+		}, () => true);
 		Assert.Equal("Error:boom", Eval("ServerLogs[1]"));
 		Assert.Contains("action=-1000", url);
 		Assert.Contains("channel=boom", url);

@@ -2,6 +2,7 @@ using System;
 using System.Collections;
 using System.IO;
 using System.Net;
+using System.Threading;
 using System.Reflection;
 using System.Runtime.InteropServices;
 using System.Threading.Tasks;
@@ -195,7 +196,7 @@ public class LuaTests : IDisposable
 
 	/// <summary>
 	/// Answers the first request to a local server that trigger (given the server's address) makes,
-	/// running frames until the game is done with the reply; returns the requested path and query.
+	/// running frames until done() says the game has handled the reply; returns the path and query.
 	/// </summary>
 	static string Serve(string reply, Action<string> trigger, Func<bool> done)
 	{
@@ -216,7 +217,7 @@ public class LuaTests : IDisposable
 			for (int i = 0; i < 300 && !(served.IsCompleted && done()); i++)
 			{
 				PlayerLoop.Step(0.05f);
-				System.Threading.Thread.Sleep(10);
+				Thread.Sleep(10);
 			}
 			Assert.True(served.IsCompleted, "no request reached the server");
 			return served.Result;

@@ -1,5 +1,7 @@
 using System;
+using System.Collections;
 using System.IO;
+using System.Reflection;
 using LuaInterface;
 using UnityEngine;
 using Xunit;
@@ -277,7 +279,7 @@ public class NguiTests
 	[Fact]
 	public void CheatCommandGoesToLuaAndBecomesTheNextDefault()
 	{
-		typeof(CheatUI).GetField("lastCommand", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
+		typeof(CheatUI).GetField("lastCommand", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
 		StartLua();
 		CheatUI cheat = OpenCheat();
 		UIInput input = cheat.GetComponent<UIInput>();
@@ -316,5 +318,101 @@ public class NguiTests
 		Assert.Equal(51 / 255f, label.color.a);
 		Assert.Equal(51 / 255f, label.geometry.cols[0].a);
 		Assert.Equal(102 / 255f, sprite.color.a);
+	}
+
+	/// <summary>A temporary data folder, set as dataPath and persistentDataPath, with one file under Resources.</summary>
+	static string DataDir(string resource, string text)
+	{
+		string dir = Path.Combine(Path.GetTempPath(), "ngui-" + Guid.NewGuid().ToString("N"));
+		Directory.CreateDirectory(Path.Combine(dir, "Resources"));
+		File.WriteAllText(Path.Combine(dir, "Resources", resource), text);
+		Application.dataPath = dir;
+		Application.persistentDataPath = dir;
+		return dir;
+	}
+
+	[Fact]
+	public void LanguageSelectionListsKnownLanguagesAndSetsTheChoice()
+	{
+		string dir = DataDir("Localization.txt", "KEY,English,Deutsch\nOK,OK,Gut\n");
+		try
+		{
+			UIPopupList list = new GameObject("Language").AddComponent<UIPopupList>();
+			list.items.Add("old");
+			list.gameObject.AddComponent<LanguageSelection>();
+			PlayerLoop.Step(0.02f);
+			Assert.Equal(new[] { "English", "Deutsch" }, list.items);
+			Assert.Equal("English", list.value);
+			list.value = "Deutsch";
+			Assert.Equal("Deutsch", Localization.language);
+			list.value = "Klingon";
+			Assert.Equal("Deutsch", Localization.language);
+		}
+		finally
+		{
+			PlayerLoop.Reset();
+			Directory.Delete(dir, true);
+		}
+	}
+
+	[Fact]
+	public void SymbolViewPlacesAtlasEmoticonOverClearedPlaceholders()
+	{
+		UIAtlas atlas = new GameObject("Atlas").AddComponent<UIAtlas>();
+		foreach (string name in new[] { "smile", "wink" })
+		{
+			UISpriteData data = new UISpriteData();
+			data.name = name;
+			atlas.spriteList.Add(data);
+		}
+		// GameEmojiUtil loads its atlas once, from the local resources; this test's atlas then
+		// takes its place.
+		string dir = DataDir("Atlas_Word.prefab", "Atlas_Word: UIAtlas\n");
+		IDictionary fileMap = (IDictionary)typeof(AssetBundleManager).GetField("fileMap", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+		fileMap["Atlas_Word"] = "Atlas_Word";
+		AssetBundleManager.localResources["Atlas_Word"] = "Atlas_Word";
+		int count = GameEmojiUtil.EmoCount;
+		UIAtlas before = GameEmojiUtil.EmoAtlas;
+		GameEmojiUtil.EmoAtlas = atlas;
+		GameEmojiUtil.EmoCount = 2;
+		try
+		{
+			UILabel label = new GameObject("Chat").AddComponent<UILabel>();
+			label.gameObject.AddComponent<TUISymbolView>();
+			string code = GameEmojiUtil.getGameStr(EmojiUtil.EmoCount + 1);
+			label.text = "[u]a" + code + "b[/u]";
+			PlayerLoop.Step(0.02f);
+
+			// Font size 16 without a font: "__" stands in; a, _, _ and b each get a glyph and an
+			// underline quad, and the two placeholders' four quads are made clear.
+			Assert.Equal("[u]a__b[/u]", label.processedText);
+			Assert.Equal(32, label.geometry.cols.size);
+			for (int i = 0; i < 32; i++)
+				Assert.Equal(i >= 8 && i < 24 ? 0f : 1f, label.geometry.cols[i].a);
+			UISprite emo = label.GetComponentInChildren<UISprite>();
+			Assert.Equal("wink", emo.spriteName);
+			Assert.Same(atlas, emo.atlas);
+			Assert.Equal(1, emo.depth);
+			Assert.Equal(30, emo.width);
+			Assert.Equal(new Vector3(-15, -10, 0), emo.transform.localPosition);
+
+			// New text replaces the picture. Fake bold draws each glyph four times: x, then the
+			// placeholders' eight quads made clear.
+			label.text = "[b]x" + code + "[/b]";
+			PlayerLoop.Step(0.02f);
+			Assert.True(emo == null);
+			Assert.Equal(48, label.geometry.cols.size);
+			for (int i = 0; i < 48; i++)
+				Assert.Equal(i >= 16 ? 0f : 1f, label.geometry.cols[i].a);
+		}
+		finally
+		{
+			GameEmojiUtil.EmoAtlas = before;
+			GameEmojiUtil.EmoCount = count;
+			fileMap.Remove("Atlas_Word");
+			AssetBundleManager.localResources.Remove("Atlas_Word");
+			PlayerLoop.Reset();
+			Directory.Delete(dir, true);
+		}
 	}
 }

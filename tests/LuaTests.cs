@@ -234,7 +234,7 @@ public class LuaTests : IDisposable
 		int click = (int)FarmLuaEventType.LET_ButtonOnClick, tweenEnd = (int)FarmLuaEventType.LET_DialogTweenCompleted;
 		int http = (int)FarmLuaEventType.HttpRequest;
 		LuaScriptMgr.lua.DoString(@"Events = {}
-			for _, code in ipairs({ -101, -102, -120, " + click + ", " + tweenEnd + ", -10000, " + http + @" }) do
+			for _, code in ipairs({ -101, -102, -120, " + click + ", " + tweenEnd + ", -99, -121, -10000, " + http + @" }) do
 				EventHandlers[code] = function(...)
 					local parts = { code }
 					for i = 1, select('#', ...) do parts[#parts + 1] = tostring((select(i, ...))) end
@@ -251,11 +251,22 @@ public class LuaTests : IDisposable
 		TweenTransform tween = button.AddComponent<TweenTransform>();
 		LuaHelper.SetTweenOnfinish(tween, 13, 2);
 		PlayerLoop.RunFrames(30, 0.05f);
+		GameObject console = new GameObject("cheat");
+		console.AddComponent<UIInput>().label = new GameObject("label").AddComponent<UILabel>();
+		CheatUI cheat = console.AddComponent<CheatUI>();
+		cheat.buttonOkGo = new GameObject("ok");
+		cheat.BtBagUpgrade = UIEventListener.Get(new GameObject("bag"));
+		PlayerLoop.Step(0.05f);
+		cheat.BtBagUpgrade.onClick(cheat.BtBagUpgrade.gameObject);
+		Animator animator = new GameObject("actor").AddComponent<Animator>();
+		animator.runtimeAnimatorController = new RuntimeAnimatorController(new AnimationClip("wave", 0.1f));
+		LuaHelper.PlayAnimation2(animator, "wave", 1, 0, 21);
+		PlayerLoop.RunFrames(10, 0.05f);
 		LuaComponent.PreLuaScript = "test/probe";
 		LuaComponent lc = button.AddComponent<LuaComponent>();
 		UIFactory.deSpawnUI(button);
 		Serve("7", url => LuaHelper.httpRequest(url + "server", true, 0), () => Eval("Events[#Events]") == http.ToString());
-		Assert.Equal("-101 paid;-102 false;-120;" + click + " 12 " + button + ";" + tweenEnd + " 13 2;-10000 " + lc.luaComponentObject + ";" + http,
+		Assert.Equal("-101 paid;-102 false;-120;" + click + " 12 " + button + ";" + tweenEnd + " 13 2;-99 bagUpgrade;-121 21;-10000 " + lc.luaComponentObject + ";" + http,
 			Eval("table.concat(Events, ';')"));
 	}
 

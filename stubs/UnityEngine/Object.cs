@@ -119,7 +119,7 @@ namespace UnityEngine
 				bool standIn = asm == "UnityEngine" || asm == "NGUI";
 				foreach (FieldInfo f in t.GetFields(BindingFlags.DeclaredOnly | BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
 				{
-					if (f.IsNotSerialized || typeof(Delegate).IsAssignableFrom(f.FieldType))
+					if (f.IsDefined(typeof(NonSerializedAttribute), false) || typeof(Delegate).IsAssignableFrom(f.FieldType))
 						continue;
 					if (f.IsPublic || standIn || f.IsDefined(typeof(SerializeField), true))
 						f.SetValue(dst, CopyValue(f.GetValue(src), map, depth));
@@ -162,7 +162,7 @@ namespace UnityEngine
 					copy[e.Key] = CopyValue(e.Value, map, depth + 1);
 				return copy;
 			}
-			if (t.IsSerializable && t.Assembly != typeof(object).Assembly)
+			if (t.IsDefined(typeof(SerializableAttribute), false) && t.Assembly != typeof(object).Assembly)
 			{
 				object copy = RuntimeHelpers.GetUninitializedObject(t);
 				CopyFields(v, copy, map, depth + 1);

@@ -465,6 +465,7 @@ public class BundleTests : IDisposable
 		Run(ObbDownloader.CheckObb(server.Url.TrimEnd('/'), "P", "Android"));
 		Assert.Equal(1, ObbDownloader.updateStatus);
 		Assert.Equal(1234, ObbDownloader.getFileSize());
+		Assert.Equal(server.Url + "P/Android/" + obb, typeof(ObbDownloader).GetField("obbFileURL", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null));
 
 		File.WriteAllText(cache + "/luaversion", "old");
 		ObbDownloader.finish();

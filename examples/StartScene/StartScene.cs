@@ -38,8 +38,8 @@ public static class StartScene
 	}
 
 	/// <summary>
-	/// The start scene's objects: "UI Root" with its camera and "logo", and GameMain with its cover,
-	/// an inactive child holding a UITexture.
+	/// The start scene's objects: "UI Root" with its camera and "logo", and GameMain with its cover, a
+	/// child holding an empty UITexture (GetComponentInChildren finds it only while it is active).
 	/// </summary>
 	public static GameMain Build()
 	{
@@ -53,7 +53,6 @@ public static class StartScene
 
 		GameObject cover = new GameObject("fengmian");
 		cover.AddComponent<UITexture>();
-		cover.SetActive(false);
 		GameObject main = new GameObject("GameMain");
 		cover.transform.parent = main.transform;
 		GameMain gameMain = main.AddComponent<GameMain>();
@@ -79,7 +78,7 @@ public static class StartScene
 
 		Stopwatch clock = Stopwatch.StartNew();
 		double due = 0;
-		for (int i = 0; i < frames && !Application.quitRequested; i++)
+		for (int i = 0; i < frames; i++)
 		{
 			float delta = 1f / (Application.targetFrameRate > 0 ? Application.targetFrameRate : 60);
 			PlayerLoop.Step(delta);

@@ -60,6 +60,8 @@ public class BundleTests : IDisposable
 		{
 			server.Stop();
 		}
+		AssetBundleManager.clearAll();
+		AssetBundleManager.ClearPreloadedGameObjects();
 		PlayerLoop.Reset();
 		GameMain.Instance = null;
 		GameConfig.LocalMode = true;
@@ -330,6 +332,21 @@ public class BundleTests : IDisposable
 	}
 
 	[Fact]
+	public void CachedTextureFillsTheAtlasMaterial()
+	{
+		Init();
+		GameObject hero = (GameObject)UnityEngine.Object.Instantiate(AssetBundleManager.LoadGameObjectSync("hero", typeof(GameObject), false));
+		UIAtlas atlas = new GameObject("atlas").AddComponent<UIAtlas>();
+		atlas.spriteMaterial = new Material(Shader.Find("Unlit/Transparent Colored")) { name = "ui_mat" };
+		hero.GetComponentInChildren<UISprite>().atlas = atlas;
+		Assert.True(AssetBundleManager.ContainsCachedTexture("hero"));
+		AssetBundleManager.LoadCachedTexture(hero, "hero");
+		Texture tex = atlas.spriteMaterial.GetTexture("_MainTex");
+		Assert.Equal("ui_tex", tex.name);
+		Assert.Equal(3, tex.width);
+	}
+
+	[Fact]
 	public void LuaPackageExtractedOnlyWhenItsVersionChanges()
 	{
 		Init();
@@ -443,6 +460,8 @@ public class BundleTests : IDisposable
 		Assert.False(ObbDownloader.ObbReady);
 
 		Serve((obb, new byte[1234]));
+		Run(ObbDownloader.CheckObb(server.Url.TrimEnd('/'), "P", "iPhone"));
+		Assert.Equal(-2, ObbDownloader.updateStatus);
 		Run(ObbDownloader.CheckObb(server.Url.TrimEnd('/'), "P", "Android"));
 		Assert.Equal(1, ObbDownloader.updateStatus);
 		Assert.Equal(1234, ObbDownloader.getFileSize());

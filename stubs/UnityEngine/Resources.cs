@@ -1,8 +1,10 @@
-// Stand-in for the Unity engine: UnityEngine.Resources, ResourceRequest and TextAsset; assets are files under <dataPath>/Resources/.
+// Stand-in for the Unity engine: UnityEngine.Resources, ResourceRequest and TextAsset; assets are files under <dataPath>/Resources/ (assets/Resources/ in the APK on Android).
 using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.IO;
+using System.IO.Compression;
+using System.Linq;
 using System.Text;
 
 namespace UnityEngine
@@ -22,27 +24,38 @@ namespace UnityEngine
 			return Load(path, null);
 		}
 
-		// The file is <path>.<ext> (or <path> itself) under Resources, the file part matched without case;
-		// the first candidate whose asset fits the type wins.
+		// The file is <path>.<ext> (or <path> itself) under <dataPath>/Resources, or under assets/Resources in
+		// the APK when dataPath is one (Android), the file part matched without case; the first candidate
+		// whose asset fits the type wins.
 		public static Object Load(string path, Type systemTypeInstance)
 		{
-			string full = Path.Combine(Application.dataPath, "Resources", path);
-			string dir = Path.GetDirectoryName(full), file = Path.GetFileName(full);
-			if (!Directory.Exists(dir))
-				return null;
-			foreach (string f in Directory.GetFiles(dir))
+			string file = Path.GetFileName(path);
+			foreach (string f in Candidates(path))
 			{
 				string fn = Path.GetFileName(f);
 				if (!fn.Equals(file, StringComparison.OrdinalIgnoreCase) && !Path.GetFileNameWithoutExtension(fn).Equals(file, StringComparison.OrdinalIgnoreCase))
 					continue;
 				Object asset;
 				if (!s_cache.TryGetValue(f, out asset) || asset == null)
-					asset = s_cache[f] = LoadAsset(fn, File.ReadAllBytes(f));
+					asset = s_cache[f] = LoadAsset(fn, f.Contains("!/") ? new WWW("jar:file://" + f).bytes : File.ReadAllBytes(f));
 				asset = Fit(asset, systemTypeInstance);
 				if (asset != null)
 					return asset;
 			}
 			return null;
+		}
+
+		// The files of the folder holding <path>, as file paths or as "apk!/entry".
+		static IEnumerable<string> Candidates(string path)
+		{
+			string dir = Path.GetDirectoryName("Resources/" + path);
+			if (File.Exists(Application.dataPath))
+			{
+				using (ZipArchive apk = ZipFile.OpenRead(Application.dataPath))
+					return apk.Entries.Where(e => Path.GetDirectoryName(e.FullName) == "assets/" + dir).Select(e => Application.dataPath + "!/" + e.FullName).ToList();
+			}
+			dir = Path.Combine(Application.dataPath, dir);
+			return Directory.Exists(dir) ? Directory.GetFiles(dir) : new string[0];
 		}
 
 		public static T Load<T>(string path) where T : Object

@@ -81,6 +81,7 @@ public class StartTests : IDisposable
 		Assert.Equal(new object[] { GameMain.uiRoot, GameMain.aniUIRoot, GameMain.topUIRoot }, EntryRoots());
 		Assert.Equal("LoginJPG", cover.mainTexture.name);
 		Assert.NotNull(GameMain.uiRoot.GetComponentInChildren<GameStartUI>());
+		Assert.Equal("emo_07", ResourceManager.LoadGO("Atlas_Word", true, false).GetComponent<UIAtlas>().spriteList[7].name);
 	}
 
 	[Fact]

@@ -12,7 +12,7 @@ namespace UnityEngine
 	// Then "Path/To/Object.Type.member = value" sets a field or property of that component ("GameObject"
 	// as the type sets the object's own active or layer). A path starts at a root or below the first root.
 	// Values: true/false, numbers, enum names, text (\n for a line break), comma-separated numbers for
-	// vectors and colours, comma-separated items for arrays, and for object references a path in the same
+	// vectors, colours and plain classes, comma-separated items for arrays and lists, and for object references a path in the same
 	// file (its GameObject, or its component of the member's type) or else a path under Resources.
 	internal static class Prefab
 	{
@@ -150,10 +150,18 @@ namespace UnityEngine
 					a.SetValue(Convert(parts[i], type.GetElementType(), find), i);
 				return a;
 			}
-			if (type.IsValueType)
+			if (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>))
+			{
+				IList list = (IList)Activator.CreateInstance(type);
+				foreach (string part in parts)
+					list.Add(Convert(part, type.GetGenericArguments()[0], find));
+				return list;
+			}
+			// A value type or a plain serializable class: its public fields in order.
+			if (type.IsValueType || !typeof(Object).IsAssignableFrom(type) && type.GetConstructor(Type.EmptyTypes) != null)
 			{
 				object box = Activator.CreateInstance(type);
-				FieldInfo[] fields = type.GetFields(BindingFlags.Instance | BindingFlags.Public).Where(f => f.FieldType.IsPrimitive).ToArray();
+				FieldInfo[] fields = type.GetFields(BindingFlags.Instance | BindingFlags.Public).Where(f => f.FieldType.IsPrimitive || f.FieldType == typeof(string)).ToArray();
 				for (int i = 0; i < parts.Length && i < fields.Length; i++)
 					fields[i].SetValue(box, Convert(parts[i], fields[i].FieldType, find));
 				return box;

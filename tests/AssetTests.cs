@@ -342,4 +342,50 @@ public class AssetTests : IDisposable
 		Assert.Null(ResourceManager.ReadFileFromCachePath("img/none.png"));
 		lua.Close();
 	}
+
+	// Job 26: a server id reply is stored as it is or unpacked from PIPLZ, an error stores "0"; the
+	// local login image reaches the script.
+	[Fact]
+	public void ServerIdStoredAndLoginTextureHandedToTheScript()
+	{
+		Write("plain", "s12");
+		Write("packed", LZMA.Compress(Encoding.UTF8.GetBytes("s34")));
+		Write("Resources/LoginJPG.png", Png);
+		string url = Serve();
+		StartMain();
+		foreach (string[] step in new[] { new[] { "plain", "s12" }, new[] { "packed", "s34" }, new[] { "none", "0" } })
+		{
+			status = step[1] == "0" ? 500 : 200;
+			LuaHelper.httpRequest(url + "/" + step[0], false, 0);
+			Frames(() => PlayerPrefs.GetString("SERVER_ID") == step[1]);
+			Assert.Equal(step[1], PlayerPrefs.GetString("SERVER_ID"));
+		}
+
+		LuaState lua = new LuaState();
+		LuaHelper.SetLoginTexture((LuaFunction)lua.DoString("return function(tex) seenTex = tex end")[0], null);
+		Frames(() => lua.DoString("return seenTex")[0] != null);
+		Assert.Equal(40, ((Texture2D)lua.DoString("return seenTex")[0]).width);
+		lua.Close();
+	}
+
+	// Job 18: CrashReport posts each logged error to its url, and nothing for other logs.
+	[Fact]
+	public void CrashReportPostsLoggedErrors()
+	{
+		FieldInfo url = typeof(CrashReport).GetField("url", BindingFlags.NonPublic | BindingFlags.Static);
+		url.SetValue(null, Serve() + "/crash");
+		try
+		{
+			new GameObject("crash").AddComponent<CrashReport>();
+			Debug.Log("fine");
+			Debug.LogError("boom");
+			Frames(() => requests.Count > 0);
+			PlayerLoop.RunFrames(5, 0.02f);
+			Assert.Equal(new[] { "/crash" }, requests);
+		}
+		finally
+		{
+			url.SetValue(null, string.Empty);
+		}
+	}
 }

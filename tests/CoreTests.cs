@@ -137,6 +137,17 @@ public class CoreTests : IDisposable
 		Assert.Contains("Log: getPackageName = com.pip.lop", logs);
 	}
 
+	// Job 33: the web view's calls reach the Android plug-in class, which is not there off a device.
+	[Fact]
+	public void WebViewCallsReachTheAndroidPlugin()
+	{
+		WebView view = new GameObject("web").AddComponent<WebView>();
+		Exception e = Assert.ThrowsAny<Exception>(() => view.Show());
+		Assert.Contains("com.evverio.webview.WebViewPlugin", e.Message);
+		Assert.ThrowsAny<Exception>(() => view.Create(0, 0, 100, 100));
+		Assert.Equal(unchecked((int)0xFFFF0000), WebView.GetAndroidColor(new Color32(255, 0, 0, 255)));
+	}
+
 	[Fact]
 	public void ChatMarkupIsCleanedAndLexed()
 	{

@@ -26,7 +26,7 @@ public class FpsCounter : MonoBehaviour
             {
                 GUI.Box(new Rect(110, Screen.height - 30 , 400, 30), string.Empty);
                 GUI.Label(new Rect(120, Screen.height - 30  , 1000, 40), "FPS : " + fps.ToString("f2") + 
-                    "  VGA : " + Screen.width + "x" + Screen.height + "  Network:" + networkDelay + "ms");
+                    "  VGA : " + Screen.width + "x" + Screen.height + "  Network:" + DebugUI.networkDelay + "ms");
             }
         }
     }

@@ -317,11 +317,13 @@ public class RenderTests : IDisposable
 	public void FpsCounterShowsFramesOfTheLastSecond()
 	{
 		GameConfig.DebugMode = true;
+		DebugUI.networkDelay = 35;
 		new GameObject("fps").AddComponent<FpsCounter>();
 		PlayerLoop.Step(0.0625f);
 		GUI.Click("FPS");
 		PlayerLoop.RunFrames(20, 0.0625f);
-		Assert.Contains("FPS : 18.00  VGA : 1280x720  Network:0ms", GUI.controls);
+		Assert.Contains("FPS : 18.00  VGA : 1280x720  Network:35ms", GUI.controls);
+		DebugUI.networkDelay = 0;
 	}
 
 	[Fact]

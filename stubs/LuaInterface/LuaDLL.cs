@@ -33,7 +33,6 @@ namespace LuaInterface
 		[DllImport(LUA)] public static extern void lua_settop(IntPtr luaState, int newTop);
 		[DllImport(LUA)] public static extern void lua_pushvalue(IntPtr luaState, int index);
 		[DllImport(LUA)] public static extern void lua_remove(IntPtr luaState, int index);
-		[DllImport(LUA)] public static extern void lua_insert(IntPtr luaState, int index);
 		[DllImport(LUA)] public static extern LuaTypes lua_type(IntPtr luaState, int index);
 		[DllImport(LUA)] public static extern int lua_isnumber(IntPtr luaState, int index);
 		[DllImport(LUA)] public static extern double lua_tonumber(IntPtr luaState, int index);
@@ -50,7 +49,6 @@ namespace LuaInterface
 		[DllImport(LUA)] public static extern void lua_rawgeti(IntPtr luaState, int tableIndex, int index);
 		[DllImport(LUA)] public static extern void lua_createtable(IntPtr luaState, int narr, int nrec);
 		[DllImport(LUA)] public static extern IntPtr lua_newuserdata(IntPtr luaState, UIntPtr size);
-		[DllImport(LUA)] public static extern int lua_getmetatable(IntPtr luaState, int index);
 		[DllImport(LUA)] public static extern void lua_rawset(IntPtr luaState, int index);
 		[DllImport(LUA)] public static extern void lua_rawseti(IntPtr luaState, int tableIndex, int index);
 		[DllImport(LUA)] public static extern int lua_setmetatable(IntPtr luaState, int index);

@@ -8,7 +8,6 @@ namespace LuaInterface
 {
 	public enum LuaTypes
 	{
-		LUA_TNONE = -1,
 		LUA_TNIL = 0,
 		LUA_TBOOLEAN = 1,
 		LUA_TLIGHTUSERDATA = 2,
@@ -17,6 +16,5 @@ namespace LuaInterface
 		LUA_TTABLE = 5,
 		LUA_TFUNCTION = 6,
 		LUA_TUSERDATA = 7,
-		LUA_TTHREAD = 8,
 	}
 }

@@ -7,6 +7,6 @@ public class UIAtlas : MonoBehaviour
 	[HideInInspector] public Material material;
 	[HideInInspector] public List<UISpriteData> mSprites = new List<UISpriteData>();
 
-	public List<UISpriteData> spriteList { get { return mSprites; } set { mSprites = value; } }
+	public List<UISpriteData> spriteList { get { return mSprites; } }
 	public Material spriteMaterial { get { return material; } set { material = value; } }
 }

@@ -63,7 +63,6 @@ public abstract class UITweener : MonoBehaviour
 		}
 	}
 
-	public float tweenFactor { get { return mFactor; } set { mFactor = Mathf.Clamp01(value); } }
 
 	protected virtual void Start()
 	{

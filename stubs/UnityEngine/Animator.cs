@@ -8,7 +8,6 @@ namespace UnityEngine
 {
 	public enum AnimatorUpdateMode
 	{
-		Normal = 0,
 		UnscaledTime = 2,
 	}
 

@@ -18,12 +18,8 @@ namespace UnityEngine
 		public GameObject gameObject { get { return m_gameObject; } }
 		public Transform transform { get { return m_gameObject.transform; } }
 
-		public Component GetComponent(Type type) { return m_gameObject.GetComponent(type); }
 		public T GetComponent<T>() { return m_gameObject.GetComponent<T>(); }
-		public T[] GetComponents<T>() { return m_gameObject.GetComponents<T>(); }
 		public T GetComponentInChildren<T>() { return m_gameObject.GetComponentInChildren<T>(); }
-		public T GetComponentInParent<T>() { return m_gameObject.GetComponentInParent<T>(); }
-		public T[] GetComponentsInChildren<T>() { return m_gameObject.GetComponentsInChildren<T>(false); }
 		public T[] GetComponentsInChildren<T>(bool includeInactive) { return m_gameObject.GetComponentsInChildren<T>(includeInactive); }
 
 		// Removes this component alone (a Transform goes only with its object).

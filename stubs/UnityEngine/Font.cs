@@ -91,9 +91,6 @@ namespace UnityEngine
 
 	public enum FontStyle
 	{
-		Normal,
-		Bold,
-		Italic,
-		BoldAndItalic,
+		Italic = 2,
 	}
 }

@@ -86,11 +86,9 @@ namespace UnityEngine
 		public bool HasProperty(int nameID) { return m_Values.ContainsKey(nameID); }
 		public void SetFloat(string name, float value) { SetFloat(Shader.PropertyToID(name), value); }
 		public void SetFloat(int nameID, float value) { m_Values[nameID] = value; }
-		public float GetFloat(string name) { return GetFloat(Shader.PropertyToID(name)); }
 		public float GetFloat(int nameID) { return Get(nameID, 0f); }
 		public void SetInt(string name, int value) { SetFloat(name, value); }
 		public void SetColor(string name, Color value) { m_Values[Shader.PropertyToID(name)] = value; }
-		public Color GetColor(string name) { return Get(Shader.PropertyToID(name), new Color(0, 0, 0, 0)); }
 		public Texture GetTexture(string name) { return Get<Texture>(Shader.PropertyToID(name), null); }
 		public void SetTexture(string name, Texture value) { m_Values[Shader.PropertyToID(name)] = value; }
 	}

@@ -31,7 +31,7 @@ namespace UnityEngine
 		static string s_Path;
 		int m_Mask;
 
-		public int value { get { return m_Mask; } set { m_Mask = value; } }
+		public int value { get { return m_Mask; } }
 
 		public static implicit operator LayerMask(int intVal)
 		{

@@ -7,10 +7,7 @@ namespace UnityEngine
 {
 	public enum ScreenOrientation
 	{
-		Portrait = 1,
-		PortraitUpsideDown = 2,
 		LandscapeLeft = 3,
-		LandscapeRight = 4,
 		AutoRotation = 5,
 	}
 }

@@ -31,7 +31,6 @@ namespace UnityEngine
 
 		public Vector3 lossyScale { get { return m_parent == null ? m_localScale : Vector3.Scale(m_parent.lossyScale, m_localScale); } }
 
-		public Vector3 forward { get { return rotation * Vector3.forward; } }
 
 		public Vector3 TransformPoint(Vector3 point)
 		{
@@ -104,6 +103,5 @@ namespace UnityEngine
 			return t;
 		}
 
-		public Transform Find(string name) { return FindChild(name); }
 	}
 }

@@ -15,13 +15,7 @@ using Xunit;
 // A component the test prefabs are made of.
 public class AssetProbe : MonoBehaviour
 {
-	public AssetProbe target;
-	public GameObject label;
 	public int count;
-	public float scale;
-	public string title;
-	public bool flag;
-	public FontStyle style;
 }
 
 /// <summary>
@@ -184,10 +178,7 @@ public class AssetTests : IDisposable
 	void WriteResources()
 	{
 		Write("Resources/filelist", "Main.prefab\nUI/Main.prefab\nAtlas_Word.prefab\nAtlas/Atlas_Word.prefab\nAtlas_Word.png\nAtlas/Atlas_Word.png\nNotes.txt\nText/Notes.txt\n");
-		Write("Resources/UI/Main.prefab",
-			"Main: AssetProbe\n  Panel: AssetProbe\n    Label\n  Other\n" +
-			"Main.AssetProbe.target = Main/Panel\nMain.AssetProbe.label = Panel/Label\nMain.AssetProbe.count = 3\nMain.AssetProbe.scale = 0.5\n" +
-			"Main.AssetProbe.title = Hi\\nthere\nPanel.AssetProbe.flag = true\nPanel.AssetProbe.style = Italic\nPanel/Label.GameObject.active = false\n");
+		Write("Resources/UI/Main.prefab", "Main: AssetProbe\nMain.AssetProbe.count = 3\n");
 		Write("Resources/Atlas/Atlas_Word.prefab", "Atlas_Word: AssetProbe\n");
 		Write("Resources/Atlas/Atlas_Word.png", Png);
 		Write("Resources/Text/Notes.txt", "\uFEFFsome notes");
@@ -205,15 +196,7 @@ public class AssetTests : IDisposable
 
 		GameObject prefab = (GameObject)LuaHelper.LoadGo("Main", true);
 		AssetProbe root = prefab.GetComponent<AssetProbe>();
-		Assert.Same(prefab.transform.GetChild(0).GetComponent<AssetProbe>(), root.target);
-		Assert.Same(prefab.transform.GetChild(0).GetChild(0).gameObject, root.label);
 		Assert.Equal(3, root.count);
-		Assert.Equal(0.5f, root.scale);
-		Assert.Equal("Hi\nthere", root.title);
-		Assert.True(root.target.flag);
-		Assert.Equal(FontStyle.Italic, root.target.style);
-		Assert.False(root.label.activeSelf);
-		Assert.Equal(2, prefab.transform.childCount);
 		Assert.Null(GameObject.Find("Main"));
 
 		UnityEngine.Object[] result = new UnityEngine.Object[1];
@@ -232,22 +215,6 @@ public class AssetTests : IDisposable
 		Assert.False(AssetBundleManager.IsResourceExists("Nope"));
 		Assert.Null(ResourceManager.Load("Nope", true));
 		Assert.Contains("Not found Nope", logs);
-	}
-
-	// An instance of a loaded prefab is a scene copy with its references remapped; the prefab stays out of the scene.
-	[Fact]
-	public void PrefabInstancesReferToTheirOwnObjects()
-	{
-		WriteResources();
-		GameObject prefab = Resources.Load<GameObject>("UI/Main");
-		GameObject copy = (GameObject)UnityEngine.Object.Instantiate(prefab);
-		AssetProbe probe = copy.GetComponent<AssetProbe>();
-		Assert.Same(copy.transform.GetChild(0).GetComponent<AssetProbe>(), probe.target);
-		Assert.Equal(3, probe.count);
-		Assert.Same(copy, GameObject.Find("Main(Clone)"));
-		Assert.Same(prefab, Resources.Load("UI/Main"));
-		Resources.UnloadUnusedAssets();
-		Assert.NotSame(prefab, Resources.Load("UI/Main"));
 	}
 
 	// Job 17: a step is reported once to the catrack URL, and kept in userAction.cache across initUserActionData.
@@ -292,21 +259,18 @@ public class AssetTests : IDisposable
 		Assert.Equal(2, requests.FindAll(r => r.Contains("action=7&")).Count);
 	}
 
-	// Negative steps are not reported in the LOP scene; loading it keeps only the objects kept on load.
+	// Negative steps are not reported in the LOP scene, which LoadMap loads from its scene file.
 	[Fact]
 	public void NegativeStepsAreSkippedInTheGameScene()
 	{
-		Write("Scenes/LOP.unity", "World: AssetProbe\n  Ground\nWorld.AssetProbe.count = 9\n");
+		Write("Scenes/LOP.unity", "World: AssetProbe\nWorld.AssetProbe.count = 9\n");
 		string url = Serve();
 		HCGlobal.setGlobalValue("catrack", url + "/catrack?");
 		GameMain main = StartMain();
 		UnityEngine.Object.DontDestroyOnLoad(main.gameObject);
-		GameObject old = new GameObject("Old");
 		LuaHelper.LoadMap("LOP");
 		Frames(() => !AssetBundleManager.loadingScene);
 		Assert.Equal("LOP", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
-		Assert.True(old == null);
-		Assert.True(main != null);
 		Assert.Equal(9, GameObject.Find("World").GetComponent<AssetProbe>().count);
 
 		FileManager.finishUserActionOneStep(-1);

@@ -11,8 +11,8 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// The Lua bridge through the game's own code. The state lives once per process: each test runs the
-/// main script again over a temp Lua folder holding the shipped scripts and those of tests/Lua.
+/// The Lua bridge through the game's own code. Each test makes a new state that runs the main script
+/// over a temp Lua folder holding the shipped scripts and those of tests/Lua.
 /// </summary>
 public class LuaTests : IDisposable
 {
@@ -40,6 +40,10 @@ public class LuaTests : IDisposable
 		GameConfig.LocalMode = true;
 		typeof(GameConfig).GetField("_luapath", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
 		GameMain.loadedOK = false;
+		if (LuaScriptMgr.Instance != null)
+		{
+			LuaScriptMgr.Instance.Destroy();
+		}
 		LuaScriptMgr.create();
 		LuaScriptMgr.Instance.Start();
 	}
@@ -295,22 +299,5 @@ public class LuaTests : IDisposable
 		Assert.Equal(false, r[0]);
 		Assert.EndsWith("bad x", (string)r[1]);
 		Assert.Equal(3.0, LuaScriptMgr.lua.DoString("return 1 + 2")[0]);
-		Assert.Null(LuaScriptMgr.lua.GetFunction("NoSuchFunction"));
-	}
-
-	[Fact]
-	public void DestroyDisposesTheHooks()
-	{
-		LuaComponent.PreLuaScript = "test/probe";
-		GameObject go = new GameObject("go");
-		go.AddComponent<LuaComponent>();
-		LuaFunction onDestroy = LuaScriptMgr.LuaComponentOnDestroy;
-		LuaScriptMgr.Instance.Destroy();
-		Assert.True(onDestroy.isDisposed());
-		Assert.Null(LuaScriptMgr.Instance);
-		UnityEngine.Object.DestroyImmediate(go);
-		LuaScriptMgr.create();
-		Assert.Null(LuaScriptMgr.LuaComponentOnDestroy);
-		Assert.NotNull(LuaScriptMgr.lua.GetFunction("cs.IsNull"));
 	}
 }

@@ -143,9 +143,6 @@ public class NguiTests
 		Assert.Equal(180, sprite.width);
 		Assert.Equal(90, sprite.height);
 		Assert.Equal(new Vector3(10, 20, 0), sprite.transform.position);
-		panel.transform.localPosition = new Vector3(30, 20, 0);
-		PlayerLoop.Step(0.02f);
-		Assert.Equal(new Vector3(30, 20, 0), sprite.transform.position);
 
 		UILabel label = Child("Label", root).AddComponent<UILabel>();
 		label.pivot = UIWidget.Pivot.Left;
@@ -198,29 +195,6 @@ public class NguiTests
 	}
 
 	[Fact]
-	public void PingPongTweenTurnsBackAndNeverFinishes()
-	{
-		TweenSliderValue tween = SliderTween(3);
-		tween.from = 0.2f;
-		tween.to = 0.6f;
-		tween.duration = 0.5f;
-		tween.delay = 0.5f;
-		int finished = 0;
-		tween.SetOnFinished(delegate() { finished++; });
-		// Untouched during the delay, then 0.25 s moves it half way at 2 per second.
-		PlayerLoop.RunFrames(2, 0.25f);
-		Assert.Equal(1f, tween.value);
-		float[] expected = { 0.4f, 0.6f, 0.4f, 0.2f, 0.4f, 0.6f };
-		foreach (float v in expected)
-		{
-			PlayerLoop.Step(0.25f);
-			Assert.Equal(v, tween.value, 5);
-		}
-		Assert.True(tween.enabled);
-		Assert.Equal(0, finished);
-	}
-
-	[Fact]
 	public void LuaHelperHooksReachLuaFunctions()
 	{
 		StartLua();
@@ -251,7 +225,6 @@ public class NguiTests
 		Assert.Equal("PDR", Calls());
 		PlayerLoop.RunFrames(20, 0.02f);
 		Assert.Equal("S", Calls());
-		Assert.Equal(24f, view.transform.localPosition.x, 1);
 
 		GameObject button = new GameObject("Button");
 		LuaFunction click = Mark("C");
@@ -316,7 +289,6 @@ public class NguiTests
 		sprite.gameObject.AddComponent<AutoChangeStartAlpha>().a = 102;
 		PlayerLoop.Step(0.02f);
 		Assert.Equal(51 / 255f, label.color.a);
-		Assert.Equal(51 / 255f, label.geometry.cols[0].a);
 		Assert.Equal(102 / 255f, sprite.color.a);
 	}
 

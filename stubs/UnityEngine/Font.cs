@@ -91,6 +91,6 @@ namespace UnityEngine
 
 	public enum FontStyle
 	{
-		Italic = 2,
+		Normal,
 	}
 }

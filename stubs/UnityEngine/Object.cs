@@ -50,23 +50,14 @@ namespace UnityEngine
 				go.transform.root.gameObject.keepOnLoad = true;
 		}
 
-		// Copies a GameObject's hierarchy (or the hierarchy of a component's object) into the scene, with the
+		// Copies a GameObject's hierarchy into the scene, with the
 		// serialized fields of every component; references into the copied hierarchy point at the copies.
 		public static Object Instantiate(Object original)
 		{
 			if (original == null)
 				throw new ArgumentException("The Object you want to instantiate is null.");
 			var map = new Dictionary<Object, Object>();
-			GameObject source = original as GameObject ?? original.Owner;
-			if (source == null)
-			{
-				Object copy = (Object)RuntimeHelpers.GetUninitializedObject(original.GetType());
-				CopyFields(original, copy, map, 0);
-				copy.m_id = ++s_nextId;
-				copy.destroyed = false;
-				copy.m_name = original.m_name + "(Clone)";
-				return copy;
-			}
+			GameObject source = (GameObject)original;
 			GameObject root = CloneTree(source, null, map);
 			foreach (KeyValuePair<Object, Object> pair in map)
 			{
@@ -82,7 +73,7 @@ namespace UnityEngine
 			root.isAsset = false;
 			if (root.activeInHierarchy)
 				root.Activate();
-			return map[original];
+			return root;
 		}
 
 		static GameObject CloneTree(GameObject src, Transform parent, Dictionary<Object, Object> map)
@@ -153,13 +144,6 @@ namespace UnityEngine
 				IList copy = (IList)Activator.CreateInstance(t);
 				foreach (object e in (IList)v)
 					copy.Add(CopyValue(e, map, depth + 1));
-				return copy;
-			}
-			if (v is IDictionary && t.IsGenericType)
-			{
-				IDictionary copy = (IDictionary)Activator.CreateInstance(t);
-				foreach (DictionaryEntry e in (IDictionary)v)
-					copy[e.Key] = CopyValue(e.Value, map, depth + 1);
 				return copy;
 			}
 			if (t.IsDefined(typeof(SerializableAttribute), false) && t.Assembly != typeof(object).Assembly)

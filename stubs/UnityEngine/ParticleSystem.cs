@@ -37,16 +37,6 @@ namespace UnityEngine
 			Sync();
 			m_Time = (restart ? 0 : m_Time) + t;
 			m_Playing = false;
-			if (withChildren)
-			{
-				foreach (ParticleSystem child in GetComponentsInChildren<ParticleSystem>(true))
-				{
-					if (child != this)
-					{
-						child.Simulate(t, false, restart);
-					}
-				}
-			}
 		}
 	}
 }

@@ -95,9 +95,6 @@ namespace UnityEngine
 				case "":
 				case ".txt":
 				case ".bytes":
-				case ".xml":
-				case ".json":
-				case ".csv":
 					asset = new TextAsset(data);
 					break;
 				case ".png":
@@ -109,9 +106,7 @@ namespace UnityEngine
 					asset = tex;
 					break;
 				case ".wav":
-				case ".ogg":
-				case ".mp3":
-					asset = new AudioClip(data, Path.GetExtension(fileName).ToLowerInvariant());
+					asset = new AudioClip(data);
 					break;
 				case ".ttf":
 				case ".otf":

@@ -9,11 +9,11 @@ using System.Reflection;
 namespace UnityEngine
 {
 	// One object a line, two spaces of indent a level: "Name: Type, Type" ('#' starts a comment line).
-	// Then "Path/To/Object.Type.member = value" sets a field or property of that component ("GameObject"
-	// as the type sets the object's own active or layer). A path starts at a root or below the first root.
-	// Values: true/false, numbers, enum names, text (\n for a line break), comma-separated numbers for
+	// Then "Path/To/Object.Type.member = value" sets a field of that component.
+	// A path starts at a root or below the first root.
+	// Values: true/false, numbers, text, comma-separated numbers for
 	// vectors, colours and plain classes, comma-separated items for arrays and lists, and for object references a path in the same
-	// file (its GameObject, or its component of the member's type) or else a path under Resources.
+	// file (its GameObject, or its component of the member's type).
 	internal static class Prefab
 	{
 		static readonly Dictionary<string, Type> s_types = new Dictionary<string, Type>();
@@ -87,19 +87,16 @@ namespace UnityEngine
 			{
 				GameObject go = Find(left.Substring(0, i), roots, paths);
 				string typeName = left.Substring(i + 1, dot - i - 1);
-				Type t = typeName == "GameObject" ? typeof(GameObject) : FindType(typeName);
+				Type t = FindType(typeName);
 				if (go == null || t == null)
 					continue;
-				object target = t == typeof(GameObject) ? go : (object)go.GetComponent(t);
+				Component target = go.GetComponent(t);
 				string member = left.Substring(dot + 1);
 				if (target == null)
 					break;
 				try
 				{
-					if (target is GameObject && member == "active")
-						go.m_active = value == "true";
-					else
-						SetMember(target, member, value, s => Find(s, roots, paths));
+					SetMember(target, member, value, s => Find(s, roots, paths));
 					return;
 				}
 				catch (Exception e)
@@ -121,12 +118,6 @@ namespace UnityEngine
 					f.SetValue(target, Convert(value, f.FieldType, find));
 					return;
 				}
-				PropertyInfo p = t.GetProperty(member, Members);
-				if (p != null && p.CanWrite)
-				{
-					p.SetValue(target, Convert(value, p.PropertyType, find));
-					return;
-				}
 			}
 			throw new MissingMemberException(target.GetType().Name, member);
 		}
@@ -135,11 +126,9 @@ namespace UnityEngine
 		{
 			value = value.Trim();
 			if (type == typeof(string))
-				return value.Replace("\\n", "\n");
+				return value;
 			if (type == typeof(bool))
 				return value == "true";
-			if (type.IsEnum)
-				return Enum.Parse(type, value, true);
 			if (type.IsPrimitive)
 				return System.Convert.ChangeType(double.Parse(value, CultureInfo.InvariantCulture), type, CultureInfo.InvariantCulture);
 			string[] parts = value.Split(',');
@@ -168,11 +157,7 @@ namespace UnityEngine
 			}
 			if (typeof(Object).IsAssignableFrom(type))
 			{
-				if (value == "" || value == "null")
-					return null;
 				GameObject go = find(value);
-				if (go == null)
-					return Resources.Load(value, type);
 				return typeof(Component).IsAssignableFrom(type) ? go.GetComponent(type) : go;
 			}
 			throw new NotSupportedException("no value of type " + type.Name);

@@ -21,7 +21,6 @@ public class UIInput : MonoBehaviour
 
 	public bool isSelected
 	{
-		get { return selection == this; }
 		set
 		{
 			if (value) selection = this;

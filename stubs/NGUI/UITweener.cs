@@ -63,7 +63,6 @@ public abstract class UITweener : MonoBehaviour
 		}
 	}
 
-
 	protected virtual void Start()
 	{
 		Update();

@@ -11,10 +11,7 @@ namespace UnityEngine
 
 	public sealed class RangeAttribute : Attribute
 	{
-		public readonly float min;
-		public readonly float max;
-
-		public RangeAttribute(float min, float max) { this.min = min; this.max = max; }
+		public RangeAttribute(float min, float max) { }
 	}
 
 	// AddComponent adds the required component first when it is missing.

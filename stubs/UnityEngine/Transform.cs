@@ -31,7 +31,6 @@ namespace UnityEngine
 
 		public Vector3 lossyScale { get { return m_parent == null ? m_localScale : Vector3.Scale(m_parent.lossyScale, m_localScale); } }
 
-
 		public Vector3 TransformPoint(Vector3 point)
 		{
 			return position + rotation * Vector3.Scale(lossyScale, point);
@@ -102,6 +101,5 @@ namespace UnityEngine
 			}
 			return t;
 		}
-
 	}
 }

@@ -12,7 +12,6 @@ namespace UnityEngine
 		public float z;
 		public float w;
 
-
 		public override string ToString() { return string.Format("({0:F1}, {1:F1}, {2:F1}, {3:F1})", x, y, z, w); }
 	}
 }

@@ -21,6 +21,7 @@ public class UIInput : MonoBehaviour
 
 	public bool isSelected
 	{
+		get { return selection == this; }
 		set
 		{
 			if (value) selection = this;

@@ -35,7 +35,7 @@ public class UILabel : UIWidget
 	public int fontSize { get { return mFontSize; } }
 	public FontStyle fontStyle { get { return mFontStyle; } }
 	public UIFont bitmapFont { get { return mFont; } }
-	public NGUIText.Alignment alignment { set { mAlignment = value; mChanged = true; } }
+	public NGUIText.Alignment alignment { get { return mAlignment; } set { mAlignment = value; mChanged = true; } }
 	public int maxLineCount { get { return mMaxLineCount; } set { mMaxLineCount = value; mChanged = true; } }
 	public string processedText { get { return (processSymbolText != null) ? processSymbolText(mText) : mText; } }
 	public Vector2 printedSize { get { UpdateGeometry(); return mPrintedSize; } }

@@ -10,7 +10,7 @@ public abstract class UIRect : MonoBehaviour
 	[HideInInspector] public Transform anchorTarget;
 	[HideInInspector] public int anchorLeft, anchorBottom, anchorRight, anchorTop;
 
-	public abstract float alpha { set; }
+	public abstract float alpha { get; set; }
 
 	public void SetAnchor(GameObject go, int left, int bottom, int right, int top)
 	{

@@ -34,11 +34,11 @@ public class UIWidget : UIRect
 	protected bool mChanged = true;
 
 	public Color color { get { return mColor; } set { mColor = value; mChanged = true; } }
-	public override float alpha { set { mColor.a = value; mChanged = true; } }
+	public override float alpha { get { return mColor.a; } set { mColor.a = value; mChanged = true; } }
 	public int width { get { return mWidth; } set { mWidth = value; mChanged = true; } }
 	public int height { get { return mHeight; } set { mHeight = value; mChanged = true; } }
 	public int depth { get { return mDepth; } set { mDepth = value; } }
-	public Pivot pivot { set { mPivot = value; mChanged = true; } }
+	public Pivot pivot { get { return mPivot; } set { mPivot = value; mChanged = true; } }
 	public virtual Texture mainTexture { get { return mTexture; } set { mTexture = value; mChanged = true; } }
 
 	/// <summary>Where the pivot sits in the rect: x 0 left to 1 right, y 0 bottom to 1 top.</summary>

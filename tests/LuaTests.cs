@@ -21,11 +21,7 @@ public class LuaTests : IDisposable
 	public LuaTests()
 	{
 		PlayerLoop.Reset();
-		string root = AppContext.BaseDirectory;
-		while (!File.Exists(Path.Combine(root, "Game.sln")))
-		{
-			root = Path.GetDirectoryName(root);
-		}
+		string root = Path.GetDirectoryName(StartScene.FindDataPath());
 		string lua = Path.Combine(dir, "StreamingAssets", "Lua");
 		foreach (string from in new[] { Path.Combine(root, "Data", "StreamingAssets", "Lua"), Path.Combine(root, "tests", "Lua") })
 		{

@@ -15,7 +15,7 @@ public class RenderTests : IDisposable
 		PlayerLoop.Reset();
 		dir = Path.Combine(Path.GetTempPath(), "RenderTests-" + Guid.NewGuid().ToString("N"));
 		Directory.CreateDirectory(Path.Combine(dir, "Resources", "Sound"));
-		File.Copy(Path.Combine(RepoRoot(), "Data", "layers.txt"), Path.Combine(dir, "layers.txt"));
+		File.Copy(Path.Combine(StartScene.FindDataPath(), "layers.txt"), Path.Combine(dir, "layers.txt"));
 		Application.dataPath = dir;
 		Application.persistentDataPath = dir;
 		GameMain.audioPool = null;
@@ -29,14 +29,6 @@ public class RenderTests : IDisposable
 	{
 		PlayerLoop.Reset();
 		Directory.Delete(dir, true);
-	}
-
-	static string RepoRoot()
-	{
-		string d = AppContext.BaseDirectory;
-		while (!File.Exists(Path.Combine(d, "Game.sln")))
-			d = Path.GetDirectoryName(d);
-		return d;
 	}
 
 	static void Near(Vector3 expected, Vector3 actual, float tolerance = 1e-3f)

@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
-using System.Security.Cryptography;
 using System.Text;
 using System.Threading;
 
@@ -147,11 +146,6 @@ public class FileServer
 		return Encoding.UTF8.GetBytes(text);
 	}
 
-	private static string Md5(byte[] data)
-	{
-		return Convert.ToHexStringLower(MD5.HashData(data));
-	}
-
 	// The latest change of anything under the folder.
 	private static string UpdateTime(string model)
 	{
@@ -181,7 +175,7 @@ public class FileServer
 			{
 				data = LZMA.Decompress(data);
 			}
-			if (Md5(data) == md5)
+			if (Util.md5(data) == md5)
 			{
 				return ReadList(data, true);
 			}
@@ -219,7 +213,7 @@ public class FileServer
 				continue;
 			}
 			string path = Path.GetRelativePath(model, file).Replace('\\', '/');
-			string md5 = Md5(File.ReadAllBytes(file));
+			string md5 = Util.md5file(file);
 			string old;
 			bool listed = client.TryGetValue(path, out old);
 			client.Remove(path);

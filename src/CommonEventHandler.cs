@@ -1,7 +1,3 @@
 using System;
-using System.Collections;
-using System.Collections.Generic;
-using UnityEngine;
-using LuaInterface;
 
 public delegate void CommonEventHandler(object sender, EventArgs e);

@@ -1,9 +1,3 @@
-using System;
-using System.Collections;
-using System.Collections.Generic;
-using UnityEngine;
-using LuaInterface;
-
 // Script event ids sent as the first argument of LuaScriptMgr.SendEventToLua; kept in a range that no EventCode uses.
 public enum FarmLuaEventType
 {

@@ -1,8 +1,4 @@
 using System;
-using System.Collections;
-using System.Collections.Generic;
-using UnityEngine;
-using LuaInterface;
 
 /// <summary>
 /// Seeded generator with java.util.Random's 48-bit linear congruence, so a seed gives the same sequence

@@ -1,10 +1,8 @@
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.IO;
 using System.IO.Compression;
 using UnityEngine;
-using LuaInterface;
 
 /// <summary>
 /// Loads resources through AssetBundleManager (bundles, or Resources in local mode), keeps the prefabs

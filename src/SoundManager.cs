@@ -1,8 +1,4 @@
-using System;
-using System.Collections;
-using System.Collections.Generic;
 using UnityEngine;
-using LuaInterface;
 
 /// <summary>
 /// Background music on its own AudioSource beside GameMain; effects on AudioSources taken from

@@ -1,9 +1,7 @@
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.IO;
 using UnityEngine;
-using LuaInterface;
 
 /// <summary>
 /// Textures, fonts and font atlases that bundles leave out, loaded once from their own bundles (named in

@@ -1,8 +1,4 @@
-using System;
-using System.Collections;
-using System.Collections.Generic;
 using UnityEngine;
-using LuaInterface;
 
 /// <summary>
 /// Tweens a slider's value from 'from' to 'to'. The slider is the one set, or else the one on this

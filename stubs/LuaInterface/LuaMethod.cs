@@ -1,8 +1,4 @@
 // Stand-in for the ulua bridge: LuaMethod (only the members the game calls).
-using System;
-using System.Collections;
-using System.Collections.Generic;
-using UnityEngine;
 using LuaInterface;
 
 public struct LuaMethod

@@ -1,8 +1,6 @@
 // Stand-in for the Unity engine: UnityEngine.AndroidJavaObject and AndroidJavaClass. There is no Java VM off a device,
 // so construction throws, as it does on the desktop player; the game's catch blocks then give their defaults.
 using System;
-using System.Collections;
-using System.Collections.Generic;
 
 namespace UnityEngine
 {

@@ -1,7 +1,4 @@
 // Stand-in for the Unity engine: UnityEngine.AnimationCurve and Keyframe (Hermite curve through the keys).
-using System;
-using System.Collections;
-using System.Collections.Generic;
 
 namespace UnityEngine
 {

@@ -1,7 +1,5 @@
 // Stand-in for the Unity engine: UnityEngine.Animator, its state and clip info, controller, clips and update mode; one layer of clips by name and length, time advanced by the clock.
 using System;
-using System.Collections;
-using System.Collections.Generic;
 using System.Text;
 
 namespace UnityEngine

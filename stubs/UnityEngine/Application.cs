@@ -1,7 +1,5 @@
 // Stand-in for the Unity engine: UnityEngine.Application. Paths, platform and reachability have setters for hosts and tests.
 using System;
-using System.Collections;
-using System.Collections.Generic;
 using System.IO;
 
 namespace UnityEngine

@@ -1,6 +1,5 @@
 // Stand-in for the Unity engine: UnityEngine.AssetBundle and AssetBundleCreateRequest; a bundle is a zip archive whose entries are its assets.
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.IO;
 using System.IO.Compression;

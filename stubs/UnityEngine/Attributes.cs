@@ -1,7 +1,5 @@
 // Stand-in for the Unity engine: the attributes scripts carry (HideInInspector, Range, RequireComponent, AddComponentMenu).
 using System;
-using System.Collections;
-using System.Collections.Generic;
 
 namespace UnityEngine
 {

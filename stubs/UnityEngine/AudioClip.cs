@@ -1,7 +1,5 @@
 // Stand-in for the Unity engine: UnityEngine.AudioClip (name and length, read from WAV headers; nothing is played).
 using System;
-using System.Collections;
-using System.Collections.Generic;
 using System.Text;
 
 namespace UnityEngine

@@ -1,7 +1,5 @@
 // Stand-in for the Unity engine: UnityEngine.AudioSource; plays a clip by time (real time times pitch) and loop flag, no sound is made.
 using System;
-using System.Collections;
-using System.Collections.Generic;
 
 namespace UnityEngine
 {

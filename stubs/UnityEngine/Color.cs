@@ -1,7 +1,4 @@
 // Stand-in for the Unity engine: UnityEngine.Color and Color32.
-using System;
-using System.Collections;
-using System.Collections.Generic;
 
 namespace UnityEngine
 {

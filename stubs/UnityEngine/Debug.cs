@@ -1,8 +1,6 @@
 // Stand-in for the Unity engine: UnityEngine.Debug. Every log goes to the console (errors to stderr) and to
 // Application.logMessageReceived.
 using System;
-using System.Collections;
-using System.Collections.Generic;
 
 namespace UnityEngine
 {

@@ -1,6 +1,5 @@
 // Stand-in for the Unity engine: UnityEngine.Font, CharacterInfo and FontStyle (advance widths from the font file's cmap and hmtx tables).
 using System;
-using System.Collections;
 using System.Collections.Generic;
 
 namespace UnityEngine

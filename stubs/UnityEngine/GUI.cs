@@ -1,6 +1,4 @@
 // Stand-in for the Unity engine: UnityEngine.GUI, GUISkin, GUIStyle and GUIContent; controls are recorded, not drawn, and a host or test can click one by its text.
-using System;
-using System.Collections;
 using System.Collections.Generic;
 
 namespace UnityEngine

@@ -1,6 +1,5 @@
 // Stand-in for the Unity engine: UnityEngine.GameObject (components, activation, hierarchy queries, scene vs asset objects).
 using System;
-using System.Collections;
 using System.Collections.Generic;
 
 namespace UnityEngine

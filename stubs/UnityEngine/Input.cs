@@ -1,6 +1,5 @@
 // Stand-in for the Unity engine: UnityEngine.Input, Touch, TouchPhase and KeyCode; a host or test feeds the device state.
 using System;
-using System.Collections;
 using System.Collections.Generic;
 
 namespace UnityEngine

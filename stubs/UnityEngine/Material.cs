@@ -1,6 +1,4 @@
 // Stand-in for the Unity engine: UnityEngine.Shader, Material and RenderTexture; materials keep their property values, nothing is drawn.
-using System;
-using System.Collections;
 using System.Collections.Generic;
 
 namespace UnityEngine

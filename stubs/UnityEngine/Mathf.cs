@@ -1,7 +1,5 @@
 // Stand-in for the Unity engine: UnityEngine.Mathf and UnityEngine.Random.
 using System;
-using System.Collections;
-using System.Collections.Generic;
 
 namespace UnityEngine
 {

@@ -1,6 +1,5 @@
 // Stand-in for the Unity engine: UnityEngine.Mesh, MeshFilter, Renderer, MeshRenderer, SkinnedMeshRenderer and Bounds; meshes keep vertices, renderers keep materials, nothing is drawn.
 using System;
-using System.Collections;
 using System.Collections.Generic;
 
 namespace UnityEngine

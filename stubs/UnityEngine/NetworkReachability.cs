@@ -1,7 +1,4 @@
 // Stand-in for the Unity engine: UnityEngine.NetworkReachability (only the members the game calls).
-using System;
-using System.Collections;
-using System.Collections.Generic;
 
 namespace UnityEngine
 {

@@ -1,7 +1,5 @@
 // Stand-in for the Unity engine: UnityEngine.ParticleSystem; keeps play state and simulated time, no particles are made.
 using System;
-using System.Collections;
-using System.Collections.Generic;
 
 namespace UnityEngine
 {

@@ -1,7 +1,5 @@
 // Stand-in for the Unity engine: UnityEngine.Physics, Ray, RaycastHit, LayerMask, colliders and Camera; rays hit box and sphere volumes in world space.
 using System;
-using System.Collections;
-using System.Collections.Generic;
 using System.IO;
 
 namespace UnityEngine

@@ -1,7 +1,5 @@
 // Stand-in for the Unity engine: UnityEngine.PlayerPrefs, kept in a plain file (PlayerPrefs.txt) in persistentDataPath:
 // one "type<TAB>key<TAB>value" line a key, tabs, newlines and backslashes escaped.
-using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.IO;
 using System.Text;

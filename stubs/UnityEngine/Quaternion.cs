@@ -1,7 +1,5 @@
 // Stand-in for the Unity engine: UnityEngine.Quaternion (unit quaternions, Euler angles in degrees, Z then X then Y).
 using System;
-using System.Collections;
-using System.Collections.Generic;
 
 namespace UnityEngine
 {

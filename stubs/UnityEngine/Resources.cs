@@ -1,6 +1,5 @@
 // Stand-in for the Unity engine: UnityEngine.Resources, ResourceRequest and TextAsset; assets are files under <dataPath>/Resources/ (assets/Resources/ in the APK on Android).
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.IO;
 using System.IO.Compression;

@@ -1,7 +1,5 @@
 // Stand-in for the Unity engine: UnityEngine.SceneManagement.SceneManager and Scene. A scene is a ".unity" file in the prefab
 // text format, an entry of a loaded asset bundle or <dataPath>/Scenes/<name>.unity.
-using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.IO;
 

@@ -1,7 +1,4 @@
 // Stand-in for the Unity engine: UnityEngine.Screen (a window of a size the host chooses, 1280x720 by default).
-using System;
-using System.Collections;
-using System.Collections.Generic;
 
 namespace UnityEngine
 {

@@ -1,7 +1,5 @@
 // Stand-in for the Unity engine: UnityEngine.SystemInfo, read from the machine (the identifier is settable for hosts and tests).
 using System;
-using System.Collections;
-using System.Collections.Generic;
 using System.IO;
 
 namespace UnityEngine

@@ -1,7 +1,4 @@
 // Stand-in for the Unity engine: UnityEngine.Texture, Texture2D and TextureFormat (sizes from PNG/JPEG headers, nothing is drawn).
-using System;
-using System.Collections;
-using System.Collections.Generic;
 
 namespace UnityEngine
 {

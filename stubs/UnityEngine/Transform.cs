@@ -1,6 +1,4 @@
 // Stand-in for the Unity engine: UnityEngine.Transform (hierarchy, local and world position, rotation and scale).
-using System;
-using System.Collections;
 using System.Collections.Generic;
 
 namespace UnityEngine

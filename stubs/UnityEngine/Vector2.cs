@@ -1,7 +1,5 @@
 // Stand-in for the Unity engine: UnityEngine.Vector2.
 using System;
-using System.Collections;
-using System.Collections.Generic;
 
 namespace UnityEngine
 {

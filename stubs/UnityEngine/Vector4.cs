@@ -1,7 +1,4 @@
 // Stand-in for the Unity engine: UnityEngine.Vector4.
-using System;
-using System.Collections;
-using System.Collections.Generic;
 
 namespace UnityEngine
 {

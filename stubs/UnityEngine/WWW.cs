@@ -1,8 +1,6 @@
 // Stand-in for the Unity engine: UnityEngine.WWW and WWWForm. file:// and jar:file://archive!/entry are read at once,
 // http(s):// goes through HttpClient on a background task (GET, or POST with bytes or a form).
 using System;
-using System.Collections;
-using System.Collections.Generic;
 using System.IO;
 using System.IO.Compression;
 using System.Net.Http;

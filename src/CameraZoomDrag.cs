@@ -219,6 +219,7 @@ public class CameraZoomDrag : MonoBehaviour
                 }
             }
         }
+        if (touchList.Count == 0) InertiaMove();
         // Quaternion.Slerp clamps t to 1, so with dragMoveSpeed 5 the rotation is set at once.
         Quaternion rotation = Quaternion.Euler(angX, angY, 0);
         transform.rotation = Quaternion.Slerp(transform.rotation, rotation, dragMoveSpeed);

@@ -516,6 +516,7 @@ public static class GameConfig
             }
             else
             {
+                index = loc;
                 break;
             }
         }

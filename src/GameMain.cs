@@ -42,6 +42,7 @@ public class GameMain : MonoBehaviour
         loadedOK = false;
         Application.targetFrameRate = 30;
         m_SoundMgr = NGUITools.AddMissingComponent<SoundManager>(this.gameObject);
+        DontDestroyOnLoad(this.gameObject);
     }
 
     public IEnumerator Start () 

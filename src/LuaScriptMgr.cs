@@ -287,7 +287,7 @@ public class LuaScriptMgr
 	static string TypeName(IntPtr L, int stackPos)
 	{
 		object o = translator.GetObject(L, stackPos);
-		return o != null ? o.GetType().Name : LuaDLL.lua_type(L, stackPos).ToString().Substring(6).ToLower();
+		return o != null ? o.GetType().Name : LuaDLL.lua_type(L, stackPos).ToString().Substring(5).ToLower();
 	}
 
 	static void ArgError(IntPtr L, int stackPos, string expected)

@@ -266,8 +266,7 @@ public class AssetTests : IDisposable
 		Write("Scenes/LOP.unity", "World: AssetProbe\nWorld.AssetProbe.count = 9\n");
 		string url = Serve();
 		HCGlobal.setGlobalValue("catrack", url + "/catrack?");
-		GameMain main = StartMain();
-		UnityEngine.Object.DontDestroyOnLoad(main.gameObject);
+		StartMain();
 		LuaHelper.LoadMap("LOP");
 		Frames(() => !AssetBundleManager.loadingScene);
 		Assert.Equal("LOP", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);

@@ -41,7 +41,6 @@ public class BundleTests : IDisposable
 		ObbDownloader.updateStatus = 0;
 		GameMain.Instance = new GameObject("GameMain").AddComponent<GameMain>();
 		GameMain.Instance.enabled = false;
-		UnityEngine.Object.DontDestroyOnLoad(GameMain.Instance.gameObject);
 
 		assets["clientFiles.xml"] = ClientFiles();
 		assets["Pub/hero.unz"] = Bundle("hero", "hero:\n  body: UISprite\n");
@@ -324,7 +323,8 @@ public class BundleTests : IDisposable
 	public void SceneBundleLoadsTheScene()
 	{
 		Init();
-		Run(AssetBundleManager.LoadScene("Town"));
+		LuaHelper.LoadMap("Town");
+		StepUntil(() => !AssetBundleManager.loadingScene);
 		Assert.Equal("Town", SceneManager.GetActiveScene().name);
 		Assert.NotNull(GameObject.Find("TownHall"));
 		Assert.Null(AssetBundleManager.GetLoadedAssetBundle("Scenes/Town"));

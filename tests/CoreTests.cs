@@ -71,6 +71,7 @@ public class CoreTests : IDisposable
 		Assert.Equal("A\u4e2dB\u00e9", GameConfig.decodeASCII("A\\u4e2dB\\u00E9"));
 		// An escape too short at the end is copied as it is.
 		Assert.Equal("x\u0041\\u12", GameConfig.decodeASCII("x\\u0041\\u12"));
+		Assert.Equal("tail \\u12", GameConfig.decodeASCII("tail \\u12"));
 	}
 
 	[Fact]

@@ -128,7 +128,7 @@ public class LuaTests : IDisposable
 		Assert.Equal("3.1", app[0]);
 		Assert.Equal("%C3%A9", app[1]);
 		Assert.Equal((double)new RandomLop(7).nextInt(100), app[2]);
-		Assert.Equal("invalid arguments to method: RandomLop.New", app[3]);
+		Assert.EndsWith("bad argument #1 (number expected, got string)", (string)app[3]);
 		Assert.EndsWith("GameConfig class does not have a constructor function", (string)app[4]);
 		Assert.Equal(new object[] { typeof(GameMain), typeof(DebugUI), typeof(RandomLop), false }, app[5..9]);
 		Assert.True(GameMain.loadedOK);
@@ -192,6 +192,11 @@ public class LuaTests : IDisposable
 		Assert.Equal("v", ((Hashtable)r[15])["k"]);
 		Assert.Equal("数据", File.ReadAllText(path));
 		Assert.Equal(new object[] { "数据", "v1", GameConfig.dataPath, GameConfig.cachePath, (double)(int)Application.platform, 1.0, -3000.0, 36.0, "string" }, r[16..]);
+		LuaFunction hold = (LuaFunction)LuaScriptMgr.lua.DoString("return function(go) return function() return cs.IsNull(go) end end")[0];
+		LuaFunction isNull = (LuaFunction)hold.Call(go)[0];
+		UnityEngine.Object.Destroy(go);
+		PlayerLoop.Step(0.02f);
+		Assert.Equal(true, isNull.Call()[0]);
 	}
 
 	/// <summary>
@@ -244,13 +249,16 @@ public class LuaTests : IDisposable
 		GameMain.Instance = new GameObject("main").AddComponent<GameMain>();
 		GameMain.Instance.OnInvokeResult("paid");
 		GameMain.Instance.FocusChange("false");
-		typeof(GameMain).GetMethod("OnLevelWasLoaded", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(GameMain.Instance, new object[] { 3 });
+		Directory.CreateDirectory(Path.Combine(dir, "Scenes"));
+		File.WriteAllText(Path.Combine(dir, "Scenes", "Field.unity"), "Field:\n");
+		LuaHelper.LoadMap("Field");
 		GameObject button = new GameObject("button");
 		LuaHelper.SetOnClick(button, 12);
 		UIEventListener.Get(button).onClick(button);
 		TweenTransform tween = button.AddComponent<TweenTransform>();
 		LuaHelper.SetTweenOnfinish(tween, 13, 2);
 		PlayerLoop.RunFrames(30, 0.05f);
+		Assert.False(AssetBundleManager.loadingScene);
 		GameObject console = new GameObject("cheat");
 		console.AddComponent<UIInput>().label = new GameObject("label").AddComponent<UILabel>();
 		CheatUI cheat = console.AddComponent<CheatUI>();

@@ -183,15 +183,19 @@ public class NativeTests : IDisposable
 	[Fact]
 	public void AsyncDecompressAndSaveThroughCoroutines()
 	{
-		// Over 85000 bytes, as the worker writes into the array after the call (see ulua_async.c).
-		byte[] text = Text(6000);
+		// Small enough for the array to move when the heap is compacted.
+		byte[] text = Text(300);
 		object[] unpacked = new object[1];
 		bool[] saved = { false }, savedNowhere = { true };
 		string path = Path.Combine(dir, "saved.bin");
 		host.StartCoroutine(AsyncUtil.LZMADecompressAsync(LZMA.Compress(text), unpacked));
 		host.StartCoroutine(AsyncUtil.SaveFileAsync(path, text, saved));
 		host.StartCoroutine(AsyncUtil.SaveFileAsync(Path.Combine(dir, "none", "x.bin"), text, savedNowhere));
-		Frames(() => unpacked[0] != null && saved[0] && !savedNowhere[0]);
+		Frames(() =>
+		{
+			GC.Collect(2, GCCollectionMode.Forced, true, true);
+			return unpacked[0] != null && saved[0] && !savedNowhere[0];
+		});
 		Assert.Equal(text, unpacked[0]);
 		Assert.True(saved[0]);
 		Assert.Equal(text, File.ReadAllBytes(path));

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Reflection;
 using pelvidor;
 using UnityEngine;
 using Xunit;
@@ -228,14 +229,31 @@ public class RenderTests : IDisposable
 		return cam.transform.position + cam.transform.rotation * Vector3.forward * 50;
 	}
 
+	static Vector3 TargetPos(GameObject cam)
+	{
+		return (Vector3)typeof(CameraZoomDrag).GetField("targetPos", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(cam.GetComponent<CameraZoomDrag>());
+	}
+
+	// A short drag to the right: after the finger lifts, the target rolls on in the drag's direction, then stops.
 	[Fact]
 	public void CameraZoomDragPansWithOneFingerAndZoomsWithTwo()
 	{
 		GameObject cam = ZoomCamera();
 		Near(new Vector3(75, 0, 65), Target(cam), 0.01f);
 
-		DragRight(3);
+		Touches(Finger(3, 640, 360, TouchPhase.Began));
+		for (int i = 1; i <= 3; i++)
+			Touches(Finger(3, 640 + 2 * i, 360, TouchPhase.Moved));
+		Vector3 dragged = TargetPos(cam) - new Vector3(75, 0, 65);
+		Touches(Finger(3, 646, 360, TouchPhase.Ended));
+		Vector3 lifted = TargetPos(cam);
+		PlayerLoop.RunFrames(2, 0.1f);
+		Vector3 rolled = TargetPos(cam) - lifted;
+		Assert.True(rolled.magnitude > 0.1f && Vector3.Dot(rolled.normalized, dragged.normalized) > 0.9f);
 		PlayerLoop.RunFrames(300, 0.1f);
+		Vector3 stopped = TargetPos(cam);
+		PlayerLoop.RunFrames(5, 0.1f);
+		Near(stopped, TargetPos(cam));
 		Vector3 moved = Target(cam) - new Vector3(75, 0, 65);
 		Assert.True(moved.magnitude > 1);
 		Assert.True(Vector3.Dot(moved, cam.transform.rotation * Vector3.right) < 0);

@@ -26,7 +26,7 @@ namespace UnityEngine
 
 		public int GetInstanceID() { return m_id; }
 
-		public override string ToString() { return name + " (" + GetType().FullName + ")"; }
+		public override string ToString() { return destroyed ? "null" : name + " (" + GetType().FullName + ")"; }
 
 		// Destroys at once; GameObject and Component send OnDisable/OnDestroy first.
 		internal virtual void DestroyNow() { destroyed = true; }

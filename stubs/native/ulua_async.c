@@ -1,4 +1,4 @@
-/* Stand-in for the game's native library "ulua" (libulua.so), part: asynchronous PIPLZ decompression and file saving, each request on a worker thread found by its key. */
+/* Stand-in for the game's native library "ulua" (libulua.so), part: PIPLZ decompression and asynchronous file saving, each request found by its key. */
 #include "piplz.h"
 #include <pthread.h>
 #include <stdlib.h>
@@ -11,7 +11,7 @@ typedef struct Request
 	int result;
 	uint8_t *in;     /* own copy of the caller's data */
 	size_t inlen;
-	uint8_t *out;    /* the caller's output buffer */
+	uint8_t *out;    /* the caller's output buffer, during the call only */
 	size_t outlen;
 	char *path;
 	pthread_t thread;
@@ -43,8 +43,8 @@ static void *save_work(void *arg)
 	return NULL;
 }
 
-/* The worker writes into out after the call has returned: the game's runtime never moves arrays,
-   and under CoreCLR those of 85000 bytes or more (the large object heap) stay put as well. */
+/* Decompression writes into the caller's array, which the runtime may move once the call returns, so it
+   is done within the call and the request is finished at its first check; saving runs on a worker thread. */
 static int start(void *(*work)(void *), const uint8_t *in, size_t inlen, uint8_t *out, size_t outlen, const char *path)
 {
 	Request *r = calloc(1, sizeof *r);
@@ -66,6 +66,12 @@ static int start(void *(*work)(void *), const uint8_t *in, size_t inlen, uint8_t
 	r->next = requests;
 	requests = r;
 	pthread_mutex_unlock(&lock);
+	if (work == decompress_work)
+	{
+		work(r);
+		r->out = NULL;
+		return r->key;
+	}
 	r->started = pthread_create(&r->thread, NULL, work, r) == 0;
 	if (!r->started)
 	{

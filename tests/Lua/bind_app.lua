@@ -4,7 +4,7 @@ return function(debugA, debugB)
 	GameMain.loadedOK = true
 	DebugUI.networkDelay = 42
 	local random = RandomLop.New(7)
-	local _, newError = pcall(RandomLop.New, 1, 2)
+	local _, newError = pcall(RandomLop.New, "seed")
 	local _, noConstructor = pcall(GameConfig.New)
 	local pair = { debugA, debugB }
 	return GameConfig.Version, GameConfig.encodeASCII("é"), random:nextInt(100), newError, noConstructor,

@@ -255,6 +255,10 @@ public static class GameConfig
                     {
                         FileServerURL = d;
                     }
+                    else if (k.Equals("EmojiURL"))
+                    {
+                        EmojiTextureManager.SetDownloadURL(d);
+                    }
                     else if (k.Equals("FirmwareVersion"))
                     {
                         // long.Parse throws on a malformed value, stopping the remaining keys.

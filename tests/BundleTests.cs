@@ -43,7 +43,7 @@ public class BundleTests : IDisposable
 		GameMain.Instance.enabled = false;
 
 		assets["clientFiles.xml"] = ClientFiles();
-		assets["Pub/hero.unz"] = Bundle("hero", "hero:\n  body: UISprite\n");
+		assets["Pub/hero.unz"] = Bundle("hero", "hero:\n  body: UISprite\n  atlas: UIAtlas\nbody.UISprite.mAtlas = atlas\natlas.UIAtlas.material = ui_mat\n");
 		assets["Pub/common.dat"] = Compress(Bundle("common", "common:\n"));
 		assets["Pub/dp_ghost_.unz"] = Bundle("ghost", "ghost:\n");
 		assets["Pub/keep.unz"] = Bundle("keep", "keep:\n");
@@ -336,9 +336,7 @@ public class BundleTests : IDisposable
 	{
 		Init();
 		GameObject hero = (GameObject)UnityEngine.Object.Instantiate(AssetBundleManager.LoadGameObjectSync("hero", typeof(GameObject), false));
-		UIAtlas atlas = new GameObject("atlas").AddComponent<UIAtlas>();
-		atlas.spriteMaterial = new Material(Shader.Find("Unlit/Transparent Colored")) { name = "ui_mat" };
-		hero.GetComponentInChildren<UISprite>().atlas = atlas;
+		UIAtlas atlas = hero.GetComponentInChildren<UISprite>().atlas;
 		Assert.True(AssetBundleManager.ContainsCachedTexture("hero"));
 		AssetBundleManager.LoadCachedTexture(hero, "hero");
 		Texture tex = atlas.spriteMaterial.GetTexture("_MainTex");

@@ -233,9 +233,10 @@ public class NativeTests : IDisposable
 		Assert.Equal(text, req.data);
 	}
 
-	// Job 25, emoji part: a native emoji code in a label gets its picture from the cache, placed at the placeholder.
+	// Job 25, emoji part: a native emoji code in a label gets its picture from the cache, or else from the
+	// address config.txt names, which then caches it; the picture is placed at the placeholder.
 	[Fact]
-	public void SymbolViewPlacesCachedNativeEmoji()
+	public void SymbolViewPlacesCachedAndDownloadedNativeEmoji()
 	{
 		byte[] png = { 0x89, (byte)'P', (byte)'N', (byte)'G', 13, 10, 26, 10, 0, 0, 0, 13, (byte)'I', (byte)'H', (byte)'D', (byte)'R', 0, 0, 0, 40, 0, 0, 0, 30 };
 		// The emoticon atlas that GameEmojiUtil loads once, from the local resources.
@@ -255,5 +256,22 @@ public class NativeTests : IDisposable
 		Assert.Equal(30, pic.width);
 		Assert.Equal("I __ you", label.processedText);
 		Assert.True(pic.transform.localPosition.x > label.geometry.verts.buffer[0].x);
+
+		Directory.CreateDirectory(Path.Combine(dir, "srv", "emoji"));
+		File.WriteAllBytes(Path.Combine(dir, "srv", "emoji", "0.png"), png);
+		FileServer server = new FileServer(Path.Combine(dir, "srv"));
+		server.Start(0);
+		Directory.CreateDirectory(GameConfig.dataPath);
+		File.WriteAllText(GameConfig.dataPath + "/config.txt", "EmojiURL=" + server.Url + "emoji/\r\n");
+		GameConfig.loadConfig();
+		UILabel chat = new GameObject("chat").AddComponent<UILabel>();
+		chat.gameObject.AddComponent<TUISymbolView>();
+		chat.text = EmojiUtil.SystemToGame("hi " + char.ConvertFromUtf32(0x1F604));
+		Frames(() => chat.GetComponentInChildren<UITexture>() != null);
+		server.Stop();
+		UITexture downloaded = chat.GetComponentInChildren<UITexture>();
+		Assert.Equal(40, downloaded.mainTexture.width);
+		Assert.True(downloaded.transform.localPosition.x > chat.geometry.verts.buffer[0].x);
+		Assert.Equal(png, File.ReadAllBytes(GameConfig.cachePath + "/Emoji/0.png"));
 	}
 }

@@ -306,19 +306,23 @@ public class NguiTests
 	[Fact]
 	public void LanguageSelectionListsKnownLanguagesAndSetsTheChoice()
 	{
-		string dir = DataDir("Localization.txt", "KEY,English,Deutsch\nOK,OK,Gut\n");
+		// The shipped languages; the choice is kept in a temp folder's PlayerPrefs.
+		string dir = Path.Combine(Path.GetTempPath(), "ngui-" + Guid.NewGuid().ToString("N"));
+		Directory.CreateDirectory(dir);
+		Application.dataPath = StartScene.FindDataPath();
+		Application.persistentDataPath = dir;
 		try
 		{
 			UIPopupList list = new GameObject("Language").AddComponent<UIPopupList>();
 			list.items.Add("old");
 			list.gameObject.AddComponent<LanguageSelection>();
 			PlayerLoop.Step(0.02f);
-			Assert.Equal(new[] { "English", "Deutsch" }, list.items);
-			Assert.Equal("English", list.value);
-			list.value = "Deutsch";
-			Assert.Equal("Deutsch", Localization.language);
+			Assert.Equal(new[] { "Chinese", "English" }, list.items);
+			Assert.Equal("Chinese", list.value);
+			list.value = "English";
+			Assert.Equal("English", Localization.language);
 			list.value = "Klingon";
-			Assert.Equal("Deutsch", Localization.language);
+			Assert.Equal("English", Localization.language);
 		}
 		finally
 		{

@@ -13,10 +13,12 @@ namespace UnityEngine
 	// A path starts at a root or below the first root.
 	// Values: true/false, numbers, text, comma-separated numbers for
 	// vectors, colours and plain classes, comma-separated items for arrays and lists, and for object references a path in the same
-	// file (its GameObject, or its component of the member's type).
+	// file (its GameObject, or its component of the member's type). A Material member takes a name: a material of that name, one
+	// material a name in one file.
 	internal static class Prefab
 	{
 		static readonly Dictionary<string, Type> s_types = new Dictionary<string, Type>();
+		static readonly Dictionary<string, Material> s_materials = new Dictionary<string, Material>();
 		const BindingFlags Members = BindingFlags.DeclaredOnly | BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
 
 		internal static List<GameObject> Parse(string text, string fileName)
@@ -26,6 +28,7 @@ namespace UnityEngine
 			var paths = new Dictionary<string, GameObject>();
 			var stack = new List<string>();
 			var parents = new List<GameObject>();
+			s_materials.Clear();
 			foreach (string raw in text.Split('\n'))
 			{
 				string line = raw.TrimEnd('\r', ' ', '\t');
@@ -154,6 +157,13 @@ namespace UnityEngine
 				for (int i = 0; i < parts.Length && i < fields.Length; i++)
 					fields[i].SetValue(box, Convert(parts[i], fields[i].FieldType, find));
 				return box;
+			}
+			if (type == typeof(Material))
+			{
+				Material mat;
+				if (!s_materials.TryGetValue(value, out mat))
+					s_materials[value] = mat = new Material((Shader)null) { name = value };
+				return mat;
 			}
 			if (typeof(Object).IsAssignableFrom(type))
 			{

@@ -1074,7 +1074,7 @@ public class AssetBundleManager
         {
             // Preloaded files may be published under a "dp_" name that differs from the requested
             // object name.
-            bundleName = (fileMap["dp_" + name + "_"] ?? fileMap["dp_" + name]) as string;
+            bundleName = fileMap["dp_" + name] as string;
         }
 
         // 缓存
@@ -1238,7 +1238,7 @@ public class AssetBundleManager
         // 预取文件名与应用名字可能不一致
         if (bundleName == null)
         {
-            bundleName = (fileMap["dp_" + name + "_"] ?? fileMap["dp_" + name]) as string;
+            bundleName = fileMap["dp_" + name] as string;
         }
 
         if (bundleName == null)
@@ -1274,7 +1274,7 @@ public class AssetBundleManager
         // 预取文件名与应用名字可能不一致
         if (bundleName == null)
         {
-            bundleName = (fileMap["dp_" + name + "_"] ?? fileMap["dp_" + name]) as string;
+            bundleName = fileMap["dp_" + name] as string;
         }
 
         // Waits while more than 10 preloads are in flight, so up to 11 can run at once.
@@ -1304,7 +1304,7 @@ public class AssetBundleManager
         // 预取文件名与应用名字可能不一致
         if (bundleName == null)
         {
-            bundleName = (fileMap["dp_" + name + "_"] ?? fileMap["dp_" + name]) as string;
+            bundleName = fileMap["dp_" + name] as string;
         }
         return preloadedGameObjects.ContainsKey(bundleName);
     }
@@ -1321,7 +1321,7 @@ public class AssetBundleManager
         // 预取文件名与应用名字可能不一致
         if (bundleName == null)
         {
-            bundleName = (fileMap["dp_" + name + "_"] ?? fileMap["dp_" + name]) as string;
+            bundleName = fileMap["dp_" + name] as string;
         }
         return preloadingGameObjects.ContainsKey(bundleName);
     }
@@ -1357,7 +1357,7 @@ public class AssetBundleManager
         // 预取文件名与应用名字可能不一致
         if (bundleName == null)
         {
-            bundleName = (fileMap["dp_" + name + "_"] ?? fileMap["dp_" + name]) as string;
+            bundleName = fileMap["dp_" + name] as string;
         }
         // True if any of the three cache flags is set for the bundle. LoadCachedTexture must then
         // be called on each instance to fill what was left out.
@@ -1382,7 +1382,7 @@ public class AssetBundleManager
         // 预取文件名与应用名字可能不一致
         if (bundleName == null)
         {
-            bundleName = (fileMap["dp_" + name + "_"] ?? fileMap["dp_" + name]) as string;
+            bundleName = fileMap["dp_" + name] as string;
         }
 
         // 加载子物体上带图集的UISprite材质

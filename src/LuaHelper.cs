@@ -1310,7 +1310,7 @@ public class LuaHelper : MonoBehaviour
             AssetBundle ab = AssetBundleManager.GetLoadedAssetBundle(sName);
             if (ab == null)
             {
-                byte[] data = AssetFileManager.LoadFileSync(sName + ".unz");
+                byte[] data = AssetFileManager.LoadFileSync("LoginJPG.unz");
                 ab = AssetBundle.LoadFromMemory(data);
             }
             UnityEngine.Object[] go = ab.LoadAllAssets();

@@ -11,7 +11,7 @@ public class RandomLop
 	private long seed;
 	private int index;
 
-	public RandomLop() : this(DateTime.UtcNow.Ticks ^ Environment.TickCount64)
+	public RandomLop() : this(DateTime.UtcNow.Ticks)
 	{
 	}
 

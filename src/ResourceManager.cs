@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using System.IO.Compression;
 using UnityEngine;
 
 /// <summary>
@@ -70,19 +69,7 @@ public class ResourceManager
         }
         if (Application.platform == RuntimePlatform.Android && File.Exists(Application.dataPath))
         {
-            using (ZipArchive apk = ZipFile.OpenRead(Application.dataPath))
-            {
-                ZipArchiveEntry entry = apk.GetEntry("assets" + path);
-                if (entry != null)
-                {
-                    MemoryStream ms = new MemoryStream();
-                    using (Stream s = entry.Open())
-                    {
-                        s.CopyTo(ms);
-                    }
-                    return ms.ToArray();
-                }
-            }
+            return LZMA.LoadFileFromAPK(Application.dataPath, "assets" + path);
         }
         return null;
     }

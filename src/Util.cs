@@ -26,14 +26,24 @@ public static class Util
 	/// </summary>
 	public static string md5(byte[] data)
 	{
-		return Convert.ToHexStringLower(System.Security.Cryptography.MD5.HashData(data));
+		return Hex(System.Security.Cryptography.MD5.Create().ComputeHash(data));
 	}
 
 	public static string md5file(string file)
 	{
 		using (FileStream fs = File.OpenRead(file))
 		{
-			return Convert.ToHexStringLower(System.Security.Cryptography.MD5.HashData(fs));
+			return Hex(System.Security.Cryptography.MD5.Create().ComputeHash(fs));
 		}
+	}
+
+	static string Hex(byte[] hash)
+	{
+		System.Text.StringBuilder sb = new System.Text.StringBuilder();
+		foreach (byte b in hash)
+		{
+			sb.Append(b.ToString("x2"));
+		}
+		return sb.ToString();
 	}
 }

@@ -45,7 +45,7 @@ public class BundleTests : IDisposable
 		assets["clientFiles.xml"] = ClientFiles();
 		assets["Pub/hero.unz"] = Bundle("hero", "hero:\n  body: UISprite\n  atlas: UIAtlas\nbody.UISprite.mAtlas = atlas\natlas.UIAtlas.material = ui_mat\n");
 		assets["Pub/common.dat"] = Compress(Bundle("common", "common:\n"));
-		assets["Pub/dp_ghost_.unz"] = Bundle("ghost", "ghost:\n");
+		assets["Pub/dp_ghost.unz"] = Bundle("ghost", "ghost:\n");
 		assets["Pub/keep.unz"] = Bundle("keep", "keep:\n");
 		assets["Font/GameFont.unz"] = Bundle("GameFont", "GameFont:\n");
 		assets["Tex/ui_tex.unz"] = Zip(("ui_tex.png", Encoding.Latin1.GetBytes("\x89PNG\r\n\x1a\n\0\0\0\rIHDR\0\0\0\x03\0\0\0\x01")));
@@ -168,7 +168,7 @@ public class BundleTests : IDisposable
 		MyBinaryWriter w = new MyBinaryWriter(ms);
 		w.WriteInt(1);
 		w.WriteInt(1);
-		string[][] bundles = { new[] { "Pub/hero", "Pub/common" }, new[] { "Pub/common" }, new[] { "Pub/dp_ghost_" }, new[] { "Scenes/Town" }, new[] { "Pub/extra" }, new[] { "Pub/big" } };
+		string[][] bundles = { new[] { "Pub/hero", "Pub/common" }, new[] { "Pub/common" }, new[] { "Pub/dp_ghost" }, new[] { "Scenes/Town" }, new[] { "Pub/extra" }, new[] { "Pub/big" } };
 		w.WriteInt(bundles.Length);
 		foreach (string[] b in bundles)
 		{
@@ -291,17 +291,17 @@ public class BundleTests : IDisposable
 		assets["Pub/big.unz"] = Zip(("big.bytes", new byte[30 * 1024 * 1024]));
 		Init();
 		Run(AssetBundleManager.LoadAssetBundle("Pub/big"));
-		Run(AssetBundleManager.LoadAssetBundle("Pub/dp_ghost_"));
+		Run(AssetBundleManager.LoadAssetBundle("Pub/dp_ghost"));
 		AssetBundle big = AssetBundleManager.GetLoadedAssetBundle("Pub/big");
-		AssetBundle ghost = AssetBundleManager.GetLoadedAssetBundle("Pub/dp_ghost_");
+		AssetBundle ghost = AssetBundleManager.GetLoadedAssetBundle("Pub/dp_ghost");
 		AssetBundleManager.UnloadAssetBundle("Pub/big", true);
-		AssetBundleManager.UnloadAssetBundle("Pub/dp_ghost_", true);
+		AssetBundleManager.UnloadAssetBundle("Pub/dp_ghost", true);
 
 		// over 30 MB queued is past the cap: the oldest release goes until the rest fits
 		Run(AssetBundleManager.LoadAssetBundle("Pub/big"));
-		Run(AssetBundleManager.LoadAssetBundle("Pub/dp_ghost_"));
+		Run(AssetBundleManager.LoadAssetBundle("Pub/dp_ghost"));
 		Assert.NotSame(big, AssetBundleManager.GetLoadedAssetBundle("Pub/big"));
-		Assert.Same(ghost, AssetBundleManager.GetLoadedAssetBundle("Pub/dp_ghost_"));
+		Assert.Same(ghost, AssetBundleManager.GetLoadedAssetBundle("Pub/dp_ghost"));
 	}
 
 	[Fact]
@@ -378,7 +378,7 @@ public class BundleTests : IDisposable
 		Assert.True(LZMA.DiffFile(dir + "/old", dir + "/new", dir + "/patch"));
 		byte[] patch = File.ReadAllBytes(dir + "/patch");
 		string patchName = "Pub/common.dat." + Md5(assets["Pub/common.dat"]) + ".patch";
-		Serve(("Pub/hero.unz", hero), ("Pub/common.dat", Compress(newCommon)), (patchName, patch), ("Pub/dp_ghost_.unz", null));
+		Serve(("Pub/hero.unz", hero), ("Pub/common.dat", Compress(newCommon)), (patchName, patch), ("Pub/dp_ghost.unz", null));
 		Directory.CreateDirectory(served + ".versions");
 		File.WriteAllBytes(served + ".versions/1.0", Versions(assets));
 
@@ -389,7 +389,7 @@ public class BundleTests : IDisposable
 
 		Run(AssetBundleUpdator.DoDownload());
 		Assert.Equal(1, AssetBundleUpdator.updateStatus);
-		Assert.False(AssetFileManager.versionsTable.ContainsKey("Pub/dp_ghost_.unz"));
+		Assert.False(AssetFileManager.versionsTable.ContainsKey("Pub/dp_ghost.unz"));
 		Assert.Equal(2, new MyBinaryReader(new MemoryStream(File.ReadAllBytes(cache + "/pending_changes"))).readInt());
 		Assert.Equal(2, Directory.GetFiles(cache + "/update_tmp").Length);
 

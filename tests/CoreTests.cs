@@ -92,7 +92,19 @@ public class CoreTests : IDisposable
 	{
 		Assert.Equal(0x00000001FFFFFFFFL, LuaHelper.genLong(1, -1));
 		Assert.Equal(-4294967296L + 5, LuaHelper.genLong(-1, 5));
-		Assert.Equal(TimeZoneInfo.Local.GetUtcOffset(DateTime.Now).Hours, LuaHelper.getTimeZoneOffset());
+		// India is 5:30 ahead of UTC all year: whole hours only.
+		string tz = Environment.GetEnvironmentVariable("TZ");
+		Environment.SetEnvironmentVariable("TZ", "Asia/Kolkata");
+		TimeZoneInfo.ClearCachedData();
+		try
+		{
+			Assert.Equal(5, LuaHelper.getTimeZoneOffset());
+		}
+		finally
+		{
+			Environment.SetEnvironmentVariable("TZ", tz);
+			TimeZoneInfo.ClearCachedData();
+		}
 	}
 
 	// Scripts reach the generator through RandomLopWrap and the expression evaluator through cs.ComputeValue.

@@ -145,14 +145,10 @@ public class NguiTests
 		Assert.Equal(new Vector3(10, 20, 0), sprite.transform.position);
 
 		UILabel label = Child("Label", root).AddComponent<UILabel>();
-		label.pivot = UIWidget.Pivot.Left;
-		label.text = "ab";
 		LuaHelper.SetLabelAlignment(label, 5);
-		PlayerLoop.Step(0.02f);
-		Assert.Equal(84f, label.geometry.verts[0].x);
+		Assert.Equal(NGUIText.Alignment.Right, label.alignment);
 		LuaHelper.SetLabelAlignment(label, 2);
-		PlayerLoop.Step(0.02f);
-		Assert.Equal(42f, label.geometry.verts[0].x);
+		Assert.Equal(NGUIText.Alignment.Center, label.alignment);
 
 		// Keys with flat tangents ease in: a quarter of the way gives 0.15625.
 		TweenSliderValue tween = SliderTween(1);

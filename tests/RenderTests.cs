@@ -318,9 +318,14 @@ public class RenderTests : IDisposable
 		Assert.True(GameConfig.DebugMode);
 		Assert.Equal("true", PlayerPrefs.GetString("lop_DebugMode"));
 
-		foreach (Vector2 corner in new[] { tl, tl, tl, br, tr, tr, tr, br, br, br, bl, bl, bl })
+		// A tap off the corners starts the count over: the top-left taps before it don't add up to three.
+		foreach (Vector2 corner in new[] { tl, tl, new Vector2(640, 360), tl, tr, tr, tr, br, br, br, bl, bl, bl })
 			Tap(corner);
 		Assert.True(GameConfig.DebugMode);
+		foreach (Vector2 corner in new[] { tl, tr, br, bl })
+			for (int i = 0; i < 3; i++)
+				Tap(corner);
+		Assert.False(GameConfig.DebugMode);
 	}
 
 	[Fact]

@@ -1,7 +1,7 @@
 // Stand-in for NGUI: UIEventListener (only the members the game calls).
 using UnityEngine;
 
-/// <summary>Turns the event messages its object receives (see UICamera.Notify) into delegate calls.</summary>
+/// <summary>Turns the click message its object receives (see UICamera.Notify) into a delegate call.</summary>
 public class UIEventListener : MonoBehaviour
 {
 	public delegate void VoidDelegate(GameObject go);
@@ -9,31 +9,9 @@ public class UIEventListener : MonoBehaviour
 	public delegate void VectorDelegate(GameObject go, Vector2 delta);
 	public delegate void ObjectDelegate(GameObject go, GameObject obj);
 
-	public VoidDelegate onSubmit;
 	public VoidDelegate onClick;
-	public VoidDelegate onDoubleClick;
-	public BoolDelegate onHover;
-	public BoolDelegate onPress;
-	public BoolDelegate onSelect;
-	public VoidDelegate onDragStart;
-	public VectorDelegate onDrag;
-	public VoidDelegate onDragOver;
-	public VoidDelegate onDragOut;
-	public VoidDelegate onDragEnd;
-	public ObjectDelegate onDrop;
 
-	void OnSubmit() { if (onSubmit != null) onSubmit(gameObject); }
 	void OnClick() { if (onClick != null) onClick(gameObject); }
-	void OnDoubleClick() { if (onDoubleClick != null) onDoubleClick(gameObject); }
-	void OnHover(bool isOver) { if (onHover != null) onHover(gameObject, isOver); }
-	void OnPress(bool isPressed) { if (onPress != null) onPress(gameObject, isPressed); }
-	void OnSelect(bool selected) { if (onSelect != null) onSelect(gameObject, selected); }
-	void OnDragStart() { if (onDragStart != null) onDragStart(gameObject); }
-	void OnDrag(Vector2 delta) { if (onDrag != null) onDrag(gameObject, delta); }
-	void OnDragOver() { if (onDragOver != null) onDragOver(gameObject); }
-	void OnDragOut() { if (onDragOut != null) onDragOut(gameObject); }
-	void OnDragEnd() { if (onDragEnd != null) onDragEnd(gameObject); }
-	void OnDrop(GameObject go) { if (onDrop != null) onDrop(gameObject, go); }
 
 	public static UIEventListener Get(GameObject go)
 	{

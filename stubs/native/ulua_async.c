@@ -11,8 +11,6 @@ typedef struct Request
 	int result;
 	uint8_t *in;     /* own copy of the caller's data */
 	size_t inlen;
-	uint8_t *out;    /* the caller's output buffer, during the call only */
-	size_t outlen;
 	char *path;
 	pthread_t thread;
 	struct Request *next;
@@ -21,15 +19,6 @@ typedef struct Request
 static pthread_mutex_t lock = PTHREAD_MUTEX_INITIALIZER;
 static Request *requests;
 static int lastKey;
-
-static void *decompress_work(void *arg)
-{
-	Request *r = arg;
-	size_t done;
-	r->result = piplz_decode(r->in, r->inlen, r->out, r->outlen, NULL, &done);
-	__atomic_store_n(&r->finished, 1, __ATOMIC_RELEASE);
-	return NULL;
-}
 
 static void *save_work(void *arg)
 {
@@ -43,42 +32,28 @@ static void *save_work(void *arg)
 	return NULL;
 }
 
-/* Decompression writes into the caller's array, which the runtime may move once the call returns, so it
-   is done within the call and the request is finished at its first check; saving runs on a worker thread. */
-static int start(void *(*work)(void *), const uint8_t *in, size_t inlen, uint8_t *out, size_t outlen, const char *path)
+/* A new request under the next key, with its own copy of the data and path when given; NULL if out of memory. */
+static Request *add(const uint8_t *in, size_t inlen, const char *path)
 {
 	Request *r = calloc(1, sizeof *r);
-	if (!r || !(r->in = malloc(inlen + 1)) || (path && !(r->path = strdup(path))))
+	if (!r || (in && !(r->in = malloc(inlen + 1))) || (path && !(r->path = strdup(path))))
 	{
 		if (r)
 		{
 			free(r->in);
 			free(r);
 		}
-		return -1;
+		return NULL;
 	}
-	memcpy(r->in, in, inlen);
+	if (in)
+		memcpy(r->in, in, inlen);
 	r->inlen = inlen;
-	r->out = out;
-	r->outlen = outlen;
 	pthread_mutex_lock(&lock);
 	r->key = ++lastKey;
 	r->next = requests;
 	requests = r;
 	pthread_mutex_unlock(&lock);
-	if (work == decompress_work)
-	{
-		work(r);
-		r->out = NULL;
-		return r->key;
-	}
-	r->started = pthread_create(&r->thread, NULL, work, r) == 0;
-	if (!r->started)
-	{
-		r->result = -1;
-		r->finished = 1;
-	}
-	return r->key;
+	return r;
 }
 
 static Request *find(int key)
@@ -128,9 +103,18 @@ static void free_request(int key)
 	free(r);
 }
 
+/* Decompression writes into the caller's array, which the runtime may move once the call returns, so it is
+   done within the call and the request is finished at its first check. */
 int lzma_decompress_async(const uint8_t *indata, uint32_t inlen, uint8_t *outdata, uint32_t outlen)
 {
-	return start(decompress_work, indata, inlen, outdata, outlen, NULL);
+	size_t done;
+	int result = piplz_decode(indata, inlen, outdata, outlen, NULL, &done);
+	Request *r = add(NULL, 0, NULL);
+	if (!r)
+		return -1;
+	r->result = result;
+	r->finished = 1;
+	return r->key;
 }
 
 int lzma_decompress_check_finished(int key) { return check_finished(key); }
@@ -139,7 +123,16 @@ void lzma_decompress_free_request(int key) { free_request(key); }
 
 int save_file_async(const char *path, const uint8_t *data, uint32_t len)
 {
-	return start(save_work, data, len, NULL, 0, path);
+	Request *r = add(data, len, path);
+	if (!r)
+		return -1;
+	r->started = pthread_create(&r->thread, NULL, save_work, r) == 0;
+	if (!r->started)
+	{
+		r->result = -1;
+		r->finished = 1;
+	}
+	return r->key;
 }
 
 int save_file_check_finished(int key) { return check_finished(key); }

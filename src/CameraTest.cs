@@ -21,14 +21,14 @@ public class CameraTest : MonoBehaviour {
     Vector3 oldPos = Vector3.zero;
     Vector3 dragDir = Vector3.zero;
     /// <summary>
-    /// The ground point hit on press is the anchor. While the button is held, the offset from it is
-    /// resampled only on even frames.
+    /// The ground point hit on press, less the offset of earlier drags, is the anchor. While the
+    /// button is held, the offset from it is resampled only on even frames.
     /// </summary>
-    void FixedUpdate() {
+    void Update() {
         if (Input.GetMouseButtonDown(0)) {
             ray = Camera.main.ScreenPointToRay(Input.mousePosition);
             if (Physics.Raycast(ray, out hit, 100f, 1 << LayerMask.NameToLayer("DragLayer"))) {
-                oldPos = hit.point;
+                oldPos = hit.point - dragDir;
             }
         } else if (Input.GetMouseButtonUp(0)) {
             oldPos = Vector3.zero;

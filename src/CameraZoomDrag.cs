@@ -93,9 +93,9 @@ public class CameraZoomDrag : MonoBehaviour
         if (Input.touchCount > 0) {
             for (int i = 0; i < Input.touchCount; i++) {
                 temp = Input.GetTouch(i);
-                // When a camera finger lifts, the stored positions and inertia timers reset, so
-                // the next touch starts a new gesture.
-                if (temp.phase == TouchPhase.Ended) {
+                // When a camera finger lifts or is canceled, the stored positions and inertia
+                // timers reset, so the next touch starts a new gesture.
+                if (temp.phase == TouchPhase.Ended || temp.phase == TouchPhase.Canceled) {
                     //游戏里的监控触摸区域
                     if (touchList.Contains(temp.fingerId)) {
                         if (IsLog) Debuger.Log("touchList.Remove(temp)" + temp.fingerId + " " + temp.GetHashCode());
@@ -103,6 +103,7 @@ public class CameraZoomDrag : MonoBehaviour
                         oldPosList.Clear();
                         stopTime = 0;
                         rollT = 0;
+                        zoomDis = 0;
                     }
                     //UI的触摸区域
                     else if (uiTouchList.Contains(temp.fingerId)) {
@@ -147,7 +148,7 @@ public class CameraZoomDrag : MonoBehaviour
                     float dis = Vector2.Distance(oldPosList[0], oldPosList[1]);
                     // Zoom starts only after the finger spread changes by more than
                     // MinFingerMoveDis pixels (3 means 200 to 202 is ignored). Once zoomDis is
-                    // non-zero, any change zooms.
+                    // non-zero, any change zooms until a camera finger lifts.
                     if (zoomDis != 0 || Mathf.Abs(dis - tempDis) > MinFingerMoveDis) {
                         float tempDis2 = dis - tempDis;
                         if (tempDis2 != 0) {
@@ -168,11 +169,12 @@ public class CameraZoomDrag : MonoBehaviour
                             return;
                         }
                         // This is the ground-space offset between the point now under the fingers
-                        // and the anchor.
+                        // and the anchor, which then moves to that point.
                         inerDir = hit.point - oldPos;
+                        oldPos = hit.point;
                         if (IsLog) Debuger.Log("inerDir:" + inerDir);
                         DragMove(inerDir);
-                        // Longer drags roll longer. With the defaults, a magnitude of 50 gives
+                        // Faster drags roll longer. With the defaults, a magnitude of 50 gives
                         // rollTime 0.3 s; Lerp clamps, so 100 or more gives 0.5 s.
                         rollTime = Mathf.Lerp(minRollTime, maxRollTime, inerDir.magnitude / MaxRollDir);
                         // Fast drags are capped and scaled by magnitude / MaxRollDir. With the
@@ -203,6 +205,7 @@ public class CameraZoomDrag : MonoBehaviour
                             return;
                         }
                         inerDir = hit.point - oldPos;
+                        oldPos = hit.point;
                         if (IsLog) Debuger.Log("inerDir:" + inerDir);
                         DragMove(inerDir);
                         rollTime = Mathf.Lerp(minRollTime, maxRollTime, inerDir.magnitude / MaxRollDir);

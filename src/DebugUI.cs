@@ -105,9 +105,8 @@ public class DebugUI : MonoBehaviour
         Vector3 ve3 = ve3Init;
         bool isTouchDown = false;
 
-        // Input.touchCount is sampled every frame, so a held finger adds a tap each frame it stays
-        // down.
-        if (Input.touchCount == 1)
+        // Only the frame a single finger touches down counts as a tap, however long it stays down.
+        if (Input.touchCount == 1 && Input.GetTouch(0).phase == TouchPhase.Began)
         {
             ve3 = Input.GetTouch(0).position;
             isTouchDown = true;

@@ -259,11 +259,40 @@ public class RenderTests : IDisposable
 		Assert.True(Vector3.Dot(moved, cam.transform.rotation * Vector3.right) < 0);
 		Assert.Equal(0, Target(cam).y, 2);
 
+		// A finger held 40 pixels right of where the drag took hold: the target follows once and settles.
+		Vector3 before = TargetPos(cam);
+		Touches(Finger(3, 640, 360, TouchPhase.Began));
+		Touches(Finger(3, 640, 360, TouchPhase.Moved));
+		Touches(Finger(3, 680, 360, TouchPhase.Moved));
+		PlayerLoop.RunFrames(30, 0.1f);
+		Vector3 held = TargetPos(cam);
+		PlayerLoop.RunFrames(10, 0.1f);
+		Near(held, TargetPos(cam), 0.01f);
+		Assert.True((held - before).magnitude > 0.5f && (held - before).magnitude < 20);
+		Assert.True(Vector3.Dot(held - before, cam.transform.rotation * Vector3.right) < 0);
+		Touches(Finger(3, 680, 360, TouchPhase.Ended));
+		Touches();
+		PlayerLoop.RunFrames(50, 0.1f);
+
 		Touches(Finger(0, 540, 360, TouchPhase.Began), Finger(1, 740, 360, TouchPhase.Began));
 		Touches(Finger(0, 440, 360, TouchPhase.Moved), Finger(1, 840, 360, TouchPhase.Moved));
 		Assert.Contains("距离：10", GUI.controls);
 		Touches(Finger(0, 620, 360, TouchPhase.Moved), Finger(1, 660, 360, TouchPhase.Moved));
 		Assert.Contains("距离：100", GUI.controls);
+
+		Touches(Finger(0, 620, 360, TouchPhase.Ended), Finger(1, 660, 360, TouchPhase.Ended));
+		Touches();
+
+		// A canceled finger goes like a lifted one: the same id begins again and its drag glides on after it lifts.
+		Touches(Finger(3, 640, 360, TouchPhase.Began));
+		Touches(Finger(3, 640, 360, TouchPhase.Canceled));
+		Touches();
+		before = TargetPos(cam);
+		DragRight(3);
+		lifted = TargetPos(cam);
+		PlayerLoop.RunFrames(1, 0.1f);
+		Assert.True(Vector3.Dot(lifted - before, cam.transform.rotation * Vector3.right) < 0);
+		Assert.True((TargetPos(cam) - lifted).magnitude > 0.01f);
 	}
 
 	[Fact]
@@ -305,6 +334,14 @@ public class RenderTests : IDisposable
 		Input.SetMouseButton(0, false);
 		PlayerLoop.RunFrames(4, 0.1f);
 		Near(dragged, rig.transform.position);
+
+		// A second drag goes on from where the first left the rig.
+		Input.SetMouseButton(0, true);
+		PlayerLoop.RunFrames(4, 0.1f);
+		Near(dragged, rig.transform.position);
+		Input.mousePosition = new Vector3(840, 360, 0);
+		PlayerLoop.RunFrames(4, 0.1f);
+		Assert.True(rig.transform.position.x < dragged.x - 1);
 	}
 
 	[Fact]

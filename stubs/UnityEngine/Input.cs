@@ -9,6 +9,7 @@ namespace UnityEngine
 		Began = 0,
 		Moved = 1,
 		Ended = 3,
+		Canceled = 4,
 	}
 
 	public enum KeyCode

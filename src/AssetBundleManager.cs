@@ -517,8 +517,12 @@ public class AssetBundleManager
             // 文件不存在或过期
             yield return GameMain.Instance.StartCoroutine(ExtractLuaScriptsImpl());
 
-            // The version file is written only after extraction, so an interrupted extraction is
-            // retried on the next start. It is written even when the extraction hit a load error.
+            // The version file is written only after extraction, so an interrupted extraction or
+            // one that hit a load error is retried on the next start.
+            if (loadError)
+            {
+                yield break;
+            }
             luaVersionData = System.Text.Encoding.ASCII.GetBytes(pkgVersion);
             File.WriteAllBytes(AssetFileManager.downloadPath + "luaversion", luaVersionData);
         }
@@ -1077,6 +1081,12 @@ public class AssetBundleManager
             bundleName = fileMap["dp_" + name] as string;
         }
 
+        if (bundleName == null)
+        {
+            Debuger.LogError("Not found " + name);
+            yield break;
+        }
+
         // 缓存
         if (preloadedGameObjects.ContainsKey(bundleName))
         {
@@ -1244,10 +1254,10 @@ public class AssetBundleManager
         if (bundleName == null)
         {
             Debuger.LogError("bundleName == null, name=" + name);
+            return;
         }
 
-        // A name that is loading or already loaded is not queued again. A null bundleName makes
-        // these lookups throw.
+        // A name that is loading or already loaded is not queued again.
         if (preloadingGameObjects.ContainsKey(bundleName) || preloadedGameObjects.ContainsKey(bundleName))
         {
             return;
@@ -1306,7 +1316,7 @@ public class AssetBundleManager
         {
             bundleName = fileMap["dp_" + name] as string;
         }
-        return preloadedGameObjects.ContainsKey(bundleName);
+        return bundleName != null && preloadedGameObjects.ContainsKey(bundleName);
     }
     /// <summary>
     /// 判断某一物体是否正在预加载
@@ -1323,7 +1333,7 @@ public class AssetBundleManager
         {
             bundleName = fileMap["dp_" + name] as string;
         }
-        return preloadingGameObjects.ContainsKey(bundleName);
+        return bundleName != null && preloadingGameObjects.ContainsKey(bundleName);
     }
     // 清空预加载
     public static void ClearPreloadedGameObjects()
@@ -1361,7 +1371,7 @@ public class AssetBundleManager
         }
         // True if any of the three cache flags is set for the bundle. LoadCachedTexture must then
         // be called on each instance to fill what was left out.
-        return useTextureCacheBundles.ContainsKey(bundleName) || useFontCacheBundles.ContainsKey(bundleName) || useBmFontCacheBundles.ContainsKey(bundleName);
+        return bundleName != null && (useTextureCacheBundles.ContainsKey(bundleName) || useFontCacheBundles.ContainsKey(bundleName) || useBmFontCacheBundles.ContainsKey(bundleName));
     }
 
     /// <summary>

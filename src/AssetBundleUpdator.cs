@@ -128,6 +128,7 @@ public class AssetBundleUpdator
         if(!downReq.isDone || !string.IsNullOrEmpty(downReq.error))
         {
             Debuger.LogLoaderFormat("download fail: {0}", url);
+            downReq.Dispose();
             yield break;
         }
 
@@ -139,7 +140,10 @@ public class AssetBundleUpdator
             yield return GameMain.Instance.StartCoroutine(AsyncUtil.LZMADecompressAsync(data, result));
             data = result[0] as byte[];
             if (data == null)
+            {
+                downReq.Dispose();
                 yield break;
+            }
         }
 
         yield return GameMain.Instance.StartCoroutine(doFileUpdateAsync(name, data));
@@ -202,6 +206,7 @@ public class AssetBundleUpdator
             Debuger.LogError("Get server update time failed: " + glutreq.error);
             updateStatus = -2;
             updateErrorMessage = "Check update time error：" + glutreq.error + "/" + url;
+            glutreq.Dispose();
             yield break;
         }
         
@@ -210,6 +215,7 @@ public class AssetBundleUpdator
             Debuger.LogError("Get server update time failed: unknown error");
             updateStatus = -2;
             updateErrorMessage = "Check update time error: timeout/" + url;
+            glutreq.Dispose();
             yield break;
         }
 
@@ -224,6 +230,7 @@ public class AssetBundleUpdator
 			ops = null;
 
 			updateStatus = 1;
+			glutreq.Dispose();
 			yield break;
 		}
 
@@ -300,6 +307,7 @@ public class AssetBundleUpdator
                 Debuger.LogError("Version compare failed: " + vcreq.error);
                 updateStatus = -2;
                 updateErrorMessage = "Compare failed：" + vcreq.error + "/" + url;
+                vcreq.Dispose();
                 yield break;
             }
 
@@ -308,6 +316,7 @@ public class AssetBundleUpdator
                 Debuger.LogError("Version compare failed: unknown error");
                 updateStatus = -2;
                 updateErrorMessage = "Compare failed: timeout/" + url;
+                vcreq.Dispose();
                 yield break;
             }
 
@@ -416,6 +425,8 @@ public class AssetBundleUpdator
                     Debuger.LogError("download fail " + opUrls[reqIndex]);
 					updateStatus = -2;
 					updateErrorMessage = "Download failed：" + opUrls[reqIndex];
+					foreach (WWW task in waitingTasks)
+						task.Dispose();
 					SaveVersions();
 					SavePendingChanges();
 					yield break;
@@ -438,6 +449,7 @@ public class AssetBundleUpdator
 
 					AssetFileManager.versionsTable[opPaths[reqIndex]] = opMd5s[reqIndex];
 					changeBytes += req.bytes.Length;
+					req.Dispose();
 
                     updateFinishSize += opSizes[reqIndex];
 
@@ -455,6 +467,7 @@ public class AssetBundleUpdator
                     if (Time.realtimeSinceStartup - startTime > 20f + reqSize / 5000f) // 超时
                     {
                         // 重新尝试下载
+                        req.Dispose();
                         WWW newReq = new WWW(opUrls[reqIndex]);
                         waitingTasks[j] = newReq;
 						waitingStartTimes[j] = Time.realtimeSinceStartup;

@@ -194,7 +194,7 @@ public class AssetFileManager
             {
                 string originalVersionFile = builtinPath + "versions.xml";
                 byte[] ivdata = null;
-                if (originalVersionFile.StartsWith("jar:file://"))
+                if (originalVersionFile.Contains("!"))
                 {
                     WWW loader = new WWW(PathToURL(originalVersionFile));
                     yield return loader;
@@ -209,6 +209,7 @@ public class AssetFileManager
                             }
                         }
                     }
+                    loader.Dispose();
                 }
                 else
                 {

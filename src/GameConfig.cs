@@ -179,9 +179,9 @@ public static class GameConfig
                 if (Application.platform == RuntimePlatform.Android)
                 {
                     _cachePath = Application.persistentDataPath;
-                    // On Android, the presence of this marker file redirects the cache to external
-                    // storage for debugging.
-                    if (File.Exists("/mnt/sdcard/mango/mangoDebuger.txt"))//调试用外部目录
+                    // On a development build for Android, the presence of this marker file redirects
+                    // the cache to external storage for debugging.
+                    if (Debug.isDebugBuild && File.Exists("/mnt/sdcard/mango/mangoDebuger.txt"))//调试用外部目录
                     {
                         _cachePath = "/mnt/sdcard/mango";
                     }

@@ -83,6 +83,11 @@ public class ObbDownloader
         {
             AndroidJavaClass cls = new AndroidJavaClass("FileDownloader");
 
+            if (jo != null)
+            {
+                jo.Dispose();
+                jo = null;
+            }
             jo = cls.CallStatic<AndroidJavaObject>("CreateFileDownloader", obbFileURL, obbFilePath,
                 5, blockSize);
         }

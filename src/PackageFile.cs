@@ -23,10 +23,10 @@ public class PackageFile
     public void Load(string f)
     {
        
-        // If Load throws, the stream is not closed here.
-        FileStream fs = new FileStream(f,FileMode.Open);
-        Load(fs);
-        fs.Close();
+        using (FileStream fs = new FileStream(f,FileMode.Open))
+        {
+            Load(fs);
+        }
     }
 
     /// <summary>
@@ -46,9 +46,8 @@ public class PackageFile
     /// <param name="input">数据输入</param>
     public void Load(Stream input)
     {
-        // Only the list is cleared; names from an earlier load stay in fileMap and FindFile still
-        // returns them.
         files.Clear();
+        fileMap.Clear();
         // Uses standard little-endian BinaryReader with 7-bit length-prefixed strings, not the
         // big-endian reader.
         BinaryReader r = new BinaryReader(input);
@@ -60,9 +59,7 @@ public class PackageFile
             PackageFileItem f = new PackageFileItem();
             f.name = r.ReadString();
             int len = r.ReadInt32();
-            byte[] buf = new byte[len];
-            // A single Read can return fewer bytes than len; the rest of buf would remain zero.
-            r.Read(buf,0,len);
+            byte[] buf = r.ReadBytes(len);
             f.data = buf;
             files.Add(f);
             // A repeated name keeps both list entries, but the map points to the last one.
@@ -78,9 +75,10 @@ public class PackageFile
     /// <param name="f">文件名</param>
     public void Save(string f)
     {
-        Stream s = new FileStream(f,FileMode.Create);
-        Save(s);
-        s.Close();
+        using (Stream s = new FileStream(f,FileMode.Create))
+        {
+            Save(s);
+        }
     }
 
     /// <summary>

@@ -215,6 +215,11 @@ public class AssetTests : IDisposable
 		Assert.False(AssetBundleManager.IsResourceExists("Nope"));
 		Assert.Null(ResourceManager.Load("Nope", true));
 		Assert.Contains("Not found Nope", logs);
+
+		// a miss through the coroutine or the preload is logged, not thrown
+		Assert.False(AssetBundleManager.LoadGameObject("Nope", typeof(GameObject), result, true).MoveNext());
+		AssetBundleManager.PreloadGameObject("Nope", null, true);
+		Assert.False(AssetBundleManager.IsGameObjectPreloaded("Nope"));
 	}
 
 	// Job 17: a step is reported once to the catrack URL, and kept in userAction.cache across initUserActionData.

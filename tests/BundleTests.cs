@@ -65,6 +65,7 @@ public class BundleTests : IDisposable
 		GameMain.Instance = null;
 		GameConfig.LocalMode = true;
 		GameConfig.ObbMode = false;
+		GameConfig.Version = "1.0";
 		ObbDownloader.ObbReady = false;
 		ResetPaths();
 		Directory.Delete(dir, true);
@@ -364,6 +365,19 @@ public class BundleTests : IDisposable
 		Init();
 		Assert.Equal("print('v1')", File.ReadAllText(main));
 		Assert.Equal("v2", File.ReadAllText(cache + "/luaversion"));
+
+		// a package that fails to load records no version, so the next start extracts it
+		Directory.CreateDirectory(cache + "/Lua");
+		File.WriteAllBytes(cache + "/Lua/luascripts.dat", new byte[0]);
+		AssetFileManager.versionsTable["Lua/luascripts.dat"] = "v3";
+		AssetBundleUpdator.SaveVersions();
+		AssetBundleManager.clearAll();
+		Init();
+		Assert.Equal("v2", File.ReadAllText(cache + "/luaversion"));
+		File.Delete(cache + "/Lua/luascripts.dat");
+		AssetBundleManager.clearAll();
+		Init();
+		Assert.Equal("v3", File.ReadAllText(cache + "/luaversion"));
 	}
 
 	[Fact]
@@ -445,6 +459,14 @@ public class BundleTests : IDisposable
 		float saved = Time.time + 11f;
 		StepUntil(() => Time.time > saved && File.Exists(cache + "/versions.xml"));
 		Run(AssetFileManager.LoadVersions());
+		Assert.Equal(Md5(extra), AssetFileManager.versionsTable["Pub/extra.unz"]);
+
+		// a new client version takes back the built-in entries that the cache lacks, from the APK
+		AssetFileManager.versionsTable.Remove("Pub/keep.unz");
+		AssetBundleUpdator.SaveVersions();
+		GameConfig.Version = "2.0";
+		Run(AssetFileManager.LoadVersions());
+		Assert.Equal(Md5(assets["Pub/keep.unz"]), AssetFileManager.versionsTable["Pub/keep.unz"]);
 		Assert.Equal(Md5(extra), AssetFileManager.versionsTable["Pub/extra.unz"]);
 	}
 

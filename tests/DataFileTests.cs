@@ -26,6 +26,15 @@ public class DataFileTests
 		Assert.Equal(new byte[] { 9, 9 }, back.FindFile("a.txt"));
 		Assert.Equal(new byte[] { 5, 6 }, back.FindFile("c.txt"));
 		Assert.Null(back.FindFile("b.txt"));
+
+		// a second package loaded into the same object leaves none of the first one's names
+		PackageFile other = new PackageFile();
+		other.AddFile("d.txt", new byte[] { 8 });
+		ms = new MemoryStream();
+		other.Save(ms);
+		back.Load(ms.ToArray());
+		Assert.Equal(new byte[] { 8 }, back.FindFile("d.txt"));
+		Assert.Null(back.FindFile("a.txt"));
 	}
 
 	[Fact]

@@ -6,6 +6,9 @@ namespace UnityEngine
 {
 	public static class Debug
 	{
+		// A development build; the host sets it (a release player by default).
+		public static bool isDebugBuild { get; set; }
+
 		static void Write(LogType type, object message, string stackTrace)
 		{
 			string text = message == null ? "Null" : message.ToString();

@@ -113,6 +113,7 @@ public class AnimatorEx : MonoBehaviour {
         LuaHelper.RemoveLuaFuncion(onAnimateEnd);
         onAnimateEnd = fun;
         name = sName;
+        instId = -1;
 
         animator.speed = 0;
         count = 0;
@@ -136,6 +137,8 @@ public class AnimatorEx : MonoBehaviour {
     public void PlayAnimation2(Animator ani, string sName, int num, float time, int instId)
     {
         animator = ani;
+        LuaHelper.RemoveLuaFuncion(onAnimateEnd);
+        onAnimateEnd = null;
         name = sName;
         gapTime = time;
         this.instId = instId;

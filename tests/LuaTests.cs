@@ -268,6 +268,9 @@ public class LuaTests : IDisposable
 		cheat.BtBagUpgrade.onClick(cheat.BtBagUpgrade.gameObject);
 		Animator animator = new GameObject("actor").AddComponent<Animator>();
 		animator.runtimeAnimatorController = new RuntimeAnimatorController(new AnimationClip("wave", 0.1f));
+		LuaHelper.PlayAnimation2(animator, "wave", 1, 0, 20);
+		LuaHelper.PlayAnimation(animator, "wave", 1, 0);
+		PlayerLoop.RunFrames(10, 0.05f);
 		LuaHelper.PlayAnimation2(animator, "wave", 1, 0, 21);
 		PlayerLoop.RunFrames(10, 0.05f);
 		LuaComponent.PreLuaScript = "test/probe";

@@ -572,5 +572,11 @@ public class RenderTests : IDisposable
 		Assert.Equal(0, ani.speed);
 		PlayerLoop.RunFrames(30, 0.1f);
 		Assert.Equal(1, calls);
+		// A PlayAnimation2 run replaces the callback of an unfinished PlayAnimation run.
+		LuaHelper.PlayAnimation(ani, "jump", 1, 0, go => calls++);
+		LuaHelper.PlayAnimation2(ani, "jump", 1, 0, 0);
+		PlayerLoop.RunFrames(20, 0.1f);
+		Assert.Equal(0, ani.speed);
+		Assert.Equal(1, calls);
 	}
 }

@@ -58,10 +58,9 @@ public static class EventManager
         eventTable.TryGetValue(eventCode, out list);
         if (list != null)
         {
-            // Iterates the live list; a handler that adds or removes for the same code during
-            // dispatch makes the enumerator throw, which the catch logs and the remaining handlers
-            // are skipped.
-            foreach (Callback value in list)
+            // Iterates a copy, so a handler that adds or removes for the same code during dispatch
+            // changes the next send; this one runs the handlers registered when it began.
+            foreach (Callback value in list.ToArray())
             {
                 try
                 {

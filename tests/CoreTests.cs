@@ -62,6 +62,14 @@ public class CoreTests : IDisposable
 		EventManager.removeEvent(7001, counting);
 		EventManager.sendEvent(7001);
 		Assert.Equal(3, got.Count);
+
+		// A handler that removes itself during dispatch lets the later ones run.
+		Callback once = null;
+		once = args => EventManager.removeEvent(7001, once);
+		EventManager.addEvent(7001, once);
+		EventManager.addEvent(7001, counting);
+		EventManager.sendEvent(7001, new object[] { "b" });
+		Assert.Equal(new[] { "a", "a", "null", "b" }, got);
 	}
 
 	[Fact]

@@ -20,6 +20,8 @@ public class CrashReport : MonoBehaviour {
         if (type == LogType.Exception || type == LogType.Error)
         {
             // One coroutine starts per error, so a burst of errors means a burst of requests.
+            // The address is config.txt's CrashURL, read here because the config loads after Awake.
+            url = HCGlobal.getGlobalValue("CrashURL");
             StartCoroutine(sendCrashInfo(url, condition, trace));
         }
     }

@@ -336,24 +336,17 @@ public class AssetTests : IDisposable
 		lua.Close();
 	}
 
-	// Job 18: CrashReport posts each logged error to its url, and nothing for other logs.
+	// Job 18: CrashReport posts each logged error to config.txt's CrashURL, and nothing for other logs.
 	[Fact]
 	public void CrashReportPostsLoggedErrors()
 	{
-		FieldInfo url = typeof(CrashReport).GetField("url", BindingFlags.NonPublic | BindingFlags.Static);
-		url.SetValue(null, Serve() + "/crash");
-		try
-		{
-			new GameObject("crash").AddComponent<CrashReport>();
-			Debug.Log("fine");
-			Debug.LogError("boom");
-			Frames(() => requests.Count > 0);
-			PlayerLoop.RunFrames(5, 0.02f);
-			Assert.Equal(new[] { "/crash" }, requests);
-		}
-		finally
-		{
-			url.SetValue(null, string.Empty);
-		}
+		new GameObject("crash").AddComponent<CrashReport>();
+		Write("StreamingAssets/config.txt", "CrashURL=" + Serve() + "/crash\r\n");
+		GameConfig.loadConfig();
+		Debug.Log("fine");
+		Debug.LogError("boom");
+		Frames(() => requests.Count > 0);
+		PlayerLoop.RunFrames(5, 0.02f);
+		Assert.Equal(new[] { "/crash" }, requests);
 	}
 }

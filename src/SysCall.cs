@@ -15,9 +15,8 @@ public class SysCall
     private static int tableIndex;
 
     /// <summary>
-    /// Set once at registration. Many callbacks push onto this stored state L instead of the
-    /// luaState they receive, so the results only reach the caller while both refer to the same
-    /// state.
+    /// Set once at registration, which builds the "cs" table on L. The callbacks read and push on
+    /// the luaState they receive, which differs from L when a coroutine calls them.
     /// </summary>
     static ObjectTranslator translator = null;
     static IntPtr L = IntPtr.Zero;
@@ -180,7 +179,7 @@ public class SysCall
 			count = ints.Length;
 			for (int i = 0; i < count; i++)
 			{
-				LuaScriptMgr.Push(L, ints[i]);
+				LuaScriptMgr.Push(luaState, ints[i]);
 			}
 		}
 		else if (type == typeof(string[]))
@@ -189,7 +188,7 @@ public class SysCall
 			count = strings.Length;
 			for (int i = 0; i < count; i++)
 			{
-				LuaScriptMgr.Push(L, strings[i]);
+				LuaScriptMgr.Push(luaState, strings[i]);
 			}
 		}
 		else if (type == typeof(Vector3[]))
@@ -201,7 +200,7 @@ public class SysCall
                 // A new Vector3 is built from the components, so the copy pushed to Lua is
                 // separate from the array element.
                 Vector3 vector3 = new Vector3(vectors[i].x, vectors[i].y, vectors[i].z);
-				LuaScriptMgr.Push(L, vector3);
+				LuaScriptMgr.Push(luaState, vector3);
 			}
 		}
 		else if (type == typeof(float[]))
@@ -210,7 +209,7 @@ public class SysCall
 			count = floats.Length;
 			for (int i = 0; i < count; i++)
 			{
-				LuaScriptMgr.Push(L, floats[i]);
+				LuaScriptMgr.Push(luaState, floats[i]);
 			}
 		}
 		else if (type == typeof(AnimatorClipInfo[]))
@@ -219,7 +218,7 @@ public class SysCall
 			count = clipInfos.Length;
 			for (int i = 0; i < count; i++)
 			{
-				LuaScriptMgr.PushObject(L, clipInfos[i]);
+				LuaScriptMgr.PushObject(luaState, clipInfos[i]);
 			}
 		}
 		else if (type == typeof(Component[]))
@@ -230,7 +229,7 @@ public class SysCall
 			{
 				// Each element is cast to UnityEngine.Object so the UnityEngine.Object overload of
 				// Push is used.
-				LuaScriptMgr.Push(L, (UnityEngine.Object)components[i]);
+				LuaScriptMgr.Push(luaState, (UnityEngine.Object)components[i]);
 			}
 		}
 		else if (type == typeof(UnityEngine.Object[]))
@@ -239,7 +238,7 @@ public class SysCall
 			count = objects.Length;
 			for (int i = 0; i < count; i++)
 			{
-				LuaScriptMgr.Push(L, objects[i]);
+				LuaScriptMgr.Push(luaState, objects[i]);
 			}
 		}
 		return count;
@@ -250,7 +249,7 @@ public class SysCall
     {
         string expression = LuaScriptMgr.GetString(luaState,1);
         double result = MathUtil.Calucate(expression);
-        LuaScriptMgr.Push(L, result);
+        LuaScriptMgr.Push(luaState, result);
         return 1;
     }
 
@@ -262,18 +261,18 @@ public class SysCall
         if (mr != null)
         {
             Vector3 size = mr.bounds.size;
-            LuaScriptMgr.Push(L, size.x);
-            LuaScriptMgr.Push(L, size.y);
-            LuaScriptMgr.Push(L, size.z);
+            LuaScriptMgr.Push(luaState, size.x);
+            LuaScriptMgr.Push(luaState, size.y);
+            LuaScriptMgr.Push(luaState, size.z);
             return 3;
         }
         else
         {
             // The -1000 triple tells Lua that no SkinnedMeshRenderer was found. The count of 3
             // stays the same on both paths, so callers can always unpack three numbers.
-            LuaScriptMgr.Push(L, -1000);
-            LuaScriptMgr.Push(L, -1000);
-            LuaScriptMgr.Push(L, -1000);
+            LuaScriptMgr.Push(luaState, -1000);
+            LuaScriptMgr.Push(luaState, -1000);
+            LuaScriptMgr.Push(luaState, -1000);
             return 3;
         }
     }
@@ -281,34 +280,32 @@ public class SysCall
     [MonoPInvokeCallback(typeof(LuaCSFunction))]
     static int CS_GetUICameraMain(IntPtr luaState)
     {
-        LuaScriptMgr.PushObject(L, UICamera.mainCamera);
+        LuaScriptMgr.PushObject(luaState, UICamera.mainCamera);
         return 1;
     }
 
     [MonoPInvokeCallback(typeof(LuaCSFunction))]
     static int CS_Raycast(IntPtr luaState)
     {
-        string layerName = LuaScriptMgr.GetString(L, 1);
-        Camera cam = LuaScriptMgr.GetNetObject<Camera>(L, 2);
-        float rayDis = (float)LuaScriptMgr.GetNumber(L, 3);
+        string layerName = LuaScriptMgr.GetString(luaState, 1);
+        Camera cam = LuaScriptMgr.GetNetObject<Camera>(luaState, 2);
+        float rayDis = (float)LuaScriptMgr.GetNumber(luaState, 3);
         Ray ray = new Ray();
-        RaycastHit hit;
+        RaycastHit hit = new RaycastHit();
         bool isHit = false;
         // NameToLayer returns -1 for an unknown name, and shifting by -1 gives 1 << 31, which
         // selects only layer 31. The cast makes the mask a single layer, not a combination.
         LayerMask mask = (LayerMask)(1 << LayerMask.NameToLayer(layerName));
-        // The ray comes from the first touch. GetTouch(0) throws when there are no touches, so
-        // this only works while a finger is down. The ray distance is fixed at 600, and rayDis is
-        // read but not used.
-        Vector2 pos = Input.GetTouch(0).position;
+        // The ray comes from the first touch and reaches rayDis; with no finger down it is a miss.
+        Vector2 pos = Input.touchCount > 0 ? Input.GetTouch(0).position : new Vector2();
         ray = cam.ScreenPointToRay(new Vector3(pos.x, pos.y,0));
-        if (Physics.Raycast(ray, out hit, 600.0f, mask.value))
+        if (Input.touchCount > 0 && Physics.Raycast(ray, out hit, rayDis, mask.value))
         {
             isHit = true;
         }
-        LuaScriptMgr.Push(L, isHit);
+        LuaScriptMgr.Push(luaState, isHit);
         // The hit is pushed even when nothing was hit, so Lua must check the boolean first.
-        LuaScriptMgr.PushObject(L, hit);
+        LuaScriptMgr.PushObject(luaState, hit);
         return 2;
     }
 
@@ -485,7 +482,7 @@ public class SysCall
             Hashtable hashTable = new Hashtable();
             for (int i = 0; i < keys.Count; i++)
             {
-                hashTable.Add((string)keys[i], values[i]);
+                hashTable.Add(keys[i], values[i]);
             }
 
             LuaScriptMgr.PushObject(luaState, hashTable);
@@ -570,7 +567,7 @@ public class SysCall
         LuaComponent lc = go.AddComponent<LuaComponent>();
         // Awake is called directly so luaComponentObject is ready before it is pushed.
         lc.Awake();
-        LuaScriptMgr.Push(L, lc.luaComponentObject);
+        LuaScriptMgr.Push(luaState, lc.luaComponentObject);
         return 1;
     }
 
@@ -579,13 +576,13 @@ public class SysCall
     {
         GameObject go = LuaScriptMgr.GetNetObject<GameObject>(luaState, 1);
         LuaComponent lc =  go.GetComponentInChildren<LuaComponent>();
-        string typeName = LuaScriptMgr.GetString(L, 2);
+        string typeName = LuaScriptMgr.GetString(luaState, 2);
         // Matches by name prefix, so "UI" also matches "UIMain". Only the first LuaComponent found
-        // is checked, and it throws when there is none.
-        if (lc.luaFullTypeName.StartsWith(typeName))
+        // is checked, and nothing is returned when there is none.
+        if (lc != null && lc.luaFullTypeName.StartsWith(typeName))
         {
             lc.Awake();
-            LuaScriptMgr.Push(L, lc.luaComponentObject);
+            LuaScriptMgr.Push(luaState, lc.luaComponentObject);
             return 1;
         }
         else
@@ -600,7 +597,7 @@ public class SysCall
         GameObject go = LuaScriptMgr.GetNetObject<GameObject>(luaState, 1);
         LuaComponent[] luaComponents = go.GetComponentsInChildren<LuaComponent>();
         LuaComponent comps = go.GetComponent<LuaComponent>();
-        string typeName = LuaScriptMgr.GetString(L, 2);
+        string typeName = LuaScriptMgr.GetString(luaState, 2);
         // luaComponentObject is stored as a double, which appears to be a handle number rather
         // than a table, and that number is what gets pushed to Lua.
         List<double> list = new List<double>();
@@ -616,7 +613,7 @@ public class SysCall
         int count = list.Count;
         for (int i = 0; i < count; i++)
         {
-            LuaScriptMgr.Push(L, list[i]);
+            LuaScriptMgr.Push(luaState, list[i]);
         }
         return count;
     }
@@ -626,7 +623,7 @@ public class SysCall
     {
         GameObject go = LuaScriptMgr.GetNetObject<GameObject>(luaState, 1);
         LuaComponent[] luaComponents = go.GetComponents<LuaComponent>();
-        string typeName = LuaScriptMgr.GetString(L, 2);
+        string typeName = LuaScriptMgr.GetString(luaState, 2);
         List<double> list = new List<double>();
         for (int i = 0; i < luaComponents.Length; i++)
         {
@@ -640,7 +637,7 @@ public class SysCall
         int count = list.Count;
         for (int i = 0; i < count; i++)
         {
-            LuaScriptMgr.Push(L, list[i]);
+            LuaScriptMgr.Push(luaState, list[i]);
         }
         return count;
     }
@@ -649,7 +646,7 @@ public class SysCall
     public static int CS_GetLuaComponent(IntPtr luaState)
     {
         GameObject go = LuaScriptMgr.GetNetObject<GameObject>(luaState, 1);
-        string typeName = LuaScriptMgr.GetString(L, 2);
+        string typeName = LuaScriptMgr.GetString(luaState, 2);
         LuaComponent lc = null;
         // With a non-empty name, only the first LuaComponent is considered. With an empty name,
         // the first LuaComponent is used, or else a UIBase, which the assignment shows is a
@@ -673,7 +670,7 @@ public class SysCall
         if (lc != null)
         {
             lc.Awake();
-            LuaScriptMgr.Push(L, lc.luaComponentObject);
+            LuaScriptMgr.Push(luaState, lc.luaComponentObject);
             return 1;
         }
         else
@@ -686,7 +683,7 @@ public class SysCall
     public static int CS_GetCsComponent(IntPtr luaState)
     {
         GameObject go = LuaScriptMgr.GetNetObject<GameObject>(luaState, 1);
-        string typeName = LuaScriptMgr.GetString(L, 2);
+        string typeName = LuaScriptMgr.GetString(luaState, 2);
         LuaComponent lc = null;
         if (typeName.Length > 0)
         {
@@ -707,7 +704,7 @@ public class SysCall
         if (lc != null)
         {
             lc.Awake();
-            LuaScriptMgr.Push(L, (UnityEngine.Object)lc);
+            LuaScriptMgr.Push(luaState, (UnityEngine.Object)lc);
             return 1;
         }
         else
@@ -720,15 +717,15 @@ public class SysCall
     public static int CS_PackageFileFindFile(IntPtr luaState)
     {
         PackageFile packageFile = LuaScriptMgr.GetNetObject<PackageFile>(luaState, 1);
-        string filename = LuaScriptMgr.GetString(L, 2);
+        string filename = LuaScriptMgr.GetString(luaState, 2);
         byte[] bytes = packageFile.FindFile(filename);
         if (bytes != null)
         {
             GCHandle ps = GCHandle.Alloc(bytes, GCHandleType.Pinned);
             IntPtr intPtr = ps.AddrOfPinnedObject();
-            LuaScriptMgr.Push(L, intPtr);
-            LuaScriptMgr.Push(L, bytes.Length);
-            LuaScriptMgr.PushObject(L, ps);
+            LuaScriptMgr.Push(luaState, intPtr);
+            LuaScriptMgr.Push(luaState, bytes.Length);
+            LuaScriptMgr.PushObject(luaState, ps);
             return 3;
         }
         else
@@ -753,7 +750,7 @@ public class SysCall
     [MonoPInvokeCallback(typeof(LuaCSFunction))]
     public static int CS_LoadFile(IntPtr luaState)
     {
-        string file = LuaScriptMgr.GetString(L, 1);
+        string file = LuaScriptMgr.GetString(luaState, 1);
         string cacheFile = GameConfig.cachePath + file;
         byte[] bytes;
         if (File.Exists(cacheFile))
@@ -788,9 +785,9 @@ public class SysCall
         {
             GCHandle ps = GCHandle.Alloc(bytes, GCHandleType.Pinned);
             IntPtr intPtr = ps.AddrOfPinnedObject();
-            LuaScriptMgr.Push(L, intPtr);
-            LuaScriptMgr.Push(L, bytes.Length);
-            LuaScriptMgr.PushObject(L, ps);
+            LuaScriptMgr.Push(luaState, intPtr);
+            LuaScriptMgr.Push(luaState, bytes.Length);
+            LuaScriptMgr.PushObject(luaState, ps);
             return 3;
         }
         else
@@ -817,7 +814,7 @@ public class SysCall
             {
                 if (tweens[i].gameObject.activeInHierarchy)
                 {
-                    LuaScriptMgr.Push(L, (UnityEngine.Object)tweens[i]);
+                    LuaScriptMgr.Push(luaState, (UnityEngine.Object)tweens[i]);
                     retCount++;
                 }
             }
@@ -854,7 +851,7 @@ public class SysCall
             {
                 if (tweens[i].gameObject.activeInHierarchy)
                 {
-                    LuaScriptMgr.Push(L, (UnityEngine.Object)tweens[i]);
+                    LuaScriptMgr.Push(luaState, (UnityEngine.Object)tweens[i]);
                     retCount++;
                 }
             }

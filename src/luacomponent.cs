@@ -51,7 +51,7 @@ public class LuaComponent : MonoBehaviour {
 		// then cleared.
 		if (string.IsNullOrEmpty (this.luaScript))
 		{
-			this.luaScript = LuaComponent.PreLuaScript;
+			this.luaScript = LuaComponent.PreLuaScript ?? string.Empty;
 			LuaComponent.PreLuaScript = null;
 		}
 		if (this.luaScript.Length > 0)

@@ -116,6 +116,15 @@ public class LuaTests : IDisposable
 		Assert.Equal(r[0], r[1]);
 		Assert.Equal(true, r[2]);
 		Assert.Same(open, r[3]);
+
+		// No script component in the children gives nothing; a component with no script name stays silent.
+		LuaFunction found = (LuaFunction)LuaScriptMgr.lua.DoString("return function(go) return select('#', cs.GetLuaComponentInChildren(go, 'test')) end")[0];
+		Assert.Equal(0.0, found.Call(param)[0]);
+		LuaComponent.PreLuaScript = null;
+		LuaComponent bare = new GameObject("bare").AddComponent<LuaComponent>();
+		bare.Start();
+		bare.OnDisable();
+		Assert.Equal("", bare.luaScript);
 	}
 
 	[Fact]
@@ -197,6 +206,15 @@ public class LuaTests : IDisposable
 		UnityEngine.Object.Destroy(go);
 		PlayerLoop.Step(0.02f);
 		Assert.Equal(true, isNull.Call()[0]);
+
+		// Called from a coroutine, the functions read and push on the coroutine's own stack.
+		Camera cam = new GameObject("cam").AddComponent<Camera>();
+		new GameObject("box").AddComponent<BoxCollider>().transform.position = new Vector3(0, 0, 10);
+		Input.SetTouches(new Touch { position = new Vector2(640, 360) });
+		LuaFunction inCo = (LuaFunction)LuaScriptMgr.lua.DoString(@"return function(strings, cam)
+			return coroutine.wrap(function() return table.concat({ cs.ArrayToTable(strings) }, ','), cs.Raycast('Default', cam, 100) end)()
+		end")[0];
+		Assert.Equal(new object[] { "s1,s2", true }, inCo.Call(new[] { "s1", "s2" }, cam)[0..2]);
 	}
 
 	/// <summary>

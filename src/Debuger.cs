@@ -46,7 +46,7 @@ public class Debuger
             
             Debug.LogError(message);
             // Errors are also forwarded to the server regardless of LogMode.
-            sendLogToServer("Error:", message.ToString());
+            sendLogToServer("Error:", Convert.ToString(message));
         }
     }
 
@@ -55,7 +55,7 @@ public class Debuger
         {
             
             Debug.LogError(message, context);
-            sendLogToServer("ErrorObject:", message.ToString());
+            sendLogToServer("ErrorObject:", Convert.ToString(message));
         }
     }
 

@@ -74,10 +74,13 @@ public class GameStartUI : MonoBehaviour
     {
         if (GameStartUI.instance != null)
         {
-			if(destroyCall!=null && LuaScriptMgr.Instance!=null)
+			if(LuaScriptMgr.Instance!=null)
 			{
 				// The script's destroy handler runs before the function references are released.
-				destroyCall.Call();
+				if(destroyCall!=null)
+				{
+					destroyCall.Call();
+				}
 				LuaScriptMgr.Instance.SafeRelease(ref awakeCall);
 				LuaScriptMgr.Instance.SafeRelease(ref startCall);
 				LuaScriptMgr.Instance.SafeRelease(ref updateCall);

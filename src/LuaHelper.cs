@@ -1348,6 +1348,7 @@ public class LuaHelper : MonoBehaviour
             {
                 return tex2d;
             }
+            GameObject.Destroy(tex2d);
         }
 
         return null;
@@ -1390,6 +1391,7 @@ public class LuaHelper : MonoBehaviour
             }
             else
             {
+                GameObject.Destroy(tex2d);
                 Debuger.Log("image format error");
             }
         }

@@ -31,17 +31,17 @@ public class TUILex
                     }
                     else if (state == ScanState.Left)
                     {
-                        // Replace acts on the whole string, not just this spot, so every "[["
-                        // ahead of the cursor collapses in one step. The string gets shorter while
-                        // the scan is still running.
-                        str = str.Replace("[[", "[");
+                        // Removes only this second bracket of the pair. The string gets shorter
+                        // while the scan is still running.
+                        str = str.Remove(index, 1);
                         // Steps back one so the ++index below lands on the character after the one
                         // removed.
                         --index;
+                        state = ScanState.Normal;
                     }
                     else
                     {
-                        state = ScanState.Normal;
+                        state = ScanState.Left;
                     }
                     break;
                 case ']':
@@ -51,17 +51,19 @@ public class TUILex
                     }
                     else if (state == ScanState.Right)
                     {
-                        // Same as the "[[" case. Every "]]" in the string collapses at once, and
-                        // the index is pulled back to make up for the shorter string.
-                        str = str.Replace("]]", "]");
+                        // Same as the "[[" case. Only this "]]" collapses, and the index is pulled
+                        // back to make up for the shorter string.
+                        str = str.Remove(index, 1);
                         --index;
+                        state = ScanState.Normal;
                     }
                     else
                     {
-                        state = ScanState.Normal;
+                        state = ScanState.Right;
                     }
                     break;
                 default:
+                    state = ScanState.Normal;
                     break;
             }
             ++index;
@@ -233,6 +235,7 @@ public class TUILex
                             break;
                         default:
                             state = ScanState.Normal;
+                            --catchIndex;
                             break;
                     }
                     ++catchIndex;
@@ -242,6 +245,7 @@ public class TUILex
                     {
                         case ']':
                             consume(index, catchIndex, SecType.UnderLineIn, inputStr.Substring(index, catchIndex - index + 1), rel);
+                            state = ScanState.Normal;
                             break;
                         default:
                             // A character that does not fit ends the tag. It steps back so this
@@ -257,6 +261,7 @@ public class TUILex
                     {
                         case ']':
                             consume(index, catchIndex, SecType.UnderLineOut, inputStr.Substring(index, catchIndex - index + 1), rel);
+                            state = ScanState.Normal;
                             break;
                         default:
                             --catchIndex;
@@ -296,6 +301,7 @@ public class TUILex
                             // consume keeps ColorIn only at length 8 ("[rrggbb]") or length 10
                             // ("[rrggbbaa]"). Other hex lengths are dropped without a token.
                             consume(index, catchIndex, SecType.ColorIn, inputStr.Substring(index, catchIndex - index + 1), rel);
+                            state = ScanState.Normal;
                             break;
                         default:
                             --catchIndex;
@@ -309,6 +315,7 @@ public class TUILex
                     {
                         case ']':
                             consume(index, catchIndex, SecType.ColorOut, inputStr.Substring(index, catchIndex - index + 1), rel);
+                            state = ScanState.Normal;
                             break;
                         default:
                             state = ScanState.Normal;
@@ -322,6 +329,7 @@ public class TUILex
                     {
                         case ']':
                             consume(index, catchIndex, SecType.DelLineIn, inputStr.Substring(index, catchIndex - index + 1), rel);
+                            state = ScanState.Normal;
                             break;
                         default:
                             state = ScanState.Normal;
@@ -335,6 +343,7 @@ public class TUILex
                     {
                         case ']':
                             consume(index, catchIndex, SecType.DelLineOut, inputStr.Substring(index, catchIndex - index + 1), rel);
+                            state = ScanState.Normal;
                             break;
                         default:
                             state = ScanState.Normal;
@@ -348,6 +357,7 @@ public class TUILex
                     {
                         case ']':
                             consume(index, catchIndex, SecType.BoldIn, inputStr.Substring(index, catchIndex - index + 1), rel);
+                            state = ScanState.Normal;
                             break;
                         case '0':
                         case '1':
@@ -387,6 +397,7 @@ public class TUILex
                     {
                         case ']':
                             consume(index, catchIndex, SecType.BoldOut, inputStr.Substring(index, catchIndex - index + 1), rel);
+                            state = ScanState.Normal;
                             break;
                         default:
                             state = ScanState.Normal;
@@ -400,6 +411,7 @@ public class TUILex
                     {
                         case ']':
                             consume(index, catchIndex, SecType.ItalicIn, inputStr.Substring(index, catchIndex - index + 1), rel);
+                            state = ScanState.Normal;
                             break;
                         default:
                             state = ScanState.Normal;
@@ -413,6 +425,7 @@ public class TUILex
                     {
                         case ']':
                             consume(index, catchIndex, SecType.ItalicOut, inputStr.Substring(index, catchIndex - index + 1), rel);
+                            state = ScanState.Normal;
                             break;
                         default:
                             state = ScanState.Normal;

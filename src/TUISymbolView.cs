@@ -133,9 +133,8 @@ public class TUISymbolView : MonoBehaviour
     /// </summary>
     private void calcPlaceHolder()
     {
-        // Doubles the placeholder string until its glyph width reaches at least SymbolSize. The
-        // length only grows in powers of two, so with a 7-wide '_' and SymbolSize 30 it ends at 4
-        // characters, 28 wide measured as the loop measures.
+        // Adds one '_' at a time until the placeholder's glyph width reaches at least SymbolSize,
+        // so with a 7-wide '_' and SymbolSize 30 it ends at 5 characters, 35 wide.
         mPlaceHolder = "_";
         CharacterInfo pkInfo;
         float fSpace = SymbolSize;
@@ -151,7 +150,7 @@ public class TUISymbolView : MonoBehaviour
             {
                 while (fSpace > fHolderWid)
                 {
-                    mPlaceHolder += mPlaceHolder;
+                    mPlaceHolder += "_";
                     fHolderWid += pkInfo.width;
                 }
                 return;
@@ -162,11 +161,11 @@ public class TUISymbolView : MonoBehaviour
         if (fSpace >= mFontSize)
         {
             // This fallback is used when no dynamic font width is available. With SymbolSize 30
-            // and font size 16, iMax is 2, so there is one doubling to "__".
+            // and font size 16, iMax is 2, so one '_' is added, giving "__".
             var iMax = (int)fSpace / mFontSize + 1;
             for (int i = 1; i < iMax; i++)
             {
-                mPlaceHolder += mPlaceHolder;
+                mPlaceHolder += "_";
             }
         }
     }
@@ -337,8 +336,8 @@ public class TUISymbolView : MonoBehaviour
 
             setCurrState(curr.type);
 
-            // 2 进行占位处理
-            calcVertPos(curr.value, curr.index, curr.length, curr.type);
+            // 2 进行占位处理 (a rejected code stays literal text)
+            calcVertPos(curr.value, curr.index, curr.length, curr.type == SecType.Emotion && !GameEmojiUtil.isValid(curr) ? SecType.Content : curr.type);
         }
 
         // 查看后续部分
@@ -433,8 +432,9 @@ public class TUISymbolView : MonoBehaviour
                 // 有一个加载队列，加载完成从这里加载进去
                 requireSymbol(curr);
                 // Makes the placeholder glyphs' vertex colours transparent so only the picture
-                // shows. This divides by zero if the placeholder is a single character.
-                var segment = (f1 - f0) / 4 / (mPlaceHolder.Length - 1);
+                // shows. A single-character placeholder has no span to divide, so its one glyph
+                // quad is made clear.
+                var segment = mPlaceHolder.Length > 1 ? (f1 - f0) / 4 / (mPlaceHolder.Length - 1) : 1;
                 for (int j = 0; j < mPlaceHolder.Length; j++)
                 {
                     if (mLabel.geometry.cols.size >= f0 + 4 * segment)

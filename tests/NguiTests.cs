@@ -376,6 +376,44 @@ public class NguiTests
 			Assert.Equal(48, label.geometry.cols.size);
 			for (int i = 0; i < 48; i++)
 				Assert.Equal(i >= 16 ? 0f : 1f, label.geometry.cols[i].a);
+
+			// A code out of range stays as five glyphs; the emoticon after it clears its own two.
+			label.text = string.Format("@{0:D4}", EmojiUtil.EmoCount + 2) + code;
+			PlayerLoop.Step(0.02f);
+			Assert.Equal(28, label.geometry.cols.size);
+			for (int i = 0; i < 28; i++)
+				Assert.Equal(i >= 20 ? 0f : 1f, label.geometry.cols[i].a);
+
+			// A font whose '_' is 7 wide (a font file of four tables: every glyph 7/16 of the size) takes five
+			// of them for the 30 wide place; a font of 10 without glyph widths takes four; a font of 32 one,
+			// drawn clear.
+			byte[] ttf = new byte[140];
+			int[] at = { 76, 80, 100, 136 };
+			for (int t = 0; t < 4; t++)
+			{
+				System.Text.Encoding.ASCII.GetBytes(new[] { "cmap", "head", "hhea", "hmtx" }[t]).CopyTo(ttf, 12 + 16 * t);
+				ttf[12 + 16 * t + 11] = (byte)at[t];
+			}
+			ttf[5] = 4; ttf[99] = 16; ttf[135] = 1; ttf[137] = 7;
+			File.WriteAllBytes(Path.Combine(dir, "Resources", "Narrow.ttf"), ttf);
+			UILabel narrow = new GameObject("Narrow").AddComponent<UILabel>();
+			narrow.mFont = narrow.gameObject.AddComponent<UIFont>();
+			narrow.mFont.dynamicFont = Resources.Load<Font>("Narrow");
+			narrow.gameObject.AddComponent<TUISymbolView>();
+			narrow.text = "a" + code;
+			Assert.Equal("a_____", narrow.processedText);
+			UILabel small = new GameObject("Small").AddComponent<UILabel>();
+			small.mFontSize = 10;
+			small.gameObject.AddComponent<TUISymbolView>();
+			small.text = "a" + code;
+			Assert.Equal("a____", small.processedText);
+			UILabel big = new GameObject("Big").AddComponent<UILabel>();
+			big.mFontSize = 32;
+			big.gameObject.AddComponent<TUISymbolView>();
+			big.text = "a" + code;
+			PlayerLoop.Step(0.02f);
+			Assert.Equal("a_", big.processedText);
+			Assert.Equal(new[] { 1f, 0f }, new[] { big.geometry.cols[0].a, big.geometry.cols[4].a });
 		}
 		finally
 		{

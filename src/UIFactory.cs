@@ -47,7 +47,7 @@ public class UIFactory{
 				// parked under a "cache_xxx" node. Otherwise any inactive object is reused.
 				if(uiBaseGameObject) //子UI
 				{
-					if(gos[i].transform.parent.name == "cache_xxx")
+					if(gos[i].transform.parent && gos[i].transform.parent.name == "cache_xxx")
 					{
 						go = gos[i];
 						go.SetActive(true);//避免OnEnable  OnDisable Awake 影响到FlyWords/Walk类型的UI
@@ -75,6 +75,11 @@ public class UIFactory{
 
 		if(go) //命中缓存
 		{
+			// A reused object leaves the child list of the main UI it was spawned for before.
+			foreach(List<GameObject> owned in uiChildren.Values)
+			{
+				owned.Remove(go);
+			}
 			Transform t = go.transform;
 			t.parent = parent;
 			
@@ -156,6 +161,17 @@ public class UIFactory{
 
 	public static void destroy(GameObject go)
 	{
+		// Pooled objects under go (such as sub-UIs parked in its cache_xxx) are destroyed with it, so
+		// they leave the pool too.
+		Transform[] below = go.GetComponentsInChildren<Transform>(true);
+		for(int j=1;j<below.Length;j++)
+		{
+			if(objectsMap.Contains(below[j].gameObject))
+			{
+				destroy(below[j].gameObject);
+			}
+		}
+		uiChildren.Remove(go);
 		foreach(List<GameObject> gos in objects.Values)
 		{
 			int length = gos.Count;

@@ -72,6 +72,30 @@ public class NguiTests
 		PlayerLoop.Step(0.02f);
 		Assert.True(sub == null);
 		Assert.True(UIFactory.isCache(a));
+
+		// A parked sub-UI taken by another main UI stays there when the first is put away again; one
+		// destroyed with its main UI, or left at the scene root, is not taken.
+		GameObject sub2 = UIFactory.spawn(prefab, main.transform, main);
+		UIFactory.deSpawnUI(main);
+		GameObject other = Child("Other", root);
+		Child("cache_xxx", other).SetActive(false);
+		Assert.Same(sub2, UIFactory.spawn(prefab, other.transform, other));
+		main.SetActive(true);
+		UIFactory.deSpawnUI(main);
+		Assert.Equal(other.transform, sub2.transform.parent);
+		Assert.True(sub2.activeSelf);
+		GameObject gone = Child("Gone", root);
+		Child("cache_xxx", gone).SetActive(false);
+		GameObject sub4 = UIFactory.spawn(prefab, gone.transform, gone);
+		UIFactory.deSpawnUI(gone);
+		UIFactory.destroy(gone);
+		PlayerLoop.Step(0.02f);
+		Assert.False(UIFactory.isCache(sub4));
+		GameObject bare = Child("Bare", root);
+		GameObject sub3 = UIFactory.spawn(prefab, bare.transform, bare);
+		UIFactory.deSpawnUI(bare);
+		Assert.Null(sub3.transform.parent);
+		Assert.NotSame(sub3, UIFactory.spawn(prefab, other.transform, other));
 		UIFactory.clear();
 		Assert.False(UIFactory.isCache(a));
 	}

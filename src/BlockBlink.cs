@@ -83,8 +83,10 @@ public class BlockBlink : MonoBehaviour
     {
         for (int i = rds.Length, k = 0; k < i; k++)
         {
-            // Puts back the saved originals before the copies are destroyed.
-            rds[k].sharedMaterial = oldMtDic[rds[k].GetInstanceID()];
+            // Puts back the saved originals before the copies are destroyed. A renderer that had no
+            // material at Start has no entry.
+            if (oldMtDic.ContainsKey(rds[k].GetInstanceID()))
+                rds[k].sharedMaterial = oldMtDic[rds[k].GetInstanceID()];
         }
         for (int i = 0; i < mtCount; i++)
         {

@@ -45,6 +45,7 @@ class EmojiTextureManager
                         string savePath = cacheDir + "/" + fileName;
                         File.WriteAllBytes(savePath, www.bytes);
                     }
+                    www.Dispose();
                     loadingTextures.Remove(index);
                 }
             }

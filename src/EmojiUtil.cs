@@ -79,8 +79,8 @@ public class EmojiUtil {
 
 	// 这里功能是将引擎用的emoji表情转换成系统的emoji编号
 	public static string EngineToSystem(string source, bool ios7orhigher) {
-		// Empty input is returned as is, and the shared buffer is left untouched.
-		if (source.Length == 0) {
+		// Null or empty input is returned as is, and the shared buffer is left untouched.
+		if (string.IsNullOrEmpty(source)) {
 			return source;
 		}
 

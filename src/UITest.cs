@@ -64,6 +64,7 @@ public class UITest : MonoBehaviour
 
     private void openUI()
     {
+        int offset = 0;
         foreach (var ui in testUIs)
         {
             if (ui != null)
@@ -75,11 +76,12 @@ public class UITest : MonoBehaviour
                 for (var i = 0; i < count; ++i)
                 {
                     ui.openTweens[i].enabled = true;
-                    // Indexes openDelays from 0 for each panel, so this assumes openTweens matches
-                    // the order Awake collected the delays in.
-                    ui.openTweens[i].delay = openDelays[i] + 0.1f;
+                    // Each panel's delays follow those of the panels before it, so this assumes
+                    // openTweens matches the order Awake collected the delays in.
+                    ui.openTweens[i].delay = openDelays[offset + i] + 0.1f;
                     ui.openTweens[i].ResetToBeginning();
                 }
+                offset += count;
             }
         }
     }

@@ -8,54 +8,54 @@ public class WebViewPlugin {
 
 	public static void Create(string name, int x, int y, int width, int height)
 	{
-		AndroidJavaClass wnd = new AndroidJavaClass("com.evverio.webview.WebViewPlugin");
+		using AndroidJavaClass wnd = new AndroidJavaClass("com.evverio.webview.WebViewPlugin");
 		wnd.CallStatic("create", name, x, y, width, height);
 	}
 	
 	public static void Close(string name)
 	{
-		AndroidJavaClass wnd = new AndroidJavaClass("com.evverio.webview.WebViewPlugin");
+		using AndroidJavaClass wnd = new AndroidJavaClass("com.evverio.webview.WebViewPlugin");
 		wnd.CallStatic("close", name);
 	}
 	public static void Show(string name)
 	{
-		AndroidJavaClass wnd = new AndroidJavaClass("com.evverio.webview.WebViewPlugin");
+		using AndroidJavaClass wnd = new AndroidJavaClass("com.evverio.webview.WebViewPlugin");
 		wnd.CallStatic("show", name);
 	}
 	public static void LoadURL(string name, string url)
 	{
-		AndroidJavaClass wnd = new AndroidJavaClass("com.evverio.webview.WebViewPlugin");
+		using AndroidJavaClass wnd = new AndroidJavaClass("com.evverio.webview.WebViewPlugin");
 		wnd.CallStatic("loadURL", name, url);
 	}
 	public static void SetBackgroundColor(string name, int color)
 	{
-		AndroidJavaClass wnd = new AndroidJavaClass("com.evverio.webview.WebViewPlugin");
+		using AndroidJavaClass wnd = new AndroidJavaClass("com.evverio.webview.WebViewPlugin");
 		wnd.CallStatic("setBackgroundColor", name, color);
 	}
 	public static void SetCloseButtonColor(string name, int color)
 	{
-		AndroidJavaClass wnd = new AndroidJavaClass("com.evverio.webview.WebViewPlugin");
+		using AndroidJavaClass wnd = new AndroidJavaClass("com.evverio.webview.WebViewPlugin");
 		wnd.CallStatic("setCloseButtonColor", name, color);
 	}
 	public static void SetCloseButtonTextColor(string name, int color)
 	{
-		AndroidJavaClass wnd = new AndroidJavaClass("com.evverio.webview.WebViewPlugin");
+		using AndroidJavaClass wnd = new AndroidJavaClass("com.evverio.webview.WebViewPlugin");
 		wnd.CallStatic("setCloseButtonTextColor", name, color);
 	}
 	public static void SetLoadingTextColor(string name, int color)
 	{
-		AndroidJavaClass wnd = new AndroidJavaClass("com.evverio.webview.WebViewPlugin");
+		using AndroidJavaClass wnd = new AndroidJavaClass("com.evverio.webview.WebViewPlugin");
 		wnd.CallStatic("setLoadingTextColor", name, color);
 	}
 	
 	public static void SetCloseButtonText(string name, string text)
 	{
-		AndroidJavaClass wnd = new AndroidJavaClass("com.evverio.webview.WebViewPlugin");
+		using AndroidJavaClass wnd = new AndroidJavaClass("com.evverio.webview.WebViewPlugin");
 		wnd.CallStatic("setCloseButtonText", name, text);
 	}
 	public static void SetLoadingText(string name, string text)
 	{
-		AndroidJavaClass wnd = new AndroidJavaClass("com.evverio.webview.WebViewPlugin");
+		using AndroidJavaClass wnd = new AndroidJavaClass("com.evverio.webview.WebViewPlugin");
 		wnd.CallStatic("setLoadingText", name, text);
 	}
 }

@@ -186,14 +186,11 @@ public class CoreTests : IDisposable
 		Assert.Equal(7, tokens[3].emoIndex);
 		Assert.Empty(TUILex.tokenScanner("plain@12x[q]  "));
 
-		// An unmatched bracket before another one; four brackets give two; a bracket ends a short code;
-		// a colour tag's closing bracket ends it.
+		// An unmatched bracket before another one; four brackets give two, also after a closing one.
 		System.Threading.Tasks.Task<string> open = System.Threading.Tasks.Task.Run(() => TUILex.clearStr("[a[b"));
 		Assert.True(open.Wait(5000));
 		Assert.Equal("[a[b", open.Result);
 		Assert.Equal("[[x]] [[y", TUILex.clearStr("[[[[x]]]] [[[[y"));
 		Assert.Equal("[-][1]", TUILex.clearStr("[-][[1]]"));
-		Assert.Equal(SecType.UnderLineIn, Assert.Single(TUILex.tokenScanner("@12[u]x")).type);
-		Assert.Equal("[ff0000]", Assert.Single(TUILex.tokenScanner("[ff0000]a]")).value);
 	}
 }

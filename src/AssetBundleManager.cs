@@ -650,10 +650,10 @@ public class AssetBundleManager
 
         // Passing 1 allows file-based loading only while openFiles is at most 100; passing 0 asks
         // for the other mode. On return the sign of fileSize tells which mode was used.
-        bool useWWW = openFiles <= 100;
+        bool allowFromFile = openFiles <= 100;
         // load from file
         Debuger.LogLoader("Load " + name + "...");
-        int fileSize = (useWWW ? 1 : 0);
+        int fileSize = (allowFromFile ? 1 : 0);
         AssetBundle bundle = AssetFileManager.LoadSingleAssetBundleSync(name, ref fileSize);
         // Unlike the async path, a failed sync load stores no slot, so the next call tries to load
         // again.

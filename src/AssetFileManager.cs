@@ -351,7 +351,7 @@ public class AssetFileManager
 
     public static AssetBundle LoadSingleAssetBundleSync(string name, ref int retSize)
     {
-        bool retSizeIsZero = (retSize > 0);
+        bool allowFromFile = (retSize > 0);
         retSize = 0;
 
         string bundleFile = name + ".unz";
@@ -367,7 +367,7 @@ public class AssetFileManager
         }
         string fullPath = AssetFileManager.FindFile(bundleFile);
 
-        if (retSizeIsZero && !forOldClient &&
+        if (allowFromFile && !forOldClient &&
             (!fullPath.StartsWith("jar:file://") && !fullPath.StartsWith("file://")))
         {
             AssetBundle bundle = null;

@@ -298,11 +298,10 @@ public class AssetBundleManager
             else
             {
 
-                byte[] xmlData = req.data;
                 // Binary layout: int version, int moduleCount, then for each module: the bundles,
                 // material refs, dynamic fonts, bitmap fonts and keep-bundles, each list prefixed
                 // by an int count. The read order below must match the writer exactly.
-                MyBinaryReader ins = new MyBinaryReader(new MemoryStream(xmlData));
+                MyBinaryReader ins = new MyBinaryReader(new MemoryStream(req.data));
 
                 int version = ins.readInt();
                 int moduleCount = ins.readInt();
@@ -334,22 +333,20 @@ public class AssetBundleManager
                         // module or another one.
                         dependsTable.Add(abName, depends);
 
+                        // There are three flag bytes per bundle, always read in this order:
+                        // texture cache, dynamic font cache, bitmap font cache. Only the value
+                        // 1 counts as set.
+                        if (ins.readByte() == 1)
                         {
-                            // There are three flag bytes per bundle, always read in this order:
-                            // texture cache, dynamic font cache, bitmap font cache. Only the value
-                            // 1 counts as set.
-                            if (ins.readByte() == 1)
-                            {
-                                useTextureCacheBundles.Add(abName, abName);
-                            }
-                            if (ins.readByte() == 1)
-                            {
-                                useFontCacheBundles.Add(abName, abName);
-                            }
-                            if (ins.readByte() == 1)
-                            {
-                                useBmFontCacheBundles.Add(abName, abName);
-                            }
+                            useTextureCacheBundles.Add(abName, abName);
+                        }
+                        if (ins.readByte() == 1)
+                        {
+                            useFontCacheBundles.Add(abName, abName);
+                        }
+                        if (ins.readByte() == 1)
+                        {
+                            useBmFontCacheBundles.Add(abName, abName);
                         }
 
                     }

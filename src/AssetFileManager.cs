@@ -291,11 +291,11 @@ public class AssetFileManager
                 if (outTmp[0] != null)
                 {
                     byte[] fileData = (byte[])outTmp[0];
-                    AssetBundleCreateRequest req3 = AssetBundle.LoadFromMemoryAsync(fileData);
-                    yield return req3;
-                    if (req3.isDone && req3.assetBundle != null)
+                    AssetBundleCreateRequest bundleReq = AssetBundle.LoadFromMemoryAsync(fileData);
+                    yield return bundleReq;
+                    if (bundleReq.isDone && bundleReq.assetBundle != null)
                     {
-                        ret[0] = req3.assetBundle;
+                        ret[0] = bundleReq.assetBundle;
                         ret[1] = fileData.Length;
                     }
 
@@ -318,11 +318,11 @@ public class AssetFileManager
                 {
                     continue;
                 }
-                AssetBundleCreateRequest req3 = AssetBundle.LoadFromMemoryAsync(req.data);
-                yield return req3;
-                if (req3.isDone && req3.assetBundle != null)
+                AssetBundleCreateRequest bundleReq = AssetBundle.LoadFromMemoryAsync(req.data);
+                yield return bundleReq;
+                if (bundleReq.isDone && bundleReq.assetBundle != null)
                 {
-                    ret[0] = req3.assetBundle;
+                    ret[0] = bundleReq.assetBundle;
                     ret[1] = req.data.Length;
 
                     int size = req.data.Length;

@@ -269,11 +269,11 @@ public class AssetBundleManagerWrap
     static int UnloadAssetBundle(IntPtr L)
     {
 		// Both arguments are required; the flag in argument 2 is passed straight through, so a
-		// script chooses whether objects already taken from the bundle are released as well.
+		// script chooses whether the bundle's dependencies are released as well.
 		LuaScriptMgr.CheckArgsCount(L, 2);
         string assetBundleName = LuaScriptMgr.GetLuaString(L, 1);
-        bool unloadAllLoadedObjects = LuaScriptMgr.GetBoolean(L, 2);
-        AssetBundleManager.UnloadAssetBundle(assetBundleName, unloadAllLoadedObjects);
+        bool unloadDepends = LuaScriptMgr.GetBoolean(L, 2);
+        AssetBundleManager.UnloadAssetBundle(assetBundleName, unloadDepends);
         return 0;
     }
 
@@ -308,16 +308,16 @@ public class AssetBundleManagerWrap
 	[MonoPInvokeCallbackAttribute(typeof(LuaCSFunction))]
     static int LoadGameObject(IntPtr L)
     {
-		// Argument order is fixed: path, type, dependency array, cache flag; with any other count
+		// Argument order is fixed: path, type, result array, auto-unload flag; with any other count
 		// the call fails before anything is read.
 		LuaScriptMgr.CheckArgsCount(L, 4);
         string resPath = LuaScriptMgr.GetLuaString(L, 1);
         Type type = LuaScriptMgr.GetTypeObject(L, 2);
-        // The dependencies arrive as a script array converted to UnityEngine.Object[] before the
-        // loader sees them.
-        UnityEngine.Object[] dependencies = LuaScriptMgr.GetArrayObject<UnityEngine.Object>(L, 3);
-        bool bCache = LuaScriptMgr.GetBoolean(L, 4);
-        IEnumerator o = AssetBundleManager.LoadGameObject(resPath, type, dependencies, bCache);
+        // The result array arrives as a script array converted to UnityEngine.Object[] before the
+        // loader sees it.
+        UnityEngine.Object[] result = LuaScriptMgr.GetArrayObject<UnityEngine.Object>(L, 3);
+        bool autoUnloadBundle = LuaScriptMgr.GetBoolean(L, 4);
+        IEnumerator o = AssetBundleManager.LoadGameObject(resPath, type, result, autoUnloadBundle);
         LuaScriptMgr.Push(L, o);
         return 1;
     }
@@ -325,13 +325,13 @@ public class AssetBundleManagerWrap
 	[MonoPInvokeCallbackAttribute(typeof(LuaCSFunction))]
     static int LoadGameObjectSync(IntPtr L)
     {
-		// Unlike LoadGameObject this form takes no dependency array and returns the object
+		// Unlike LoadGameObject this form takes no result array and returns the object
 		// straight away instead of an enumerator.
 		LuaScriptMgr.CheckArgsCount(L, 3);
         string resPath = LuaScriptMgr.GetLuaString(L, 1);
         Type type = LuaScriptMgr.GetTypeObject(L, 2);
-        bool bCache = LuaScriptMgr.GetBoolean(L, 3);
-        UnityEngine.Object o = AssetBundleManager.LoadGameObjectSync(resPath, type, bCache);
+        bool autoUnloadBundle = LuaScriptMgr.GetBoolean(L, 3);
+        UnityEngine.Object o = AssetBundleManager.LoadGameObjectSync(resPath, type, autoUnloadBundle);
         LuaScriptMgr.Push(L, o);
         return 1;
     }
@@ -342,10 +342,10 @@ public class AssetBundleManagerWrap
 		LuaScriptMgr.CheckArgsCount(L, 3);
         string resPath = LuaScriptMgr.GetLuaString(L, 1);
         Type type = LuaScriptMgr.GetTypeObject(L, 2);
-        bool bCache = LuaScriptMgr.GetBoolean(L, 3);
+        bool autoUnloadBundle = LuaScriptMgr.GetBoolean(L, 3);
         // Starts the preload and returns nothing; scripts poll IsGameObjectPreloading and
         // IsGameObjectPreloaded with the same path to follow it.
-        AssetBundleManager.PreloadGameObject(resPath, type, bCache);
+        AssetBundleManager.PreloadGameObject(resPath, type, autoUnloadBundle);
         return 0;
     }
 

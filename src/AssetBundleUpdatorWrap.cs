@@ -114,10 +114,10 @@ public class AssetBundleUpdatorWrap
 	static int DownloadRemoteAssetBundle(IntPtr L)
 	{
 		LuaScriptMgr.CheckArgsCount(L, 2);
-        string url = LuaScriptMgr.GetLuaString(L, 1);
+        string name = LuaScriptMgr.GetLuaString(L, 1);
         // The second argument is converted from a script array to object[] and passed on as it is.
-        object[] objs = LuaScriptMgr.GetArrayObject<object>(L, 2);
-        IEnumerator o = AssetBundleUpdator.DownloadRemoteAssetBundle(url, objs);
+        object[] output = LuaScriptMgr.GetArrayObject<object>(L, 2);
+        IEnumerator o = AssetBundleUpdator.DownloadRemoteAssetBundle(name, output);
         LuaScriptMgr.Push(L, o);
         return 1;
 	}
@@ -125,13 +125,13 @@ public class AssetBundleUpdatorWrap
 	[MonoPInvokeCallbackAttribute(typeof(LuaCSFunction))]
 	static int CheckUpdate(IntPtr L)
 	{
-		// Takes three strings in order: current, mirror and filename; any other count raises a Lua
+		// Takes three strings in order: url, projectName and model; any other count raises a Lua
 		// error.
 		LuaScriptMgr.CheckArgsCount(L, 3);
-        string current = LuaScriptMgr.GetLuaString(L, 1);
-        string mirror = LuaScriptMgr.GetLuaString(L, 2);
-        string filename = LuaScriptMgr.GetLuaString(L, 3);
-        IEnumerator o = AssetBundleUpdator.CheckUpdate(current, mirror, filename);
+        string url = LuaScriptMgr.GetLuaString(L, 1);
+        string projectName = LuaScriptMgr.GetLuaString(L, 2);
+        string model = LuaScriptMgr.GetLuaString(L, 3);
+        IEnumerator o = AssetBundleUpdator.CheckUpdate(url, projectName, model);
         LuaScriptMgr.Push(L, o);
         return 1;
 	}
@@ -140,12 +140,12 @@ public class AssetBundleUpdatorWrap
 	static int CheckUpdateAsync(IntPtr L)
 	{
 		LuaScriptMgr.CheckArgsCount(L, 3);
-        string current = LuaScriptMgr.GetLuaString(L, 1);
-        string mirror = LuaScriptMgr.GetLuaString(L, 2);
-        string filename = LuaScriptMgr.GetLuaString(L, 3);
+        string url = LuaScriptMgr.GetLuaString(L, 1);
+        string projectName = LuaScriptMgr.GetLuaString(L, 2);
+        string model = LuaScriptMgr.GetLuaString(L, 3);
         // Returns nothing to the script; progress is read back through updateStatus and the count
         // and size getters.
-        AssetBundleUpdator.CheckUpdateAsync(current, mirror, filename);
+        AssetBundleUpdator.CheckUpdateAsync(url, projectName, model);
         return 0;
 	}
 

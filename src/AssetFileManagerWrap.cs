@@ -153,8 +153,8 @@ public class AssetFileManagerWrap
 		// CheckArgsCount raises a script error when the count differs, so later reads assume the
 		// exact arity.
 		LuaScriptMgr.CheckArgsCount(L, 1);
-		int num = (int)LuaScriptMgr.GetNumber(L, 1);
-		AssetFileManager.CheckGC(num);
+		int thisLen = (int)LuaScriptMgr.GetNumber(L, 1);
+		AssetFileManager.CheckGC(thisLen);
 		return 0;
 	}
 

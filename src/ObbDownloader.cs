@@ -50,26 +50,26 @@ public class ObbDownloader
         {
             yield break;
         }
-        string glutUrl = url + "/filelength?project=" + WWW.EscapeURL(projectName) + "&model=" + WWW.EscapeURL(model) + "&filepath=" + WWW.EscapeURL(obbName) +
+        string lengthUrl = url + "/filelength?project=" + WWW.EscapeURL(projectName) + "&model=" + WWW.EscapeURL(model) + "&filepath=" + WWW.EscapeURL(obbName) +
                 "&version=" + WWW.EscapeURL(GameConfig.Version);
-        WWW glutreq = new WWW(glutUrl);
+        WWW lengthReq = new WWW(lengthUrl);
 
-        yield return glutreq;
+        yield return lengthReq;
 
-        if (!string.IsNullOrEmpty(glutreq.error))
+        if (!string.IsNullOrEmpty(lengthReq.error))
         {
-            Debuger.LogError("Get obb file failed: " + glutreq.error);
+            Debuger.LogError("Get obb file failed: " + lengthReq.error);
             updateStatus = -2;
             yield break;
         }
-        if (!glutreq.isDone)
+        if (!lengthReq.isDone)
         {
             Debuger.LogError("Get obb file failed: unknown error");
             updateStatus = -2;
             yield break;
         }
 
-        string retTxt = glutreq.text;
+        string retTxt = lengthReq.text;
         int pos = retTxt.IndexOf('\n');
         obbFileURL = retTxt.Substring(0, pos);
         fileSize = int.Parse(retTxt.Substring(pos + 1));

@@ -9,7 +9,7 @@ public class FileManager : MonoBehaviour
 {
     public delegate void OnFinishUserActionCallback(int step);
 
-    public const string ACTION_CATCH_NAME = "/userAction.cache";
+    public const string ACTION_CACHE_NAME = "/userAction.cache";
 
     public const int USER_ACTION_DATA_STEP1 = 1;
     public const int USER_ACTION_DATA_STEP2 = 2;
@@ -51,7 +51,7 @@ public class FileManager : MonoBehaviour
     public static void initUserActionData()
     {
         userActionDataArr.Clear();
-        guideConfig = GameConfig.cachePath + ACTION_CATCH_NAME;
+        guideConfig = GameConfig.cachePath + ACTION_CACHE_NAME;
         if (!File.Exists(guideConfig))
         {
             FileStream f = new FileStream(guideConfig, FileMode.CreateNew);
@@ -62,11 +62,11 @@ public class FileManager : MonoBehaviour
         }
         MemoryStream memoryStream = new MemoryStream(File.ReadAllBytes(guideConfig));
         MyBinaryReader br = new MyBinaryReader(memoryStream);
-        int tem = br.readInt();
-        for (int i = 0; i < tem; i++)
+        int count = br.readInt();
+        for (int i = 0; i < count; i++)
         {
-            int temD = br.readInt();
-            userActionDataArr.Add(temD);
+            int step = br.readInt();
+            userActionDataArr.Add(step);
         }
         br.Close();
     }
@@ -130,19 +130,19 @@ public class FileManager : MonoBehaviour
             }
         }
         userActionDataArr.Add(step);
-        guideConfig = GameConfig.cachePath + ACTION_CATCH_NAME;
+        guideConfig = GameConfig.cachePath + ACTION_CACHE_NAME;
         if (File.Exists(guideConfig))
         {
             File.Delete(guideConfig);
         }
         FileStream f = new FileStream(guideConfig, FileMode.CreateNew);
-        MyBinaryWriter iw = new MyBinaryWriter(f);
-        iw.WriteInt(userActionDataArr.Count);
+        MyBinaryWriter bw = new MyBinaryWriter(f);
+        bw.WriteInt(userActionDataArr.Count);
         for (int i = 0; i < userActionDataArr.Count; i++)
         {
-            iw.WriteInt(userActionDataArr[i]);
+            bw.WriteInt(userActionDataArr[i]);
         }
-        iw.Close();
+        bw.Close();
         f.Close();
 
     }

@@ -68,8 +68,7 @@ public class MyBinaryReader : BinaryReader
             // big-endian float.
             array[i] = ReadByte();
         }
-        float result = BitConverter.ToSingle(array, 0);
-        return result;
+        return BitConverter.ToSingle(array, 0);
     }
 
     /// <summary>
@@ -114,8 +113,7 @@ public class MyBinaryReader : BinaryReader
         // The nested reader owns its own copy of the length-prefixed block.
         byte[] tempbuf = readBytes();
         MemoryStream stream = new MemoryStream(tempbuf);
-        MyBinaryReader dis = new MyBinaryReader(stream);
-        return dis;
+        return new MyBinaryReader(stream);
     }
 
 }

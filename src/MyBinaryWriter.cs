@@ -25,13 +25,13 @@ public class MyBinaryWriter : BinaryWriter
     }
     public void WriteShort(short value)
     {
-        byte[] array3 = new byte[2];
-        for (int i = array3.Length - 1; i >= 0; i--)
+        byte[] array = new byte[2];
+        for (int i = array.Length - 1; i >= 0; i--)
         {
-            array3[i] = (byte)(value & 0xff);
+            array[i] = (byte)(value & 0xff);
             value >>= 8;
         }
-        Write(array3);
+        Write(array);
     }
 
     public void WriteUTF(string value)
@@ -51,16 +51,15 @@ public class MyBinaryWriter : BinaryWriter
     {
         byte[] array = BitConverter.GetBytes(f);
         // Reverses the little-endian BitConverter bytes into big-endian order.
-        byte[] array2 = sortArray(array);
-        Write(array2);
+        Write(reverseArray(array));
     }
 
-    public void WriteBoolean(bool f)
+    public void WriteBoolean(bool value)
     {
-        byte b = f ? (byte)1 : (byte)0;
+        byte b = value ? (byte)1 : (byte)0;
         Write(b);
     }
-    public byte[] sortArray(byte[] temp)
+    public byte[] reverseArray(byte[] temp)
     {
         int len = temp.Length;
         byte[] array = new byte[len];

@@ -59,8 +59,7 @@ public class PackageFile
             PackageFileItem f = new PackageFileItem();
             f.name = r.ReadString();
             int len = r.ReadInt32();
-            byte[] buf = r.ReadBytes(len);
-            f.data = buf;
+            f.data = r.ReadBytes(len);
             files.Add(f);
             // A repeated name keeps both list entries, but the map points to the last one.
             fileMap[f.name] = f;
@@ -87,27 +86,27 @@ public class PackageFile
     /// <param name="os">数据输出</param>
     public void Save(Stream os)
     {
-        BinaryWriter r = new BinaryWriter(os);
+        BinaryWriter w = new BinaryWriter(os);
         if (name == null)
         {
             // A null name is saved as the literal text "null".
             name = "null";
         }
-        r.Write(name);
-        r.Write(version);
+        w.Write(name);
+        w.Write(version);
         int n = files.Count;
         // More than 32767 entries overflow the signed 16-bit count.
-        r.Write((Int16)n);
+        w.Write((Int16)n);
         for (int i = 0; i < n; i ++)
         {
             PackageFileItem f = (PackageFileItem)files[i];
-            r.Write(f.name);
-            r.Write(f.data.Length);
-            r.Write(f.data);
+            w.Write(f.name);
+            w.Write(f.data.Length);
+            w.Write(f.data);
         }
-        r.Flush();
+        w.Flush();
         // Closing the writer also closes the given stream.
-        r.Close();
+        w.Close();
     }
 
     /// <summary>

@@ -294,12 +294,12 @@ public class GameMain : MonoBehaviour
     {
         Debuger.LogFormat("Receive result:{0}", result);
         // Native results reach scripts as event -101; focus changes use -102 and level loads -120.
-        LuaScriptMgr.SendEventToLua(new object[] { -101, result });
+        LuaScriptMgr.SendEventToLua(new object[] { EventCode.EVENT_INVOKE_RESULT, result });
     }
     public void FocusChange(string isFocus)
     {
         Debuger.LogFormat("FocusChange result:{0}", isFocus);
-        LuaScriptMgr.SendEventToLua(new object[] { -102, isFocus });
+        LuaScriptMgr.SendEventToLua(new object[] { EventCode.EVENT_FOCUS_CHANGE, isFocus });
     }  
     public void setStartCoroutine(OnStartCoroutine _delegate, object _param, float disappearTime, LuaInterface.LuaFunction callback = null)
     {
@@ -322,7 +322,7 @@ public class GameMain : MonoBehaviour
 
     void OnLevelWasLoaded(int level) 
     {
-        LuaScriptMgr.SendEventToLua(new object[] { -120 });
+        LuaScriptMgr.SendEventToLua(new object[] { EventCode.EVENT_SCENE_LOADED });
         Debuger.LogWarningFormat("OnLevelWasLoaded :{0}", level);
     }
     public IEnumerator httpGet(string url, int step, FileManager.OnFinishUserActionCallback callback, bool sendErrorLog = true)

@@ -118,19 +118,19 @@ public class GameMain : MonoBehaviour
         Texture2D texture2D = null;
         if (GameConfig.LocalMode)
         {
-            texture2D = (Texture2D)ResourceManager.loadTexture2DFromFile("LoginJPG");
+            texture2D = ResourceManager.loadTexture2DFromFile("LoginJPG");
         }
         else
         {
             string abName = "JPG/LoginJPG";
             yield return AssetBundleManager.LoadAssetBundle(abName);
             AssetBundle ab = AssetBundleManager.GetLoadedAssetBundle(abName);
-            Object[] go = ab.LoadAllAssets();
+            Object[] assets = ab.LoadAllAssets();
 
             texture2D = new Texture2D(2, 2);
             // The pack holds the image as raw bytes in a TextAsset; LoadImage resizes the 2x2
             // placeholder to the real size.
-            texture2D.LoadImage(((TextAsset)go[0]).bytes);
+            texture2D.LoadImage(((TextAsset)assets[0]).bytes);
 
             // Unloading with true also frees loaded assets, so the texture must already be decoded
             // into texture2D here.
@@ -217,9 +217,9 @@ public class GameMain : MonoBehaviour
 
         GameObject go = NGUITools.AddChild(uiRoot, prefab);
 
-        SimpleMessageUI _SimpleMessageUI = go.GetComponent<SimpleMessageUI>();
+        SimpleMessageUI messageUI = go.GetComponent<SimpleMessageUI>();
 
-        _SimpleMessageUI.setMessage(message);
+        messageUI.setMessage(message);
     }
     void Update()
     {

@@ -367,7 +367,7 @@ public class GameMainWrap
 		LuaScriptMgr.CheckArgsCount(L, 5);
 		GameMain obj = (GameMain)LuaScriptMgr.GetUnityObjectSelf(L, 1, "GameMain");
 		GameMain.OnStartCoroutine arg0 = (GameMain.OnStartCoroutine)LuaScriptMgr.GetNetObject(L, 2, typeof(GameMain.OnStartCoroutine));
-		object arg1 = (object)LuaScriptMgr.GetVarObject(L, 3);
+		object arg1 = LuaScriptMgr.GetVarObject(L, 3);
 		float arg2 = (float)LuaScriptMgr.GetNumber(L, 4);
 		LuaFunction arg3 = LuaScriptMgr.GetLuaFunction(L, 5);
 		obj.setStartCoroutine(arg0, arg1, arg2, arg3);
@@ -380,7 +380,7 @@ public class GameMainWrap
 		LuaScriptMgr.CheckArgsCount(L, 5);
 		GameMain obj = (GameMain)LuaScriptMgr.GetUnityObjectSelf(L, 1, "GameMain");
 		GameMain.OnStartCoroutine arg0 = (GameMain.OnStartCoroutine)LuaScriptMgr.GetNetObject(L, 2, typeof(GameMain.OnStartCoroutine));
-		object arg1 = (object)LuaScriptMgr.GetVarObject(L, 3);
+		object arg1 = LuaScriptMgr.GetVarObject(L, 3);
 		float arg2 = (float)LuaScriptMgr.GetNumber(L, 4);
 		LuaFunction arg3 = LuaScriptMgr.GetLuaFunction(L, 5);
 		// Unlike setStartCoroutine, this returns the enumerator without running it, so the caller

@@ -28,12 +28,12 @@ public class CrashReport : MonoBehaviour {
 
     public  IEnumerator sendCrashInfo(string url , string condition , string trace)
     {
-        WWWForm www = new WWWForm();
-        www.AddField("time",getcurrentTime());
-        www.AddField("serial",GameConfig.getClientSerial());
-        www.AddField("condition",condition , System.Text.Encoding.UTF8);
-        www.AddField("trace",trace,System.Text.Encoding.UTF8);
-        WWW w = new WWW(url,www);
+        WWWForm form = new WWWForm();
+        form.AddField("time",getcurrentTime());
+        form.AddField("serial",GameConfig.getClientSerial());
+        form.AddField("condition",condition , System.Text.Encoding.UTF8);
+        form.AddField("trace",trace,System.Text.Encoding.UTF8);
+        WWW w = new WWW(url,form);
         yield  return w;
         if (w.error != null)
         {

@@ -60,11 +60,11 @@ public static class EventManager
         {
             // Iterates a copy, so a handler that adds or removes for the same code during dispatch
             // changes the next send; this one runs the handlers registered when it began.
-            foreach (Callback value in list.ToArray())
+            foreach (Callback handler in list.ToArray())
             {
                 try
                 {
-                    value(args);
+                    handler(args);
                 }
                 catch (Exception e)
                 {

@@ -76,8 +76,8 @@ public class RandomLopWrap
 	{
 		LuaScriptMgr.CheckArgsCount(L, 1);
 		RandomLop obj = (RandomLop)LuaScriptMgr.GetNetObjectSelf(L, 1, "RandomLop");
-		int sceneId =obj.getIndex();
-		LuaScriptMgr.Push(L,sceneId);
+		int index =obj.getIndex();
+		LuaScriptMgr.Push(L,index);
 		return 1;
 	}
 

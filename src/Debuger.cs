@@ -42,47 +42,32 @@ public class Debuger
 
     public static void LogError(object message)
     {   
-        {   
-            
-            Debug.LogError(message);
-            // Errors are also forwarded to the server regardless of LogMode.
-            sendLogToServer("Error:", Convert.ToString(message));
-        }
+        Debug.LogError(message);
+        // Errors are also forwarded to the server regardless of LogMode.
+        sendLogToServer("Error:", Convert.ToString(message));
     }
 
     public static void LogError(object message, UnityEngine.Object context)
     {
-        {
-            
-            Debug.LogError(message, context);
-            sendLogToServer("ErrorObject:", Convert.ToString(message));
-        }
+        Debug.LogError(message, context);
+        sendLogToServer("ErrorObject:", Convert.ToString(message));
     }
 
     public static void LogErrorFormat(string format, params object[] args)
     {   
-        {   
-            
-            Debug.LogErrorFormat(format, args);
-            // The message is formatted twice, once by Unity and once here for the server.
-            sendLogToServer("ErrorObject:", string.Format(format, args));
-        }
+        Debug.LogErrorFormat(format, args);
+        // The message is formatted twice, once by Unity and once here for the server.
+        sendLogToServer("ErrorObject:", string.Format(format, args));
     }
 
     public static void LogException(Exception exception)
     {   
-        {   
-            
-            Debug.LogException(exception);
-        }
+        Debug.LogException(exception);
     }
 
     public static void LogException(Exception exception, UnityEngine.Object context)
     {
-        {
-            
-            Debug.LogException(exception, context);
-        }
+        Debug.LogException(exception, context);
     }
 
     public static void LogWarning(object message)

@@ -214,115 +214,113 @@ public static class GameConfig
     {
         string path = "/config.txt";
         byte[] buffer = ResourceManager.FindResource(path);
-        string str = null;
         if (buffer != null)
         {
             // Set before any keys so config.txt can override API_VERSION.
             HCGlobal.setGlobalValue("API_VERSION", "2");
-            str = Encoding.UTF8.GetString(buffer);
-            string[] strarr = str.Split(new string[] { "\r\n" }, StringSplitOptions.RemoveEmptyEntries);
-            foreach (string v in strarr)
+            string[] lines = Encoding.UTF8.GetString(buffer).Split(new string[] { "\r\n" }, StringSplitOptions.RemoveEmptyEntries);
+            foreach (string line in lines)
             {
-                if (v.StartsWith("#"))//以下是注释
+                if (line.StartsWith("#"))//以下是注释
                 {
                     continue;
                 }
-                int idx = v.IndexOf('=');
+                int idx = line.IndexOf('=');
                 // idx > 0 requires a non-empty key; a line starting with '=' is warned about.
                 // Values may contain further '='.
                 if (idx > 0)
                 {
-                    string k = v.Substring(0, idx);
-                    string d = v.Substring(idx + 1, v.Length - idx - 1);
-                    HCGlobal.setGlobalValue(k, d);
-                    if (k.Equals("Version"))
+                    string key = line.Substring(0, idx);
+                    string value = line.Substring(idx + 1, line.Length - idx - 1);
+                    HCGlobal.setGlobalValue(key, value);
+                    if (key.Equals("Version"))
                     {
-                        Version = d;
+                        Version = value;
                         // Dots are removed and two-digit results padded: "1.0" gives "10" then
                         // 100; "1.2.3" gives 123. A non-numeric version throws and aborts loading.
-                        string vtemp = Version.Replace(".", string.Empty);
-                        if (vtemp.Length == 2)
+                        string versionDigits = Version.Replace(".", string.Empty);
+                        if (versionDigits.Length == 2)
                         {
-                            vtemp += "0";
+                            versionDigits += "0";
                         }
-                        VersionInt = int.Parse(vtemp);
+                        VersionInt = int.Parse(versionDigits);
                     }
-                    else if (k.Equals("lang"))
+                    else if (key.Equals("lang"))
                     {
-                        Language = d;
+                        Language = value;
                     }
-                    else if (k.Equals("FileServerURL"))
+                    else if (key.Equals("FileServerURL"))
                     {
-                        FileServerURL = d;
+                        FileServerURL = value;
                     }
-                    else if (k.Equals("EmojiURL"))
+                    else if (key.Equals("EmojiURL"))
                     {
-                        EmojiTextureManager.SetDownloadURL(d);
+                        EmojiTextureManager.SetDownloadURL(value);
                     }
-                    else if (k.Equals("FirmwareVersion"))
+                    else if (key.Equals("FirmwareVersion"))
                     {
                         // long.Parse throws on a malformed value, stopping the remaining keys.
-                        FirmwareVersion = long.Parse(d);
+                        FirmwareVersion = long.Parse(value);
                     }
-                    else if (k.Equals("DebugMode"))
+                    else if (key.Equals("DebugMode"))
                     {
                         // A stored player preference of "true" or "false" beats the file; anything
                         // else uses the file value.
-                        string temp = PlayerPrefs.GetString("lop_DebugMode");
-                        if (temp == "true")
+                        string savedMode = PlayerPrefs.GetString("lop_DebugMode");
+                        if (savedMode == "true")
                         {
                             DebugMode = true;
                         }
-                        else if (temp == "false")
+                        else if (savedMode == "false")
                         {
                             DebugMode = false;
                         }
                         else
                         {
                             // Booleans here are true only for the exact lowercase "true".
-                            DebugMode = d.Equals("true");
+                            DebugMode = value.Equals("true");
                         }
                     }
-                    else if (k.Equals("LocalMode"))
+                    else if (key.Equals("LocalMode"))
                     {
-                        LocalMode = d.Equals("true");
+                        LocalMode = value.Equals("true");
                     }
-                    else if (k.Equals("LogMode"))
+                    else if (key.Equals("LogMode"))
                     {
-                        LogMode = d.Equals("true");
+                        LogMode = value.Equals("true");
                     }
-                    else if (k.Equals("ServerList"))
+                    else if (key.Equals("ServerList"))
                     {
-                        ShowServerList = d.Equals("true");
+                        ShowServerList = value.Equals("true");
                     }
-                    else if (k.Equals("IpdUrl"))
+                    else if (key.Equals("IpdUrl"))
                     {
-                        IpdUrl = d;
+                        IpdUrl = value;
                     }
-                    else if (k.Equals("TestIpdUrl"))
+                    else if (key.Equals("TestIpdUrl"))
                     {
-                        TestIpdUrl = d;
+                        TestIpdUrl = value;
                     }
-                    else if (k.Equals("ChannelCode"))
+                    else if (key.Equals("ChannelCode"))
                     {
-                        ChannelCode = d;
+                        ChannelCode = value;
                     }
-                    else if (k.Equals("PlatformID"))
+                    else if (key.Equals("PlatformID"))
                     {
-                        PlatformID = d;
+                        PlatformID = value;
                     }
-                    else if (k.Equals("ObbMode"))
+                    else if (key.Equals("ObbMode"))
                     {
-                        ObbMode = d.Equals("true");
+                        ObbMode = value.Equals("true");
                     }
-                    else if (k.Equals("LoginMode"))
+                    else if (key.Equals("LoginMode"))
                     {
-                        LoginMode = d;
+                        LoginMode = value;
                     }
                 }
                 else
                 {
-                    Debuger.LogWarning("key value not pairs :" + v);
+                    Debuger.LogWarning("key value not pairs :" + line);
                 }
             }
         }

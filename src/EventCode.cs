@@ -67,7 +67,7 @@ public class EventCode
     /// </summary>
     public const int ADD_EXPLORE = 10100; //探索时3D中刷新
     public const int ADD_SEA_EVENT = 10101;//海上事件
-    public const int DEl_SEA_EVENT = 10102;//海上事件
+    public const int DEL_SEA_EVENT = 10102;//海上事件
     public const int ADD_CLOUD_EVENT = 10103; //云事件
     public const int DEL_CLOUD_EVENT = 10104; //云事件
     public const int ADD_LINE_POINT = 10105; //航道节点

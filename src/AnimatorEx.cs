@@ -10,7 +10,7 @@ public class AnimatorEx : MonoBehaviour {
 
     Animator animator;
     int count;
-    string name;
+    string stateName;
     float gapTime;
     AnimatorStateInfo info;
     float beginTime;
@@ -84,7 +84,7 @@ public class AnimatorEx : MonoBehaviour {
                             int id = instId;
                             // Reset before sending so the event fires once per run.
                             instId = -1;
-                            LuaScriptMgr.SendEventToLua(new object[] { -121, id });
+                            LuaScriptMgr.SendEventToLua(new object[] { EventCode.EVENT_ANI_PLAYEEND, id });
                         }
                     }
                     else
@@ -112,7 +112,7 @@ public class AnimatorEx : MonoBehaviour {
         // Releases the previous Lua callback before replacing it.
         LuaHelper.RemoveLuaFuncion(onAnimateEnd);
         onAnimateEnd = fun;
-        name = sName;
+        stateName = sName;
         instId = -1;
 
         animator.speed = 0;
@@ -139,7 +139,7 @@ public class AnimatorEx : MonoBehaviour {
         animator = ani;
         LuaHelper.RemoveLuaFuncion(onAnimateEnd);
         onAnimateEnd = null;
-        name = sName;
+        stateName = sName;
         gapTime = time;
         this.instId = instId;
         count = 0;

@@ -73,13 +73,13 @@ public class SysCall
         // The table is presized to the number of queued functions. The steps below store it as
         // global "cs" while leaving a copy on the stack at -1, so the loop's rawset at -3 targets
         // the table after a name and a function are pushed.
-        int globalsTable = luaFuncList.Count;
-        LuaDLL.lua_createtable(L, globalsTable, 0);
+        int funcCount = luaFuncList.Count;
+        LuaDLL.lua_createtable(L, funcCount, 0);
         LuaDLL.lua_pushstring(L, "cs");
         LuaDLL.lua_pushvalue(L, -2);
         LuaDLL.lua_rawset(L, LuaIndexes.LUA_GLOBALSINDEX);
 
-        for (int i = 0; i < globalsTable; i++)
+        for (int i = 0; i < funcCount; i++)
         {
             LuaDLL.lua_pushstring(L, luaFuncNameList[i]);
             LuaDLL.lua_pushstdcallcfunction(L, luaFuncList[i]);
@@ -337,9 +337,9 @@ public class SysCall
         if (LuaDLL.lua_type(luaState, 1) == LuaTypes.LUA_TTABLE)
         {
             List<object> objList = new List<object>();
-            bool hasMore = false;
+            bool done = false;
             int tbIndex = 1;
-            while (!hasMore)
+            while (!done)
             {
                 LuaDLL.lua_rawgeti(luaState, 1, tbIndex);
                 LuaTypes type = LuaDLL.lua_type(luaState, 2);
@@ -354,7 +354,7 @@ public class SysCall
                 }
                 else
                 {
-                    hasMore = true;
+                    done = true;
                 }
                 LuaDLL.lua_pop(luaState, 1);
                 tbIndex++;
@@ -721,11 +721,11 @@ public class SysCall
         byte[] bytes = packageFile.FindFile(filename);
         if (bytes != null)
         {
-            GCHandle ps = GCHandle.Alloc(bytes, GCHandleType.Pinned);
-            IntPtr intPtr = ps.AddrOfPinnedObject();
+            GCHandle handle = GCHandle.Alloc(bytes, GCHandleType.Pinned);
+            IntPtr intPtr = handle.AddrOfPinnedObject();
             LuaScriptMgr.Push(luaState, intPtr);
             LuaScriptMgr.Push(luaState, bytes.Length);
-            LuaScriptMgr.PushObject(luaState, ps);
+            LuaScriptMgr.PushObject(luaState, handle);
             return 3;
         }
         else
@@ -739,10 +739,10 @@ public class SysCall
     {
         // GCHandle is a struct, so this works on a copy. The IsAllocated check does not protect
         // against a second Free of the same handle through another copy.
-        GCHandle ps = LuaScriptMgr.GetNetObject<GCHandle>(luaState, 1);
-        if (ps.IsAllocated)
+        GCHandle handle = LuaScriptMgr.GetNetObject<GCHandle>(luaState, 1);
+        if (handle.IsAllocated)
         {
-            ps.Free();
+            handle.Free();
         }
         return 0;
     }
@@ -783,11 +783,11 @@ public class SysCall
         }
         if (bytes != null)
         {
-            GCHandle ps = GCHandle.Alloc(bytes, GCHandleType.Pinned);
-            IntPtr intPtr = ps.AddrOfPinnedObject();
+            GCHandle handle = GCHandle.Alloc(bytes, GCHandleType.Pinned);
+            IntPtr intPtr = handle.AddrOfPinnedObject();
             LuaScriptMgr.Push(luaState, intPtr);
             LuaScriptMgr.Push(luaState, bytes.Length);
-            LuaScriptMgr.PushObject(luaState, ps);
+            LuaScriptMgr.PushObject(luaState, handle);
             return 3;
         }
         else
@@ -834,15 +834,15 @@ public class SysCall
         if (go != null)
         {
             List<UITweener> tweens = new List<UITweener>();
-            UITweener[] trs = go.GetComponentsInChildren<UITweener>(true);
+            UITweener[] allTweens = go.GetComponentsInChildren<UITweener>(true);
             // The Lua effect number is offset by 2 before it is compared with the uiEffect enum's
             // int value. Inactive children are included in the search but then filtered out.
             effect += 2;
-            for (int i = 0; i < trs.Length; i++)
+            for (int i = 0; i < allTweens.Length; i++)
             {
-                if ((int)trs[i].uiEffect == effect)
+                if ((int)allTweens[i].uiEffect == effect)
                 {
-                    tweens.Add(trs[i]);
+                    tweens.Add(allTweens[i]);
                 }
             }
             int count = tweens.Count;

@@ -408,8 +408,7 @@ public class SysCall
 			if (list.Count > 0)
 			{
 				object[] objArray = list.ToArray();
-				Transform[] transforms;
-                transforms = new Transform[objArray.Length];
+				Transform[] transforms = new Transform[objArray.Length];
                 for (int i = 0; i < objArray.Length; i++)
                 {
                     // Elements that are not Transforms, including strings, become null through
@@ -596,7 +595,6 @@ public class SysCall
     {
         GameObject go = LuaScriptMgr.GetNetObject<GameObject>(luaState, 1);
         LuaComponent[] luaComponents = go.GetComponentsInChildren<LuaComponent>();
-        LuaComponent comps = go.GetComponent<LuaComponent>();
         string typeName = LuaScriptMgr.GetString(luaState, 2);
         // luaComponentObject is stored as a double, which appears to be a handle number rather
         // than a table, and that number is what gets pushed to Lua.

@@ -1185,10 +1185,8 @@ public class LuaHelper : MonoBehaviour
     /// </summary>
     public static Transform GetSkinnedMeshRendererRootBoneTran(GameObject go)
     {
-        Transform tran = null;
         SkinnedMeshRenderer smr = go.GetComponentInChildren<SkinnedMeshRenderer>();
-        tran = smr.rootBone;
-        return tran;
+        return smr.rootBone;
     }
 
     public static void Print(string msg)
@@ -1252,7 +1250,7 @@ public class LuaHelper : MonoBehaviour
         try
         {
             AndroidJavaClass cMainActivity = new AndroidJavaClass("com.pip.Platform");
-            level = (int)cMainActivity.CallStatic<int>("getBatteryLevel", new System.Object[] { });
+            level = cMainActivity.CallStatic<int>("getBatteryLevel", new System.Object[] { });
         }
         catch (Exception e)
         {
@@ -1269,7 +1267,7 @@ public class LuaHelper : MonoBehaviour
         try
         {
             AndroidJavaClass cMainActivity = new AndroidJavaClass("com.pip.Platform");
-            size = (int)cMainActivity.CallStatic<int>("getAvailMemory", new System.Object[] { });
+            size = cMainActivity.CallStatic<int>("getAvailMemory", new System.Object[] { });
         }
         catch (Exception e)
         {
@@ -1283,7 +1281,7 @@ public class LuaHelper : MonoBehaviour
         try
         {
             AndroidJavaClass cMainActivity = new AndroidJavaClass("com.pip.Platform");
-            size = (int)cMainActivity.CallStatic<int>("getTotalMemory", new System.Object[] { });
+            size = cMainActivity.CallStatic<int>("getTotalMemory", new System.Object[] { });
         }
         catch (Exception e)
         {

@@ -460,11 +460,11 @@ public class LuaHelper : MonoBehaviour
 	/// Matches clip names exactly and in a case-sensitive way. With no controller, the result is
 	/// false.
 	/// </summary>
-	public static bool hasAnimation(Animator go, string sName)
+	public static bool hasAnimation(Animator ani, string sName)
 	{
-		if (go.runtimeAnimatorController)
+		if (ani.runtimeAnimatorController)
 		{
-			foreach (AnimationClip tAnimationClip in go.runtimeAnimatorController.animationClips)
+			foreach (AnimationClip tAnimationClip in ani.runtimeAnimatorController.animationClips)
 			{
 				if (tAnimationClip.name.CompareTo(sName) == 0)
 				{
@@ -478,11 +478,11 @@ public class LuaHelper : MonoBehaviour
 	/// <summary>
 	/// Returns the clip length in seconds, or -1 when there is no controller or no matching name.
 	/// </summary>
-	public static float getAnimationTime(Animator go, string sName)
+	public static float getAnimationTime(Animator ani, string sName)
     {
-        if (go.runtimeAnimatorController)
+        if (ani.runtimeAnimatorController)
         {
-            foreach (AnimationClip tAnimationClip in go.runtimeAnimatorController.animationClips)
+            foreach (AnimationClip tAnimationClip in ani.runtimeAnimatorController.animationClips)
             {
                 if (tAnimationClip.name.CompareTo(sName) == 0)
                 {
@@ -1064,13 +1064,13 @@ public class LuaHelper : MonoBehaviour
     public static void SetAnimationCurve(UITweener tween, string arrStr)
     {
         string[] arr = arrStr.Split(new char[] { '_' });
-        List<Keyframe> arr2 = new List<Keyframe>();
+        List<Keyframe> keyframes = new List<Keyframe>();
         for (int m = 0; m < arr.Length - 3; m += 4)
         {
             Keyframe frame = new Keyframe(int.Parse(arr[m]), int.Parse(arr[m + 1]), int.Parse(arr[m + 2]), int.Parse(arr[m + 3]));
-            arr2.Add(frame);
+            keyframes.Add(frame);
         }
-        AnimationCurve curve = new AnimationCurve(arr2.ToArray());
+        AnimationCurve curve = new AnimationCurve(keyframes.ToArray());
         tween.animationCurve = curve;
     }
 
@@ -1311,11 +1311,11 @@ public class LuaHelper : MonoBehaviour
                 byte[] data = AssetFileManager.LoadFileSync("LoginJPG.unz");
                 ab = AssetBundle.LoadFromMemory(data);
             }
-            UnityEngine.Object[] go = ab.LoadAllAssets();
+            UnityEngine.Object[] assets = ab.LoadAllAssets();
             tex = new Texture2D (2, 2);                    
             // Uses the first asset in the bundle, as a TextAsset holding encoded image bytes.
             // LoadImage resizes the 2x2 placeholder.
-            tex.LoadImage((go[0] as TextAsset).bytes);
+            tex.LoadImage((assets[0] as TextAsset).bytes);
             // Unloading with true also frees the loaded assets. tex is a separate copy, so it
             // survives.
             AssetBundleManager.UnloadAssetBundle(sName, true);

@@ -40,7 +40,7 @@ public class CheatUI : MonoBehaviour
     {
         string value = "bagUpgrade";
         // Every console command goes to the script layer under event id -99.
-        LuaScriptMgr.SendEventToLua(-99, value);
+        LuaScriptMgr.SendEventToLua(EventCode.EVENT_CHEAT_CMD, value);
     }
 	
 	void Update()
@@ -73,7 +73,7 @@ public class CheatUI : MonoBehaviour
                     {
                         // For example, i = 3 gives "item 110301 20".
                         string value = "item 110" + i.ToString() + "01 20";
-                        LuaScriptMgr.SendEventToLua(-99, value);
+                        LuaScriptMgr.SendEventToLua(EventCode.EVENT_CHEAT_CMD, value);
                     }
                     catch (Exception ex)
                     {
@@ -84,7 +84,7 @@ public class CheatUI : MonoBehaviour
                 {
                     string value = "item " + (addIds[i]).ToString() + " 20";
                     Debuger.Log("RRRRRRRRRRRRRRRRRRRRRRR" + (addIds[i]));
-                    LuaScriptMgr.SendEventToLua(-99, value);
+                    LuaScriptMgr.SendEventToLua(EventCode.EVENT_CHEAT_CMD, value);
                 }
 
                 GameObject.DestroyImmediate(gameObject.transform.parent.gameObject);
@@ -98,7 +98,7 @@ public class CheatUI : MonoBehaviour
                     {
                         // i.ToString("00") pads to two digits, so i = 7 gives "item 100007 200".
                         string value = "item 1000" + i.ToString("00") + " 200";
-                        LuaScriptMgr.SendEventToLua(-99, value);
+                        LuaScriptMgr.SendEventToLua(EventCode.EVENT_CHEAT_CMD, value);
                     }
                     catch (Exception ex)
                     {
@@ -115,7 +115,7 @@ public class CheatUI : MonoBehaviour
                     try
                     {
                         string value = "item 1200" + i.ToString("00") + " 200";
-                        LuaScriptMgr.SendEventToLua(-99, value);
+                        LuaScriptMgr.SendEventToLua(EventCode.EVENT_CHEAT_CMD, value);
                     }
                     catch (Exception ex)
                     {
@@ -136,7 +136,7 @@ public class CheatUI : MonoBehaviour
 
             try
             {
-                LuaScriptMgr.SendEventToLua(-99, txt);
+                LuaScriptMgr.SendEventToLua(EventCode.EVENT_CHEAT_CMD, txt);
             }catch(Exception ex) {
                 Debuger.LogError(ex.ToString());
             }

@@ -162,7 +162,7 @@ public class DebugUI : MonoBehaviour
                         clickCount[1] = 0;
                         cheat = true;
 
-                        LuaScriptMgr.SendEventToLua(new object[] { -98 });
+                        LuaScriptMgr.SendEventToLua(new object[] { EventCode.EVENT_CHEAT_OPEN });
 
                         onError = true;
                     }

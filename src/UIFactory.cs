@@ -220,7 +220,7 @@ public class UIFactory{
 		object[] paramObj = new System.Object[length+1];
 		// The first element is the event code, followed by one script object per component. Two
 		// components give three elements.
-		paramObj[0] = -10000;
+		paramObj[0] = EventCode.EVENT_UIFACTORY_ON_RECYCLE;
 		for(int i=0;i<length;i++)
 		{
 			paramObj[i+1] = comps[i].luaComponentObject;
@@ -258,7 +258,7 @@ public class UIFactory{
 			LuaComponent luaComp = containerGo.GetComponent<LuaComponent>();
 			if(luaComp)
 			{
-				LuaScriptMgr.SendEventToLua(new object[]{-10000,luaComp.luaComponentObject});
+				LuaScriptMgr.SendEventToLua(new object[]{EventCode.EVENT_UIFACTORY_ON_RECYCLE,luaComp.luaComponentObject});
 			}
 
 			containerGo.transform.parent = parentUICache_xxx.transform;

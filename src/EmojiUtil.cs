@@ -36,9 +36,8 @@ public class EmojiUtil {
     private static byte[] convertBuffer = new byte[2048];
 
 	public static string GameToSystem(string source) {
-		string result = source;
 		// iOS 7 or later passes format 1 to the native call, otherwise 0.
-		return EngineToSystem(result,NGUITools.iosVersion()>= 7f ? true : false);
+		return EngineToSystem(source,NGUITools.iosVersion()>= 7f);
 	}
 
     private static string fromCString(byte[] buffer)
@@ -63,9 +62,7 @@ public class EmojiUtil {
 		if(string.IsNullOrEmpty(source)){ return source;}
 
 
-		string result = SystemToEngine(source);
-
-		return result;
+		return SystemToEngine(source);
 	}
 
 	// 这里功能是将安卓，windows原始文件中的emoji编号转换成引擎用的emoji表情

@@ -396,7 +396,7 @@ public class TUISymbolView : MonoBehaviour
 
                 CurrPos.x = currX;
 
-                Vector2 pivotOffset = (Vector2)mLabel.pivotOffset;
+                Vector2 pivotOffset = mLabel.pivotOffset;
 
                 float x = Mathf.Lerp(0f, -NGUIText.rectWidth, pivotOffset.x);
                 float y = Mathf.Lerp(NGUIText.rectHeight, 0f, pivotOffset.y);
@@ -490,12 +490,12 @@ public class TUISymbolView : MonoBehaviour
 
         for (int i = 0; i < mMatchs.Count; i++)
         {
-            var value2 = mMatchs[i];
-            if (GameEmojiUtil.isValid(value2))
+            var token = mMatchs[i];
+            if (GameEmojiUtil.isValid(token))
             {
                 // Replace changes every occurrence of the code, not just this token. Tokens that
                 // GameEmojiUtil.isValid rejects stay as literal text.
-                clearStr = clearStr.Replace(value2.value, mPlaceHolder);
+                clearStr = clearStr.Replace(token.value, mPlaceHolder);
             }
         }
 

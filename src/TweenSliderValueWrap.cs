@@ -98,9 +98,7 @@ public class TweenSliderValueWrap
 	static int get_slider(IntPtr L)
 	{
 		TweenSliderValue obj = GetSelf(L, "slider");
-		// The cast selects the UnityEngine.Object overload of Push rather than the plain object
-		// one.
-		LuaScriptMgr.Push(L, (UnityEngine.Object)obj.slider);
+		LuaScriptMgr.Push(L, obj.slider);
 		return 1;
 	}
 

@@ -76,7 +76,7 @@ public class TweenTransformWrap
    static int get_from(IntPtr L)
   {
       TweenTransform obj = GetSelf(L, "from");
-      LuaScriptMgr.Push(L, (UnityEngine.Object)obj.from);
+      LuaScriptMgr.Push(L, obj.from);
       return 1;
   }
 
@@ -84,7 +84,7 @@ public class TweenTransformWrap
   static int get_to(IntPtr L)
   {
       TweenTransform obj = GetSelf(L, "to");
-      LuaScriptMgr.Push(L, (UnityEngine.Object)obj.to);
+      LuaScriptMgr.Push(L, obj.to);
       return 1;
   }
 
@@ -137,7 +137,7 @@ public class TweenTransformWrap
           TweenTransform o = TweenTransform.Begin(arg0, arg1, arg2);
           // The new component is pushed as a UnityEngine.Object so Lua receives the Unity object
           // binding.
-          LuaScriptMgr.Push(L, (UnityEngine.Object)o);
+          LuaScriptMgr.Push(L, o);
           return 1;
       }
       else if (count == 4)
@@ -147,7 +147,7 @@ public class TweenTransformWrap
           Transform arg2 = (Transform)LuaScriptMgr.GetUnityObject(L, 3, typeof(Transform));
           Transform arg3 = (Transform)LuaScriptMgr.GetUnityObject(L, 4, typeof(Transform));
           TweenTransform o = TweenTransform.Begin(arg0, arg1, arg2, arg3);
-          LuaScriptMgr.Push(L, (UnityEngine.Object)o);
+          LuaScriptMgr.Push(L, o);
           return 1;
       }
 

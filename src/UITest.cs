@@ -43,10 +43,10 @@ public class UITest : MonoBehaviour
 
     void OnGUI()
     {
-        int height = 0;
-        // Named width but used as row pitch: each button is 35 high with a 10 pixel gap.
-        int width = 45;
-        if (GUI.Button(new Rect(0, height, 150, width - 10), "模拟打开界面"))
+        int top = 0;
+        // Rows are 45 apart: each button is 35 high with a 10 pixel gap.
+        int rowPitch = 45;
+        if (GUI.Button(new Rect(0, top, 150, rowPitch - 10), "模拟打开界面"))
         {
             openUI();
         }
@@ -55,7 +55,7 @@ public class UITest : MonoBehaviour
         int start = 2;
         for (int i = 0; i < 10; i++)
         {
-            if (GUI.Button(new Rect(0, (i + 1) * width, 100, width - 10), "模拟界面" + i))
+            if (GUI.Button(new Rect(0, (i + 1) * rowPitch, 100, rowPitch - 10), "模拟界面" + i))
             {
                 UIEffect(start + i);
             }

@@ -69,11 +69,11 @@ public class DebugUI : MonoBehaviour
             {
                 GUI.Box(new Rect(Screen.width / 2 - 100, 10, 300, 50 * 2 + 10), string.Empty);
 
-                bool u = unBind;
+                bool oldUnBind = unBind;
                 // Change is written to PlayerPrefs only when the toggle value actually flips.
                 unBind = GUI.Toggle(new Rect(Screen.width / 2 - 50, 50, 100, 50), unBind, "解绑设备");
 
-                if (u != unBind)
+                if (oldUnBind != unBind)
                 {
                     PlayerPrefs.SetInt(unBind_key, unBind ? 1 : 0);
                 }

@@ -22,12 +22,12 @@ public class BigIsland : MonoBehaviour
         }
         // Speed follows a sine half-wave over each Gap period, and its sign flips every period.
         // With Gap 3, t = 1.5 gives full MaxSpeed and t = 0.75 gives 0.707 of it.
-        float tt = Gap / 2f;
-        float ttt = Mathf.Abs(t - tt);
-        ttt = tt - ttt;
-        ttt = ttt / tt * 90;
-        ttt = Mathf.Sin(ttt * Mathf.Deg2Rad);
-        speed = ttt * MaxSpeed;
+        float halfGap = Gap / 2f;
+        float wave = Mathf.Abs(t - halfGap);
+        wave = halfGap - wave;
+        wave = wave / halfGap * 90;
+        wave = Mathf.Sin(wave * Mathf.Deg2Rad);
+        speed = wave * MaxSpeed;
         mt.SetFloat("_SpeedY", speed);
         mt.SetFloat("_tTime", Time.realtimeSinceStartup);
     }

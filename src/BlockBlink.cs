@@ -14,7 +14,7 @@ public class BlockBlink : MonoBehaviour
     Dictionary<Material, Color> oldColor = new Dictionary<Material, Color>();
     List<Material> newMtList = new List<Material>();
 
-    bool boo = true;
+    bool toWhite = true;
     Color white = Color.white;
     float MaxTime = 1;
     void Start()
@@ -52,7 +52,7 @@ public class BlockBlink : MonoBehaviour
 
     void Update()
     {
-        if (boo)
+        if (toWhite)
         {
             offT += Time.deltaTime;
         }
@@ -70,12 +70,12 @@ public class BlockBlink : MonoBehaviour
         if (offT >= MaxTime)
         {
             offT = MaxTime;
-            boo = !boo;
+            toWhite = !toWhite;
         }
         else if (offT <= 0)
         {
             offT = 0;
-            boo = !boo;
+            toWhite = !toWhite;
         }
     }
 

@@ -53,22 +53,22 @@ public class FastRealtimeShadow : MonoBehaviour
             transArr[count++] = mr.gameObject.transform;
         }
 
-        int n1 = 0;
-        int n2 = 0;
+        int smrMatCount = 0;
+        int mrMatCount = 0;
         // With no renderers, mats keeps its previous value (null on first call), so Update does
         // nothing.
         if (smrs.Length > 0 || mrs.Length > 0)
         {
             for (int i = 0; i < smrs.Length; i++)
             {
-                n1 += smrs[i].materials.Length;
+                smrMatCount += smrs[i].materials.Length;
             }
             for (int i = 0; i < mrs.Length; i++)
             {
-                n2 += mrs[i].materials.Length;
+                mrMatCount += mrs[i].materials.Length;
             }
 
-            mats = new Material[n1 + n2];
+            mats = new Material[smrMatCount + mrMatCount];
             int index = 0;
             for (int i = 0; i < smrs.Length; i++)
             {
@@ -125,9 +125,9 @@ public class FastRealtimeShadow : MonoBehaviour
             // Starting at 9999 means a model entirely above y=9999 reports 9999 rather than its
             // true lowest point.
             float y = 9999;
-            int num = transArr.Length;
+            int transCount = transArr.Length;
             float temp = 0f;
-            for (int i = 0; i < num; i++)
+            for (int i = 0; i < transCount; i++)
             {
                 temp = transArr[i].position.y;
                 if (temp < y)

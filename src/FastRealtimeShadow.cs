@@ -44,13 +44,11 @@ public class FastRealtimeShadow : MonoBehaviour
         int count = 0;
         for (int i = 0; i < smrs.Length; i++)
         {
-            var smr = smrs[i];
-            transArr[count++] = smr.gameObject.transform;
+            transArr[count++] = smrs[i].gameObject.transform;
         }
         for (int i = 0; i < mrs.Length; i++)
         {
-            var mr = mrs[i];
-            transArr[count++] = mr.gameObject.transform;
+            transArr[count++] = mrs[i].gameObject.transform;
         }
 
         int smrMatCount = 0;

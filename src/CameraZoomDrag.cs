@@ -113,13 +113,13 @@ public class CameraZoomDrag : MonoBehaviour
                     touchDic.Remove(temp.fingerId);
                 } else if (temp.phase == TouchPhase.Began) {
                     Vector3 tempPos = new Vector3(temp.position.x, temp.position.y, 10);
-                    Ray ray = UICamera.mainCamera.ScreenPointToRay(tempPos);
-                    Ray ray2 = Camera.main.ScreenPointToRay(tempPos);
+                    Ray uiRay = UICamera.mainCamera.ScreenPointToRay(tempPos);
+                    Ray mainRay = Camera.main.ScreenPointToRay(tempPos);
                     if (IsLog) {
-                        Debug.DrawLine(ray.origin, ray.origin + ray.direction * 100, Color.red, 1f);
-                        Debug.DrawLine(ray2.origin, ray2.origin + ray2.direction * 100, Color.red, 1f);
+                        Debug.DrawLine(uiRay.origin, uiRay.origin + uiRay.direction * 100, Color.red, 1f);
+                        Debug.DrawLine(mainRay.origin, mainRay.origin + mainRay.direction * 100, Color.red, 1f);
                     }
-                    if (Physics.Raycast(ray, 100, 1 << LayerMask.NameToLayer("UI"))) {
+                    if (Physics.Raycast(uiRay, 100, 1 << LayerMask.NameToLayer("UI"))) {
                         if (IsLog) Debuger.Log("uiTouchList.Add(temp)" + temp.fingerId + " " + temp.GetHashCode());
                         uiTouchList.Add(temp.fingerId);
                     } else {
@@ -139,7 +139,7 @@ public class CameraZoomDrag : MonoBehaviour
             // pans.
             if (touchList.Count > 1) {
                 if (oldPosList.Count > 1) {
-                    float tempDis = Vector2.Distance(oldPosList[0], oldPosList[1]);
+                    float oldDis = Vector2.Distance(oldPosList[0], oldPosList[1]);
                     Vector2 tempPos = (oldPosList[0] + oldPosList[1]) / 2;
                     for (int i = 0; i < 2; i++) {
                         temp = touchDic[touchList[i]];
@@ -149,11 +149,11 @@ public class CameraZoomDrag : MonoBehaviour
                     // Zoom starts only after the finger spread changes by more than
                     // MinFingerMoveDis pixels (3 means 200 to 202 is ignored). Once zoomDis is
                     // non-zero, any change zooms until a camera finger lifts.
-                    if (zoomDis != 0 || Mathf.Abs(dis - tempDis) > MinFingerMoveDis) {
-                        float tempDis2 = dis - tempDis;
-                        if (tempDis2 != 0) {
-                            Zoom(tempDis2);
-                            zoomDis = tempDis2;
+                    if (zoomDis != 0 || Mathf.Abs(dis - oldDis) > MinFingerMoveDis) {
+                        float deltaDis = dis - oldDis;
+                        if (deltaDis != 0) {
+                            Zoom(deltaDis);
+                            zoomDis = deltaDis;
                             stopTime = 0;
                         }
                     }

@@ -59,10 +59,10 @@ public class WaterTest : MonoBehaviour
         for (int i = 0; i < vs.Length; i++)
         {
             Vector3 dir = vs[i] - cent.localPosition;
-            float speed1 = speed * (1f + Random.Range(rand * -1, rand));
+            float randSpeed = speed * (1f + Random.Range(rand * -1, rand));
             // Lerp clamps beyond raius, so far vertices stay at the min fraction.
-            float ret = Mathf.Lerp(speed1, speed1 * min, dir.magnitude / raius);
-            vs[i] += dir * ret * Time.deltaTime;
+            float vertSpeed = Mathf.Lerp(randSpeed, randSpeed * min, dir.magnitude / raius);
+            vs[i] += dir * vertSpeed * Time.deltaTime;
         }
         mesh.vertices = vs;
     }

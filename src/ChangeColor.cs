@@ -20,7 +20,6 @@ public class ChangeColor : MonoBehaviour
             // Renderer.materials gives per-renderer instances and assigns them to the renderer.
             // Each is listed once, and these are what Change tints and OnDestroy destroys.
             mts = rds[k].materials;
-            Material[] tempMaterial = new Material[mts.Length];
             for (int j = 0; j < mts.Length; j++)
             {
                 oldMt = mts[j];

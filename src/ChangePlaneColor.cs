@@ -20,7 +20,6 @@ public class ChangePlaneColor : MonoBehaviour
             // Renderer.materials gives per-renderer instances. Each is listed once for Change to
             // tint and OnDestroy to destroy.
             mts = rds[k].materials;
-            Material[] tempMaterial = new Material[mts.Length];
             for (int j = 0; j < mts.Length; j++)
             {
                 oldMt = mts[j];

@@ -288,8 +288,6 @@ public class CameraZoomDrag : MonoBehaviour
         distance -= dis * zoomSpeed * Time.deltaTime;
         distance = distance > MaxDistance ? MaxDistance : distance;
         distance = distance < MinDistance ? MinDistance : distance;
-        float ratio = (distance - MinDistance) / (MaxDistance - MinDistance);
-        ratio = Mathf.Clamp01(ratio);
     }
 
     /// <summary>
